@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+/// <summary>
+/// Shows a message and fades its alpha by speed per second, then turns itself off.
+/// </summary>
+public class FadeOutTextUI : MonoBehaviour
+{
+    Text image;
+    public float speed;
+    bool isIng;
+
+    void Awake()
+    {
+        image = GetComponent<Text>();
+    }
+
+    public void NotifyMsg(string str)
+    {
+        gameObject.SetActive(true);
+        // A message sent while a fade runs is dropped, and the earlier text stays.
+        if(!isIng)
+        {
+            image.text = str;
+            StartCoroutine(StartFade());
+        }
+        isIng = true;
+    }
+
+    void OnDisable()
+    {
+        // Alpha and the busy flag are reset on disable, so the next message starts fully visible.
+        isIng = false;
+        Color c = image.color;
+        c.a = 1;
+        image.color = c;
+    }
+
+    IEnumerator StartFade()
+    {
+        Color alphaColor = image.color;
+
+        while(true)
+        {
+            alphaColor.a -= speed * Time.deltaTime;
+            image.color = alphaColor;
+
+            if(alphaColor.a <= 0.0f)
+            {
+                gameObject.SetActive(false);
+                break;
+            }
+            yield return null;
+
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class MakingItemInfoUI : MonoBehaviour
+{
+    public Image image;
+    public Text nameStr;
+
+    public void Set(MakingItemScript script)
+    {
+        // Sprite and name come straight from the script row; no localisation is applied here.
+        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, ScriptMgr.SpritesType.SPRITES);
+        nameStr.text = script.name;
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShopGoldExUI : MonoBehaviour
+{
+    public int gold;
+    public int exgold;
+    public RewardType goldtype;
+    public RewardType exgoldtype;
+    public Text goldStr;
+    public Text exgoldStr;
+
+    private Button btn;
+    protected LockTimerUI timerUI;
+    /// <summary>
+    /// Cooldown length passed to LockTimerUI, keyed by str.
+    /// </summary>
+    public float time = 20f;
+    public string str;
+
+    void Awake()
+    {
+        btn = GetComponent<Button>();
+        btn.onClick.AddListener( () =>
+        {
+            OnClicked();
+        } );
+        timerUI = GetComponentInChildren<LockTimerUI>();
+        timerUI.Init( time, str);
+    }
+
+    void OnClicked()
+    {
+
+        // Only GOLD, DIA and TIKET balances are checked; other cost types always pass.
+        switch (goldtype)
+        {
+            case RewardType.GOLD:
+                if (SingletonMonoBehaviour<GameOption>.Instance.gold < gold)
+                {
+                    return;
+                }
+                break;
+            case RewardType.DIA:
+                if( SingletonMonoBehaviour<GameOption>.Instance.dia < gold )
+                {
+                    return;
+                }
+                break;
+            case RewardType.TIKET:
+                if( SingletonMonoBehaviour<GameOption>.Instance.tiket < gold )
+                {
+                    return;
+                }
+                break;
+        }
+
+        // The cooldown starts before the reward, so a second click cannot repeat the exchange.
+        timerUI.OnClicked();
+        Reward();
+    }
+
+    void Reward()
+    {
+        SingletonMonoBehaviour<AudioMgr>.Instance.EffectPlay( "itemGet" );
+        string rewardName = Util.GetRewardName( exgoldtype );
+        string str = string.Format("+{0} {1}", rewardName, exgold);
+        SingletonMonoBehaviour<UImgr>.Instance.ShowEx( str, Color.white );
+
+        // The result of the payment is ignored; the balance checked above is what keeps it from
+        // failing.
+        Util.UseGoldRewardType( gold, goldtype );
+        Util.GetReward( exgold, exgoldtype );
+    }
+
+}

@@ -327,19 +327,3 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
 
    
 }
-
-public class RankingListInfo 
-{
-    public int ranking { get; set; }
-    public string nick { get; set; }
-    public int lv { get; set; }
-    public string equips { get; set; }
-    public int score { get; set; }
-    public string id { get; set; }
-
-    public int currpet { get; set; }
-    public int petlv { get; set; }
-    public string collection { get; set; }
-
-    public string relics { get; set; }
-}

@@ -46,7 +46,7 @@ public class LvMgrUI : SingletonMonoBehaviour<LvMgrUI>
 
         // The level-up popup is only shown in the main scene; elsewhere the gain waits until it
         // next is.
-        if(SingletonMonoBehaviour<Main>.Instance.GetSceneType() == Main.SceneType.MAIN)
+        if(SingletonMonoBehaviour<Main>.Instance.GetSceneType() == SceneType.MAIN)
         {
             CheckLvUp();
         }

@@ -10,7 +10,7 @@ public class MakingItemInfoUI : MonoBehaviour
     public void Set(MakingItemScript script)
     {
         // Sprite and name come straight from the script row; no localisation is applied here.
-        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, ScriptMgr.SpritesType.SPRITES);
+        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         nameStr.text = script.name;
     }
 }

@@ -24,7 +24,7 @@ public class MakingItemInvenUI : MonoBehaviour
     public void Init(MakingItemScript _script)
     {
         script = _script;
-        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, ScriptMgr.SpritesType.SPRITES);
+        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         SetCount();
     }
 

@@ -86,7 +86,7 @@ public class MakingItemMakeInfoUI : MonoBehaviour
     public void Set(MakingItemScript _script)
     {
         script = _script;
-        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, ScriptMgr.SpritesType.SPRITES);
+        image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
 
         //비활성화 시키며 초기화
 

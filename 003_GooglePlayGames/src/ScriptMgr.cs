@@ -4,14 +4,6 @@ using System.Collections.Generic;
 using System;
 using System.Xml.Serialization;
 
-public enum SpritesType
-{
-	SPRITES,
-	BG,
-	ITEM,
-	ATT_TEXT
-}
-
 /// <summary>
 /// Holds the game data tables and sprite sets. Most getters load their table from XML on first call
 /// and set a flag so later calls return the cached list. Cache lists are cleared before loading, so

@@ -107,7 +107,7 @@ public class UpgradeUI : MonoBehaviour
                     break;
             }
             MakingItemScript script = Singleton<ScriptMgr>.Instance.GetMakingItemScript()[(int)type];
-            scrollimage.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, ScriptMgr.SpritesType.SPRITES);
+            scrollimage.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         }
 
         close.SetActive(m);

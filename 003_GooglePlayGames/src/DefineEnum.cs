@@ -311,3 +311,74 @@ public enum EUIImage
 	box_scroll = 0,
 	box_scroll2,
 }
+
+public enum AbilityType
+{
+	ATT = 0,
+	ATT_PER,
+	DEF,
+	DEF_PER,
+	CRI,
+	CRI_CHANCE,
+	PENETRATE,
+	GOLD,
+	AVOID,
+	HP_PER,
+	HP,
+	ATT_SPD,
+	DOUBLE,
+	COUNTER,
+	DEX,
+	MAX_DAMAGE,
+	STUN_TOLERANCE,
+}
+
+public enum BuffType
+{
+	ATT_SPD = 0,
+	VOMITING,
+	DEF,
+	ATT,
+	DOT,
+	STUN,
+	CRI_CHANCE,
+	MY_CHAR_LV_ATT_PERCENT_DOT,
+	INVICIBLE,
+	AVOID,
+	PENETRATE,
+	CRIT,
+	PLAYER_ATT,
+	HEAL_HP,
+	RECOVER_SKILL,
+	PLAYER_HP,
+	STUN_DEF,
+	CONTINUE_DOT,
+	EVERY_CONTINUE_DOT,
+}
+
+public enum BuffTarget
+{
+	MYTEAM = 0,
+	ENEMYTEAM,
+}
+
+public enum CharState
+{
+	ATTACK = 0,
+	DAMAGE,
+	STUN,
+	DEAD,
+}
+
+public enum CharType
+{
+	PLAYER = 0,
+	NPC,
+}
+
+public enum AdBuffType
+{
+	GOLD = 0,
+	EXP,
+	MATERIAL,
+}

@@ -64,6 +64,18 @@ namespace UnityEngine
 				if (go.activeInHierarchy) ActiveChanged(go, true);
 		}
 
+		/// <summary>A fresh start: every object goes, kept or not, and time starts again.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in roots.ToList()) Destroy(go, true);
+			invokes.Clear();
+			pendingDestroy.Clear();
+			pendingScene = null;
+			activeScene = "";
+			Time.timeScale = 1;
+			Application.quitRequested = false;
+		}
+
 		/// <summary>Builds a scene's roots: while it runs, Awake waits until the whole scene exists.</summary>
 		public static bool SettingUpScene { get { return deferAwake > 0; } }
 

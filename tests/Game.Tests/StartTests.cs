@@ -8,7 +8,7 @@ public class StartTests
 	[Fact]
 	public void BootSceneLoadsIntro()
 	{
-		Host.Start();
+		Play.NewGame();
 		Assert.Equal("intro", Engine.activeScene);
 	}
 }

@@ -13,6 +13,8 @@ public static class Scenes
 			GameObject canvas = Root("Canvas", "IntroUI");
 			Open(canvas, "IntroUI.updateCheckUI");
 		});
+		// Between scenes: LoadingMgr shows Main's loading steps, then goes to the scene GameOption.SetLoad named.
+		Engine.RegisterScene("loading", () => Root("Canvas", "LoadingMgr"));
 	}
 
 	static readonly Type[] types = typeof(SingletonMonoBehaviour<>).Assembly.GetTypes();

@@ -141,6 +141,7 @@ public class Main : SingletonMonoBehaviour<Main>
 
         Singleton<ScriptMgr>.Instance.LoadScript();
         OptionInit(true);
+        SingletonMonoBehaviour<GameDataSave>.Instance.Load();
     }
 
     public void OptionInit(bool isLoading = true)

@@ -2,7 +2,10 @@
 // scenes would hold. A script type not in the build yet is left out, with a line saying so.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
 
 public static class Scenes
 {
@@ -13,6 +16,35 @@ public static class Scenes
 			GameObject canvas = Root("Canvas", "IntroUI");
 			Open(canvas, "IntroUI.updateCheckUI");
 		});
+		// The server SDK's sample scenes: custom sign-up, then its nickname scene; the data test, with a
+		// button for each of its public methods.
+		Engine.RegisterScene("signup", () => {
+			GameObject canvas = Root("Canvas", "SignUpScript", "ModalPanel");
+			WiredButton(canvas, "SignUp", canvas, "SignUpScript", "SignUp");
+		});
+		Engine.RegisterScene("ChatTest-nickname", () => Root("Canvas"));
+		Engine.RegisterScene("gamedata", () => {
+			GameObject test = Root("GameDataTest", "GameDataTest");
+			GameObject canvas = Root("Canvas");
+			Type t = types.FirstOrDefault(x => x.Name == "GameDataTest");
+			if (t == null) return;
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if (m.ReturnType == typeof(void) && m.GetParameters().Length == 0) WiredButton(canvas, m.Name, test, "GameDataTest", m.Name);
+		});
+	}
+
+	/// <summary>A labelled button under the parent that calls a script's method when clicked, as the
+	/// saved scene wired it in the inspector.</summary>
+	static void WiredButton(GameObject parent, string name, GameObject holder, string script, string method)
+	{
+		Component target = holder.GetComponentsInChildren<Component>(true).FirstOrDefault(x => x.GetType().Name == script);
+		if (target == null) return;
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		go.AddComponent<Button>().onClick.AddListener((UnityAction)Delegate.CreateDelegate(typeof(UnityAction), target, method));
+		GameObject label = new GameObject("Text");
+		label.transform.SetParent(go.transform, false);
+		label.AddComponent<Text>().text = name;
 	}
 
 	static readonly Type[] types = typeof(SingletonMonoBehaviour<>).Assembly.GetTypes();

@@ -235,7 +235,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
             if (int.Parse(block) > 0)
             {
                 UImgr.Instance.ShowEx(LanguageMgr.Instance.GetLanguage("계정이 정지되었습니다!"));
-                Backend.Chat.LeaveChannel(Chat.ChannelType.Public);
+                Backend.Chat.LeaveChannel(BackEnd.Chat.ChannelType.Public);
                 Application.Quit();
             }
         }

@@ -31,6 +31,10 @@ namespace BackEnd.Chat
 		/// Whisper failures also fall in the category range below RESERVED_CATEGORY_LOWER_VALUE.
 		/// </summary>
 		OperationFailed_Category_Whisper,
+		OperationFailed_Category_Local,
+		Shutdown_Category_LocalHasRequested,
+		ManualDisconnect_Category_FromServer,
+		Shutdown_Category_ReceiveReceiveStreamInfoBrokenHasOccurred,
 		/// <summary>
 		/// 분류 에러 범위.
 		/// </summary>
@@ -76,5 +80,7 @@ namespace BackEnd.Chat
         /// 중복 로그인입니다.
         /// </summary>
         DuplicateConnection,
+		OperationFailed_Generic,
+		DisconnectedFromRemote_ForcibleClosed,
 	}
 }

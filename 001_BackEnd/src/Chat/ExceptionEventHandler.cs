@@ -21,28 +21,28 @@ namespace BackEnd.Chat
 		/// <summary>
 		///  환경 설정 알림.
 		/// </summary>
-		S2C_NotifyEnvironment,
+		NotifyEnvironment,
 		/// <summary>
 		///  클라이언트에 대한 셧다운 신호.
 		/// </summary>
-		S2C_Shutdown,
+		Shutdown,
 		/// <summary>
 		/// 실패 메시지.
 		/// </summary>
-		S2C_OperationFailed,
+		OperationFailed,
 		// 채널.
 		/// <summary>
 		/// 채널에 있는 사용자의 현재 세션 리스트.
 		/// </summary>
-		S2C_SessionListInChannel,
+		SessionListInChannel,
 		/// <summary>
 		/// 사용자가 채널에 입장.
 		/// </summary>
-		S2C_SessionJoinedChannel,
+		SessionJoinedChannel,
 		/// <summary>
 		/// 사용자가 채널에서 이탈.
 		/// </summary>
-		S2C_SessionLeaveChannel,
+		SessionLeaveChannel,
 		/// <summary>
 		/// 클라이언트에서 서버로 보내는 메시지 송신
 		/// </summary>
@@ -50,11 +50,11 @@ namespace BackEnd.Chat
 		/// <summary>
 		/// 서버에서 클라이언트로 수신받는 메시지
 		/// </summary>
-		S2C_Relay,
+		Relay,
 		/// <summary>
 		/// 서버 시스템 알림 메시지
 		/// </summary>
-		S2C_SystemNotification
+		SystemNotification
 	};
 
 	/// <summary>

@@ -13,6 +13,7 @@ namespace BackEnd.Chat
 		/// 시작 범위. 예약어 범위.
 		/// </summary>
 		Reserve = 94,
+		HeartBeat = 95,
 
 		/// <summary>
 		/// 스트림을 식별할 채널 저장용(예약용)

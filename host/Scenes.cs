@@ -1,7 +1,10 @@
 // The scenes the code loads, each with the root objects it holds: what the Unity editor's saved
 // scenes would hold. A script type not in the build yet is left out, with a line saying so.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Spine.Unity;
 using UnityEngine;
 
 public static class Scenes
@@ -13,6 +16,74 @@ public static class Scenes
 			GameObject canvas = Root("Canvas", "IntroUI");
 			Open(canvas, "IntroUI.updateCheckUI");
 		});
+		// The kits and test panels that ship with the code, each in a scene of its own.
+		Engine.RegisterScene("kit-character", KitCharacter);
+		Engine.RegisterScene("kit-inventory", KitInventory);
+		Engine.RegisterScene("kit-pets", KitPets);
+	}
+
+	/// <summary>The character sprite editor kit: two sprite packages in Resources (as the kit's
+	/// resource tool saves them), the resource manager, the UI manager and a character with a slot
+	/// object for each ECharacterSlot.</summary>
+	static void KitCharacter()
+	{
+		foreach (string package in new[] { "Human", "Elf" })
+		{
+			CESpriteContainer container = Resources.Load<GameObject>("CharacterSprite/" + package).GetComponent<CESpriteContainer>();
+			if (container.p_listSprite.Count > 0) continue;
+			container.EventRegist_DropDownData(ECharacterSlot.Head, SpriteData(container, "1_Head", "2_Head"));
+			container.EventRegist_DropDownData(ECharacterSlot.Hair, SpriteData(container, "1_Hair", "1_Hair_Side", "2_Hair", "2_Hair_Side"));
+		}
+		Root("CharacterResource", "CCompoDontDestroyObj", "CEManagerCharacterResource");
+		GameObject ui = Root("CEManagerUI", "CEManagerUI");
+		foreach (string panel in Enum.GetNames(typeof(CEManagerUI.EUIPanel)))
+			new GameObject(panel).transform.SetParent(ui.transform, false);
+		GameObject character = Root("Character", "Animator", "CAnimatorController", "CECharacterSpriteChanger", "CECharacter");
+		FieldInfo slotField = typeof(CECharacterSlot).GetField("_eSlot", BindingFlags.Instance | BindingFlags.NonPublic);
+		foreach (ECharacterSlot slot in Enum.GetValues(typeof(ECharacterSlot)))
+		{
+			if (slot == ECharacterSlot.Max) continue;
+			GameObject go = new GameObject("Slot_" + slot, typeof(SpriteRenderer), typeof(CECharacterSlot));
+			slotField.SetValue(go.GetComponent<CECharacterSlot>(), slot);
+			go.transform.SetParent(character.transform, false);
+		}
+	}
+
+	static List<CESpriteContainer.SDropDownDataSprite> SpriteData(CESpriteContainer container, params string[] names)
+	{
+		return names.Select(n => new CESpriteContainer.SDropDownDataSprite(container.name + n, false) {
+			pSprite = Resources.Load<Sprite>("CharacterSprite/" + container.name + "/" + container.name + n),
+			pContainerOwner = container
+		}).ToList();
+	}
+
+	/// <summary>The inventory test panels: an inventory of five slots, an equip panel of three, and the
+	/// test item and player.</summary>
+	static void KitInventory()
+	{
+		Slots(Root("Inventory", "UGUIInventory_Test"), 5);
+		Slots(Root("Equip", "UGUIInventoryEquip_Test"), 3);
+		Root("Item", "Item_Test");
+		Root("Player", "Player_Test");
+	}
+
+	static void Slots(GameObject panel, int count)
+	{
+		for (int i = 0; i < count; i++)
+			new GameObject("Slot" + i, typeof(CUGUIInventorySlot)).transform.SetParent(panel.transform, false);
+	}
+
+	/// <summary>The pets demo: a pet skeleton (the pets' skeleton file, showing the first pet, standing)
+	/// and the demo's IMGUI panel over it.</summary>
+	static void KitPets()
+	{
+		GameObject pets = Root("Pets", "SkeletonAnimation", "PetsDemoScript");
+		SkeletonAnimation skeleton = pets.GetComponent<SkeletonAnimation>();
+		skeleton.skeletonDataAsset.name = "pets";
+		skeleton.skeletonDataAsset.skeletonJSON = Resources.Load<TextAsset>(SkeletonDataAsset.PlaceholderSkeleton);
+		skeleton.initialSkinName = skeleton.SkeletonDataAsset.GetSkeletonData(true).Skins.Items[1].Name;
+		skeleton.loop = true;
+		skeleton.AnimationName = "Stand_1";
 	}
 
 	static readonly Type[] types = typeof(SingletonMonoBehaviour<>).Assembly.GetTypes();

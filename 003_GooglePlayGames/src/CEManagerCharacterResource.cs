@@ -21,6 +21,10 @@ public class CEManagerCharacterResource : CSingletonBase<CEManagerCharacterResou
             return;
         }
         CESpriteContainer pSelectedResource = _mapSpriteContainer[strPackageSelected];
+
+        ECharacterSlot eSlotLast;
+        eSlotTarget.CheckHasMultipleData(out eSlotLast);
+        pCharacterTarget.DoChangeSpriteSlot(eSlotTarget, eSlotLast, pSelectedResource.GetSpriteDataOrigin_Random(eSlotTarget), true);
     }
 
     #region CSingletonBase

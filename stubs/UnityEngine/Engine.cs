@@ -112,6 +112,15 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in live)
 				if (Alive(b)) Call(b, "LateUpdate");
 
+			// IMGUI: an input pass when the host presses a button, then the repaint pass.
+			for (int pass = GUI.PressPending ? 0 : 1; pass < 2; pass++)
+			{
+				GUI.BeginPass(pass == 1);
+				foreach (MonoBehaviour b in live)
+					if (Alive(b)) Call(b, "OnGUI");
+				GUI.EndPass();
+			}
+
 			foreach (Object o in pendingDestroy.ToList()) Destroy(o, true);
 			pendingDestroy.Clear();
 			if (pendingScene != null) LoadSceneNow(pendingScene);

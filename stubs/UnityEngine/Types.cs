@@ -380,9 +380,14 @@ namespace UnityEngine
 			return o;
 		}
 
-		/// <summary>The assets of a folder: one blank asset for each file in it.</summary>
+		/// <summary>The assets of a folder: one blank asset for each file in it. For a component type, the
+		/// component of each prefab in the folder or below that holds one (prefabs are not files here:
+		/// those loaded so far).</summary>
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
+			if (typeof(Component).IsAssignableFrom(typeof(T)))
+				return loaded.Where(p => p.Key.StartsWith("GameObject:" + (path.Length == 0 ? "" : path.TrimEnd('/') + "/")))
+					.Select(p => ((GameObject)p.Value).components.OfType<T>().FirstOrDefault()).Where(x => x != null).ToArray();
 			string dir = Path.Combine(Folder, path);
 			if (!Directory.Exists(dir)) return new T[0];
 			return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta"))

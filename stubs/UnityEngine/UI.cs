@@ -56,6 +56,7 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public Vector2 position;
+		public RaycastResult pointerCurrentRaycast;
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 
@@ -81,6 +82,11 @@ namespace UnityEngine.EventSystems
 		public bool IsPointerOverGameObject(int pointerId) { return false; }
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { }
 	}
+
+	public interface IEventSystemHandler { }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
 	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
 

@@ -23,8 +23,8 @@ public class BuffFactory : Singleton<BuffFactory> {
     }
 
     /// <summary>
-    /// Maps script.type to its Buff subclass. Types from PENETRATE down, and any type not listed,
-    /// build nothing and leave buff null.
+    /// Maps script.type to its Buff subclass and hands it to the owner's BuffMgr. Types from
+    /// PENETRATE down, and any type not listed, build nothing and leave buff null.
     /// </summary>
     private void CreateBuff(BuffScript script, BaseCharacter owner, BaseCharacter caster) {
         Buff buff = null;
@@ -79,6 +79,10 @@ public class BuffFactory : Singleton<BuffFactory> {
             break;
             default:
             break;
+        }
+
+        if (buff != null) {
+            owner.GetComponent<BuffMgr>().Active(buff);
         }
     }
 }

@@ -108,7 +108,7 @@ public class NormalGameMode : BaseGameMode
         PlayerPrefs.SetString("STAGE_CLEARSELECT" + selectStage + "STAGE" + stage, "CLEAR");
         PlayerPrefs.Save();
 
-        UImgr.Instance.ShowStageClear();
+        UImgr.Instance.ShowStageClear(1);
     }
 
     private void Next()

@@ -9,6 +9,8 @@ public class PvPNpc : BaseCharacter
 {
     PlayerParts spriteParts;
 
+    Pet npcPet;
+
     protected override void Awake()
     {
         base.Awake();
@@ -16,6 +18,11 @@ public class PvPNpc : BaseCharacter
         viewDir = Vector3.left;
         charType = CharType.NPC;
         spriteParts = GetComponent<PlayerParts>();
+    }
+
+    public void SetPet(Pet pet)
+    {
+        npcPet = pet;
     }
 
     public override void Initialize()
@@ -194,6 +201,11 @@ public class PvPNpc : BaseCharacter
     {
         base.ReleasePoolMgr();
         DestroyImmediate(gameObject);
+        // The pet assigned through SetPet goes together with this fighter.
+        if (npcPet != null)
+        {
+            npcPet.ReleasePoolMgr();
+        }
     }
 
     public override void LaunchBuff(int index)

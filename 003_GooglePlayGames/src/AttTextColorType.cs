@@ -1,10 +1,11 @@
 /// <summary>
-/// The colour of the damage text a buff's damage over time shows (BuffScript.attTextColor).
+/// The colour a buff's damage numbers are shown in (BuffScript.attTextColor).
 /// </summary>
 public enum AttTextColorType
 {
 	WHITE = 0,
 	RED,
+	YELLOW,
 	GREEN,
 	PURPLE,
 }

@@ -90,8 +90,8 @@ public class AdBuffBtnUI : PlayerPrefsTimer {
         // stored entry.
         str = string.Format("AdBuffType{0}", type);
 
-        // The base Init runs only after str is set, and SetTime then applies the script's time.
-        Init();
+        // The timer's Init runs only after str is set, and SetTime then applies the script's time.
+        timerUI.Init(time, str);
         timerUI.SetTime(script.time);
     }
 

@@ -7,6 +7,7 @@ public class AdItemInfo {
 }
 
 public class AdFreeItemTimerUI : LockTimerServerUI {
+    Button btn;
     int count = 1;
     int max;
     

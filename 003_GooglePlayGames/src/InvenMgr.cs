@@ -454,7 +454,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         for (int i = 0; i < maxMat; ++i)
         {
             int index = i;
-            BigInteger v = new BigInteger(PlayerPrefs.GetString("MAT" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAT" + index, "0"));
             // A negative stored amount is clamped to 0 and written back, so it is corrected once
             // and stays corrected.
             if (v < (BigInteger)0)
@@ -472,7 +472,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         for (int i = 0; i < maxItem; ++i)
         {
             int index = i;
-            BigInteger v = new BigInteger(PlayerPrefs.GetString("MAKING_ITEMS" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_ITEMS" + index, "0"));
             makingitems.Add(v);
         }
 
@@ -481,7 +481,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		for(int i = 0; i < max; ++i)
 		{
 			int index = i;
-			BigInteger v = new BigInteger(PlayerPrefs.GetString("MAKING_RELICS" + index, "0"));
+			BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_RELICS" + index, "0"));
 			makingRelics.Add(v);
 		}
 
@@ -742,9 +742,9 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		PlayerPrefs.SetInt("INVEN_AWAKENING" + (int)parts + k, info.awakening);	
         PlayerPrefs.SetString("ITEM_COLLECT" + parts + rating + index, "True");
 
-		if(rating == ItemRating.ARTIFACT)
+		if(rating == ItemRating.RATING_6)
 		{
-			// Each ARTIFACT drop raises a local counter and reports that running total as the
+			// Each RATING_6 drop raises a local counter and reports that running total as the
 			// leaderboard score.
 			Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100f, (bool success) => {});
             int i = PlayerPrefs.GetInt("LEADERBOARD_ITEM_RATING_6");

@@ -116,7 +116,7 @@ public class ItemInfoBtnUI : MonoBehaviour {
 
         equipbtn.gameObject.SetActive(true);
         // Break down is offered only below rating 5.
-        decompositionbtn.gameObject.SetActive(info.rating < 5);
+        decompositionbtn.gameObject.SetActive(info.rating < ItemRating.RATING_1);
         synthesisbtn.gameObject.SetActive(info.rating > 0);
         sellbtn.gameObject.SetActive(true);
         if (addoptionbtn != null) {

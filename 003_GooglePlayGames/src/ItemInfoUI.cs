@@ -139,8 +139,7 @@ public class ItemInfoUI : MonoBehaviour
                         switch( SingletonMonoBehaviour<LanguageMgr>.Instance.type ) 
                         {
                             case LanguageType.KOREAN: 
-                            case LanguageType.CHINA:
-                            case LanguageType.JAPAN:
+                            case LanguageType.JAPANESE:
                             {
                                 txt = string.Format("{0} <color=#ffff00>({1}%)</color>", buffScript.name, s.percent);
                             }break;
@@ -236,8 +235,7 @@ public class ItemInfoUI : MonoBehaviour
                         switch( SingletonMonoBehaviour<LanguageMgr>.Instance.type ) 
                         {
                             case LanguageType.KOREAN: 
-                            case LanguageType.CHINA:
-                            case LanguageType.JAPAN:
+                            case LanguageType.JAPANESE:
                             {
                                 txt = string.Format("{0} <color=#ffff00>({1}%)</color>", buffScript.name, setAbility.percent);
                             }break;

@@ -29,7 +29,7 @@ public class RankRewardUI : MonoBehaviour
 
     public void Set(string reward, int ranking, string dragonreward, int dragonranking)
     {
-        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffectType.CHARGING, Vector3.zero);
+        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffectType.CHARGING, UnityEngine.Vector3.zero);
 
         rankStr.text = string.Format("{0}{1}", ranking + 1, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("위"));
         Reward(reward, rankRewardStr, rankimage);
@@ -74,7 +74,7 @@ public class RankRewardUI : MonoBehaviour
             }
             else
             {
-                BigInteger dia = new BigInteger(type_number[1]);
+                BigInteger dia = BigInteger.Parse(type_number[1]);
                 Util.GetReward(dia, t);
 
                 rewardStr.text = dia.ToString();

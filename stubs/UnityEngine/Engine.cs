@@ -405,7 +405,7 @@ namespace UnityEngine
 						if (type.IsInstanceOfType(x)) return x;
 				bool engine = type.Namespace != null && type.Namespace.StartsWith("UnityEngine");
 				GameObject g = Child(name, owner, engine);
-				return type == typeof(Transform) || type == typeof(RectTransform) ? g.transform : g.AddComponent(type);
+				return type == typeof(Transform) ? g.transform : g.AddComponent(type);
 			}
 			Object asset = (Object)Activator.CreateInstance(type, true);
 			asset.name = name;

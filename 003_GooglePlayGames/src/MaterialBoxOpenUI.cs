@@ -291,10 +291,9 @@ public class MaterialBoxOpenUI : MonoBehaviour
                 {
                     s2.value = Util.Rand(s.min, s.max + 1f);
                 }
-                SingletonMonoBehaviour<InvenMgr>.Instance.GetItem(s2.index, parts, rating, s2.value, 0);
 
                 List<GetChaInfo> infos = new List<GetChaInfo>();
-                // Builds a single-entry list for the reveal screen.
+                // Builds a single-entry list for the draw panel, which rolls and stores the item.
                 for (int t = 0; t < 1; ++t)
                 {
                     GetChaInfo info = new GetChaInfo();

@@ -1,0 +1,422 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Numerics;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The panels and widgets: draws, confirm dialog, ad cooldown buttons, rewards, collection, bag
+/// tabs, add options and the public chat.
+/// </summary>
+public class PanelsTests
+{
+	/// <summary>Two items of every part and rating, all ratings equally likely.</summary>
+	static void ItemTables()
+	{
+		ScriptMgr s = ScriptMgr.Instance;
+		s.itemMap.Clear();
+		foreach (ItemParts p in Enum.GetValues(typeof(ItemParts)))
+		{
+			List<ItemRatingScript> ratings = new List<ItemRatingScript>();
+			foreach (ItemRating r in Enum.GetValues(typeof(ItemRating)))
+			{
+				ItemRatingScript rs = new ItemRatingScript();
+				for (int i = 0; i < 2; i++)
+					rs.list.Add(new ItemScript { index = i, image = "item", name = p + " " + r + " " + i, nameEng = "eng", nameJap = "jap", type = AbilityType.ATT, min = 10, max = 20, value = 2 });
+				ratings.Add(rs);
+			}
+			s.itemMap.Add(p, ratings);
+		}
+		s.GetItemRatingPercentScript();
+		s.ItemRatingPercentScript.Clear();
+		foreach (ItemRating r in Enum.GetValues(typeof(ItemRating)))
+			s.ItemRatingPercentScript.Add(new ItemRatingPercentScript { rating = r, value = 100f / 6 });
+	}
+
+	/// <summary>Empty bags, 110 slots a part, as InvenMgr.Init builds them on a fresh install.</summary>
+	static void EmptyBags()
+	{
+		int parts = Enum.GetValues(typeof(ItemParts)).Length;
+		InvenMgr.Instance.invens = new ItemInfo[parts][];
+		for (int j = 0; j < parts; j++)
+		{
+			InvenMgr.Instance.invens[j] = new ItemInfo[110];
+			for (int k = 0; k < 110; k++)
+				InvenMgr.Instance.invens[j][k] = new ItemInfo { id = k, parts = (ItemParts)j };
+		}
+	}
+
+	static List<ItemInfo> Owned(ItemParts parts)
+	{
+		return InvenMgr.Instance.invens[(int)parts].Where(i => i.index != -1).ToList();
+	}
+
+	static GameObject Canvas()
+	{
+		return Scenes.Root("Canvas", "UImgr");
+	}
+
+	static GameObject Button<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<Button>();
+		go.AddComponent<T>();
+		return go;
+	}
+
+	[Fact]
+	public void GoldDrawStoresOneItemAndShowsIt()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		Scenes.Root("Shop", "GetChaMgrUI");
+		GameObject go = Button<GetChaBtnUI>("WeaponDraw");
+		GetChaBtnUI draw = go.GetComponent<GetChaBtnUI>();
+		draw.parts = ItemParts.WEAPON;
+		draw.count = 1;
+		draw.gold = 100;
+		go.SetActive(true);
+		GameOption.Instance.AddGold(150);
+
+		Host.Run("click GetChaBtnUI.btn");
+		Host.Run("click GetChaBtnGoldUI.goldbtn");
+
+		Assert.Equal(new BigInteger(50), GameOption.Instance.gold);
+		ItemInfo item = Assert.Single(Owned(ItemParts.WEAPON));
+		Assert.InRange(item.value, 10f, 21f);
+		GetChaUI ui = UImgr.Instance.getchaUI;
+		Assert.True(ui.gameObject.activeSelf);
+		Assert.Equal(ScriptMgr.Instance.GetItem(ItemParts.WEAPON, item.rating, item.index).name, ui.nameStr.text);
+		GetChaItemUI card = ui.itemUI;
+		Assert.Equal(Util.GetRatingColor(item.rating), card.edge.color);
+		Assert.Equal(6 - (int)item.rating, card.ratings.Count(r => r.gameObject.activeSelf));
+
+		Host.Run("click GetChaUI.btn");
+		Assert.False(ui.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MultiDrawStoresEveryItemAndFullBagRefuses()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		Scenes.Root("Shop", "GetChaMgrUI");
+		GameObject go = Button<GetChaBtnUI>("HelmetDraw");
+		GetChaBtnUI draw = go.GetComponent<GetChaBtnUI>();
+		draw.parts = ItemParts.HELMET;
+		draw.count = 10;
+		draw.dia = 30;
+		go.SetActive(true);
+		GameOption.Instance.AddDia(30);
+
+		Host.Run("click GetChaBtnUI.btn");
+		Host.Run("click GetChaBtnGoldUI.diabtn");
+
+		Assert.Equal(BigInteger.Zero, GameOption.Instance.dia);
+		Assert.Equal(10, Owned(ItemParts.HELMET).Count);
+		Assert.True(UImgr.Instance.getchaMultiUI.gameObject.activeSelf);
+		Assert.Equal(10, UImgr.Instance.getchaMultiUI.GetComponentsInChildren<GetChaItemUI>().Length);
+
+		// A bag with fewer free slots than the draw gives never opens the payment panel.
+		for (int k = 0; k < 105; k++) InvenMgr.Instance.invens[(int)ItemParts.HELMET][k].index = 0;
+		GameOption.Instance.AddDia(30);
+		Host.Run("click GetChaBtnUI.btn");
+		Assert.Equal(new BigInteger(30), GameOption.Instance.dia);
+	}
+
+	[Fact]
+	public void DrawKeepsTheRatingWithinTheRange()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		List<GetChaInfo> list = new List<GetChaInfo>();
+		for (int i = 0; i < 60; i++)
+			list.Add(new GetChaInfo { parts = ItemParts.RING, minRating = ItemRating.RATING_3, maxRating = ItemRating.RATING_4 });
+
+		UImgr.Instance.ShowGetChaMulti(ref list);
+
+		List<ItemInfo> owned = Owned(ItemParts.RING);
+		Assert.Equal(60, owned.Count);
+		Assert.All(owned, i => Assert.InRange(i.rating, ItemRating.RATING_4, ItemRating.RATING_3));
+		Assert.Contains(owned, i => i.rating == ItemRating.RATING_4);
+		// Rings roll within min..max.
+		Assert.All(owned, i => Assert.InRange(i.value, 10f, 20f));
+	}
+
+	[Fact]
+	public void DailyExchangeAsksFirstAndPaysOnlyOnYes()
+	{
+		Play.NewGame();
+		Canvas();
+		GameObject go = Scenes.Root("Exchange", "ShopDailyGoldExUI");
+		ShopDailyGoldExUI ui = go.GetComponent<ShopDailyGoldExUI>();
+		PlayerPrefs.SetInt("DAILY_EX_TEST", 3);
+		ui.Init(new ShopDailyGoldExScript { gold = 100, goldtype = RewardType.GOLD, exgold = 10, exgoldtype = RewardType.DIA, str = "DAILY_EX_TEST", count = 3 });
+		GameOption.Instance.AddGold(150);
+
+		Host.Run("click ShopDailyGoldExUI.btn");
+		Assert.Equal("정말 바꾸시겠습니까?", DialogManager.Instance.messageStr.text);
+		Host.Run("click DialogManager.nobtn");
+		Assert.False(DialogManager.Instance.gameObject.activeSelf);
+		Assert.Equal(new BigInteger(150), GameOption.Instance.gold);
+
+		Host.Run("click ShopDailyGoldExUI.btn");
+		Host.Run("click DialogManager.yesbtn");
+		Assert.Equal(new BigInteger(50), GameOption.Instance.gold);
+		Assert.Equal(new BigInteger(10), GameOption.Instance.dia);
+		Assert.Equal(2, PlayerPrefs.GetInt("DAILY_EX_TEST"));
+		Assert.Equal("2/3", ui.countStr.text);
+
+		// Short of gold: the answer changes nothing.
+		Host.Run("click ShopDailyGoldExUI.btn");
+		Host.Run("click DialogManager.yesbtn");
+		Assert.Equal(new BigInteger(50), GameOption.Instance.gold);
+		Assert.Equal(2, PlayerPrefs.GetInt("DAILY_EX_TEST"));
+	}
+
+	[Fact]
+	public void QueuedQuestionsAreAnsweredInTurn()
+	{
+		Play.NewGame();
+		List<string> answers = new List<string>();
+		DialogManager.Instance.Push(new DialogDataConfirm("a", "first", yn => answers.Add("first " + yn)));
+		DialogManager.Instance.Push(new DialogDataConfirm("b", "second", yn => answers.Add("second " + yn)));
+
+		Assert.Equal("first", DialogManager.Instance.messageStr.text);
+		Host.Run("click DialogManager.yesbtn");
+		Assert.Equal("second", DialogManager.Instance.messageStr.text);
+		Assert.True(DialogManager.Instance.gameObject.activeSelf);
+		Host.Run("click DialogManager.nobtn");
+
+		Assert.Equal(new[] { "first True", "second False" }, answers);
+		Assert.False(DialogManager.Instance.gameObject.activeSelf);
+	}
+
+	static AdFreeGoldExTimerUI AdExchange()
+	{
+		GameObject go = new GameObject("AdExchange");
+		go.SetActive(false);
+		go.AddComponent<Button>();
+		go.AddComponent<LockTimerUI>().connectBtn = false;
+		AdFreeGoldExTimerUI ui = go.AddComponent<AdFreeGoldExTimerUI>();
+		ui.gold = 100;
+		ui.goldtype = RewardType.GOLD;
+		ui.exgold = 5;
+		ui.exgoldtype = RewardType.DIA;
+		ui.str = "AD_EX_TEST";
+		ui.time = 10;
+		ui.isAwakeInit = true;
+		go.SetActive(true);
+		return ui;
+	}
+
+	[Fact]
+	public void AdExchangePaysAfterTheAdAndLocksTheButton()
+	{
+		Play.NewGame();
+		Canvas();
+		AdExchange();
+		GameOption.Instance.AddGold(250);
+
+		Host.Run("click AdFreeGoldExTimerUI.btn");
+		Host.Run("wait 2");
+
+		Assert.Equal(new BigInteger(150), GameOption.Instance.gold);
+		Assert.Equal(new BigInteger(5), GameOption.Instance.dia);
+		DateTime end = DateTime.Parse(PlayerPrefs.GetString("AD_EX_TEST"));
+		Assert.InRange((end - DateTime.Now).TotalMinutes, 9, 10.1);
+		Assert.Contains("can't be pressed", Host.Run("click AdFreeGoldExTimerUI.btn"));
+		Assert.Equal(new BigInteger(150), GameOption.Instance.gold);
+	}
+
+	[Fact]
+	public void AdExchangeShortOfGoldStartsNoCooldown()
+	{
+		Play.NewGame();
+		Canvas();
+		AdExchange();
+		GameOption.Instance.AddGold(50);
+
+		Host.Run("click AdFreeGoldExTimerUI.btn");
+		Host.Run("wait 2");
+
+		Assert.Equal("", PlayerPrefs.GetString("AD_EX_TEST"));
+		Assert.Equal(BigInteger.Zero, GameOption.Instance.dia);
+	}
+
+	[Fact]
+	public void AttendanceGrantsTheRewardOfTheDay()
+	{
+		Play.NewGame();
+		Canvas();
+		ScriptMgr.Instance.AttendanceScript.Clear();
+		ScriptMgr.Instance.AttendanceScript.Add(new AttendanceScript { index = 0, reward = RewardType.GOLD, count = 1000 });
+		ScriptMgr.Instance.AttendanceScript.Add(new AttendanceScript { index = 1, reward = RewardType.DIA, count = 20 });
+
+		UImgr.Instance.ShowAttendanceReward(2);
+
+		Assert.Equal(new BigInteger(20), GameOption.Instance.dia);
+		Assert.Equal(BigInteger.Zero, GameOption.Instance.gold);
+		Assert.Equal("2일차", UImgr.Instance.atendanceRewardUI.dayStr.text);
+		Host.Run("click AttendanceMgrUI.close");
+		Assert.False(UImgr.Instance.atendanceRewardUI.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MasterRewardGrantsEveryEntry()
+	{
+		Play.NewGame();
+		Canvas();
+
+		UImgr.Instance.ShowMasterRankReward("DIA,100|GOLD,500|");
+
+		Assert.Equal(new BigInteger(100), GameOption.Instance.dia);
+		Assert.Equal(new BigInteger(500), GameOption.Instance.gold);
+		MasterRewardUI[] rows = UImgr.Instance.masterRewardUI.GetComponentsInChildren<MasterRewardUI>();
+		Assert.Equal(new[] { "x100", "x500" }, rows.Select(r => r.countStr.text));
+
+		// A second reward reuses the rows and shows only its own entries.
+		UImgr.Instance.ShowMasterRankReward("TIKET,3|");
+		rows = UImgr.Instance.masterRewardUI.GetComponentsInChildren<MasterRewardUI>();
+		Assert.Equal(new[] { "x3" }, rows.Select(r => r.countStr.text));
+		Assert.Equal(new BigInteger(3), GameOption.Instance.tiket);
+	}
+
+	[Fact]
+	public void BossClearPaysDiamondsAndUnlocksTheNextBoss()
+	{
+		Play.NewGame();
+		Canvas();
+		GameOption.Instance.SetStage(2);
+
+		UImgr.Instance.ShowBossResult(30);
+
+		Assert.Equal(new BigInteger(30), GameOption.Instance.dia);
+		Assert.Equal("CLEAR", PlayerPrefs.GetString("BOSS_CLEAR2"));
+		Assert.Equal("x30", UImgr.Instance.bossResultUI.diaStr.text);
+	}
+
+	[Fact]
+	public void CollectionUncoversOnlyItemsObtained()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		InvenMgr.Instance.GetItem(1, ItemParts.ARMOR, ItemRating.RATING_4, 15);
+
+		GameObject go = new GameObject("Collection");
+		go.SetActive(false);
+		go.AddComponent<CollectMgrUI>().parts = ItemParts.ARMOR;
+		go.SetActive(true);
+
+		CollectUI[] cells = go.GetComponentsInChildren<CollectUI>();
+		Assert.Equal(12, cells.Length);
+		CollectUI open = Assert.Single(cells, c => !c.closeimage.enabled);
+		Assert.Same(cells[(int)ItemRating.RATING_4 * 2 + 1], open);
+
+		// Reopening the book checks again.
+		InvenMgr.Instance.GetItem(0, ItemParts.ARMOR, ItemRating.RATING_6, 12);
+		go.SetActive(false);
+		go.SetActive(true);
+		Assert.Equal(2, cells.Count(c => !c.closeimage.enabled));
+	}
+
+	[Fact]
+	public void BagTabOpensThatPartAndCloseShutsIt()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		InvenMgr.Instance.GetItem(0, ItemParts.ARMOR, ItemRating.RATING_6, 15, 3);
+		GameObject tabs = Scenes.Root("Tabs", "ButtonOnOffArrMgrUI");
+		GameObject bag = new GameObject("Bag");
+		bag.SetActive(false);
+		bag.AddComponent<InvenMgrUI>().buttons = tabs.GetComponent<ButtonOnOffArrMgrUI>();
+		ButtonOnOffArrMgrUI bar = tabs.GetComponent<ButtonOnOffArrMgrUI>();
+
+		Host.Run("click ButtonOnOffArrMgrUI.btns[2]");
+
+		Assert.True(bag.activeSelf);
+		Assert.Equal(new[] { false, false, true, false, false }, bar.onImages.Select(o => o.activeSelf));
+		InvenUI[] cells = bag.GetComponentsInChildren<InvenUI>();
+		Assert.Equal(110, cells.Length);
+		Assert.Equal("+3", cells[0].lvStr.text);
+
+		Host.Run("click InvenMgrUI.closeBtn");
+		Assert.False(bag.activeSelf);
+		Assert.All(bar.onImages, o => Assert.False(o.activeSelf));
+	}
+
+	[Fact]
+	public void AddOptionRerollsOneOptionForDiamonds()
+	{
+		Play.NewGame();
+		ItemTables();
+		EmptyBags();
+		Canvas();
+		ScriptMgr s = ScriptMgr.Instance;
+		s.ItemAddAbilityScript.Clear();
+		s.ItemAddAbilityScript.Add(new AbilityScript { index = 0, type = AbilityType.HP, value = 100 });
+		s.ItemAddAbilityScript.Add(new AbilityScript { index = 1, type = AbilityType.CRI, value = 5 });
+		try { s.LoadItemUpgrade(); }
+		catch (Exception) { }
+		s.itemUpgradeMap[ItemRating.RATING_5] = new List<ItemUpgradeScript> { new ItemUpgradeScript { reset = 50 } };
+		InvenMgr.Instance.GetItem(1, ItemParts.WEAPON, ItemRating.RATING_5, 15, 10);
+		ItemInfo info = Owned(ItemParts.WEAPON)[0];
+		GameOption.Instance.AddDia(60);
+
+		UImgr.Instance.ShowItemAddOption(info, false);
+		Assert.Equal("50", UImgr.Instance.addOptionUI.goldStr.text);
+		Host.Run("click ItemAddOptionUI.btn2");
+
+		Assert.Equal(new BigInteger(10), GameOption.Instance.dia);
+		Assert.Equal(-1, info.add1);
+		Assert.InRange(info.add2, 0, 1);
+		Assert.Equal(info.add2, PlayerPrefs.GetInt("INVEN_ADD2" + (int)ItemParts.WEAPON + info.id));
+		AbilityScript a = s.ItemAddAbilityScript[info.add2];
+		Assert.Equal(string.Format("{0} {1}{2}", Util.GetAbilityName(a.type), a.value, Util.GetAbilitySuffix(a.type)), UImgr.Instance.addOptionUI.option2Str.text);
+
+		// Short of diamonds: nothing changes.
+		int before = info.add2;
+		Host.Run("click ItemAddOptionUI.btn1");
+		Assert.Equal(new BigInteger(10), GameOption.Instance.dia);
+		Assert.Equal(-1, info.add1);
+		Assert.Equal(before, info.add2);
+	}
+
+	[Fact]
+	public void PublicChatJoinsSendsAndShowsTheLine()
+	{
+		Play.NewGame();
+		Canvas();
+		GameOption.Instance.SetNick("me");
+		GameObject chat = Scenes.Root("chatMgrPrefab", "MyChannelListScript", "MyChatScroll", "ChatScript", "ParticipantsModal",
+			"MyChatParticipantsScroll", "MyChatScript", "MyChatMgrUI");
+		Host.Run("wait 2");
+		Assert.True(GameOption.Instance.isJoinChannel);
+
+		Host.Run("set MyChatScript.publicMessage hello there");
+		Host.Run("click MyChatScript.btn");
+		Host.Run("wait 2");
+
+		MyChatScroll scroll = chat.GetComponent<MyChatScroll>();
+		Assert.Contains(scroll.publicContent.GetComponentsInChildren<MyChatItemUI>(), l => l.msgStr.text.EndsWith("hello there"));
+
+		// Leaving the channel turns the public tab back on.
+		chat.GetComponent<ChatScript>().PublicTab.isOn = false;
+		chat.GetComponent<MyChatScript>().LeavePublicChannel();
+		Host.Run("wait 2");
+		Assert.True(chat.GetComponent<ChatScript>().PublicTab.isOn);
+	}
+}

@@ -39,6 +39,33 @@ public static class Scenes
 		Engine.RegisterScene("kit-character", KitCharacter);
 		Engine.RegisterScene("kit-inventory", KitInventory);
 		Engine.RegisterScene("kit-pets", KitPets);
+		// The lobby, and the scenes each mode plays in.
+		Engine.RegisterScene("main", MainScene);
+	}
+
+	/// <summary>The lobby: MainUI and UImgr with the panels their fields hold, and the menu buttons
+	/// that open the other panels, as the saved scene wires them. Each area adds its part below.</summary>
+	static void MainScene()
+	{
+		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+	}
+
+	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>
+	public static GameObject Panel(GameObject canvas, string name, params string[] scripts)
+	{
+		GameObject go = Root(name, scripts);
+		go.SetActive(false);
+		go.transform.SetParent(canvas.transform, false);
+		return go;
+	}
+
+	/// <summary>A menu button under the canvas that opens and closes the target (ButtonOnOffSingle).</summary>
+	public static GameObject Opener(GameObject canvas, string name, GameObject target)
+	{
+		GameObject go = Root(name, "Button", "ButtonOnOffSingle");
+		go.transform.SetParent(canvas.transform, false);
+		go.GetComponent<ButtonOnOffSingle>().target = target;
+		return go;
 	}
 
 	/// <summary>A labelled button under the parent that calls a script's method when clicked, as the

@@ -1,17 +1,36 @@
+using System;
 using System.IO;
 using UnityEngine;
 
-/// <summary>Starts the game as the player does, on a fresh install: no saved preferences. A scene
-/// name starts that scene instead of the boot scene, as the host's first argument does.</summary>
+/// <summary>Starts the game as the player does, on a fresh install: no saved preferences and a new
+/// signed-in player. A scene name starts that scene instead of the boot scene, as the host's first
+/// argument does.</summary>
 public static class Play
 {
 	public static void NewGame(string scene = null)
 	{
-		Engine.Reset();
 		string prefs = Path.GetTempFileName();
 		File.Delete(prefs);
-		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		Environment.SetEnvironmentVariable("PLAYER_ID", "player-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+		Restart(scene);
+	}
+
+	/// <summary>Closes the game and starts it again, with what it saved.</summary>
+	public static void Restart(string scene = null)
+	{
+		Engine.Reset();
 		PlayerPrefs.Reload();
 		Host.Start(scene);
+	}
+
+	/// <summary>A new player who has chosen a nickname, in the lobby: Main.OnStart after the intro.</summary>
+	public static void Lobby(string nick = "tester")
+	{
+		NewGame();
+		PlayerPrefs.SetString("NICK", nick);
+		GameOption.Instance.SetNick(nick);
+		Main.Instance.OnStart();
+		Host.Run("wait 3");
 	}
 }

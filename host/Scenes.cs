@@ -14,10 +14,7 @@ public static class Scenes
 	public static void Register()
 	{
 		Engine.RegisterScene("boot", () => Root("ScreenAdjust", "ScreenAdjust"));
-		Engine.RegisterScene("intro", () => {
-			GameObject canvas = Root("Canvas", "IntroUI");
-			Open(canvas, "IntroUI.updateCheckUI");
-		});
+		Engine.RegisterScene("intro", IntroScene);
 		// Between scenes: LoadingMgr shows Main's loading steps, then goes to the scene GameOption.SetLoad named.
 		Engine.RegisterScene("loading", () => Root("Canvas", "LoadingMgr"));
 		// The server SDK's sample scenes: custom sign-up, then its nickname scene; the data test, with a
@@ -48,6 +45,122 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		LobbyBase(canvas);
+	}
+
+	/// <summary>The lobby's base: the first-run tutorial and the event entry that MainUI opens, the top
+	/// bar (currencies, nick, level, the level-locked menu buttons), and the settings panel (sound,
+	/// language, links, help panels and the button explanation).</summary>
+	static void LobbyBase(GameObject canvas)
+	{
+		MainUI main = canvas.GetComponent<MainUI>();
+		for (int i = 1; i <= 3; i++)
+			Label(Root("Page" + i, "HowToList"), "HowTo " + i + "/3").transform.parent.SetParent(main.howto.transform, false);
+		Root("Timer", "LockTimerServerUI").transform.SetParent(main.eventEnterUI.transform, false);
+
+		GameObject top = Root("TopBar", "GoldUI", "LvMgrUI", "MainLvLockMgrUI");
+		top.transform.SetParent(canvas.transform, false);
+		GoldUI gold = top.GetComponent<GoldUI>();
+		gold.gold = new[] { Label(top, "") };
+		gold.dia = new[] { Label(top, "") };
+		gold.reinforcement = new[] { Label(top, "") };
+		gold.gold[0].name = "Gold";
+		gold.dia[0].name = "Dia";
+		gold.reinforcement[0].name = "Reinforcement";
+		LvUpUI lvUp = canvas.GetComponent<UImgr>().lvUpUI;
+		lvUp.rewards = new[] { "Tiket", "Gold", "Dia" }.Select(n => Label(lvUp.gameObject, "")).ToArray();
+		for (int i = 0; i < 3; i++) lvUp.rewards[i].name = new[] { "Tiket", "Gold", "Dia" }[i];
+		LvLock(canvas, "PvPMenu", "랭킹전", 10);
+		LvLock(canvas, "WinningMenu", "연승전", 20);
+
+		GameObject option = Panel(canvas, "OptionPanel");
+		Opener(canvas, "OptionBtn", option);
+		Root("Sound", "Button", "SoundOnOffUI").transform.SetParent(option.transform, false);
+		SoundOnOffUI sound = option.GetComponentsInChildren<SoundOnOffUI>(true)[0];
+		sound.images = new[] { new GameObject("On").AddComponent<Image>(), new GameObject("Off").AddComponent<Image>() };
+		Array.ForEach(sound.images, x => x.transform.SetParent(sound.transform, false));
+		Root("BGVolume", "Slider", "SetBGVolumeUI").transform.SetParent(option.transform, false);
+		Root("EffVolume", "Slider", "SetEffVolumeUI").transform.SetParent(option.transform, false);
+		GameObject language = Root("Language", "LanguageButtonUI", "LocalizingOption", "Dropdown");
+		language.transform.SetParent(option.transform, false);
+		foreach (LanguageType type in Enum.GetValues(typeof(LanguageType)))
+		{
+			string name = type.ToString();
+			language.GetComponent<Dropdown>().options.Add(new Dropdown.OptionData(name));
+			GameObject b = new GameObject(name);
+			b.transform.SetParent(language.transform, false);
+			b.AddComponent<Button>().onClick.AddListener(() => language.GetComponent<LanguageButtonUI>().Change(name));
+		}
+		language.GetComponent<Dropdown>().onValueChanged.AddListener(language.GetComponent<LocalizingOption>().OnLanguageChanged);
+		GameObject cafe = Root("Cafe", "Button", "OpenUrlUI");
+		cafe.transform.SetParent(option.transform, false);
+		cafe.GetComponent<OpenUrlUI>().url = "https://cafe.example/";
+
+		GameObject help = Panel(option, "HelpPanel", "TutoMsgUI");
+		Opener(option, "HelpBtn", help);
+		TutoMsgUI hint = help.GetComponent<TutoMsgUI>();
+		hint.prefsStr = "TUTO_HELP";
+		hint.msg = "도움말";
+		foreach (string script in new[] { "StageHelpUI", "StageForestHelpUI", "RankHelpUI", "RankingHelpUI", "TowerHelpUI",
+			"DragonHelpUI", "PetHelpUI", "ItemAwakingHelpUI", "ItemLegendAwakingHelpUI" })
+			Opener(help, script.Replace("UI", "Btn"), Panel(help, script, script));
+
+		GameObject explain = Panel(canvas, "ButtonExplain", "HowToUIButtonExplain");
+		explain.GetComponent<HowToUIButtonExplain>().str = "BUTTON_EXPLAIN";
+		for (int i = 1; i <= 2; i++)
+			Label(Root("Page" + i, "HowToList"), "Explain " + i + "/2").transform.parent.SetParent(explain.transform, false);
+		GameObject explainBtn = Opener(option, "ExplainBtn", explain);
+		GameObject badge = Root("New", "StringObjActive");
+		badge.transform.SetParent(explainBtn.transform, false);
+		badge.GetComponent<StringObjActive>().str = "BUTTON_EXPLAIN";
+		badge.GetComponent<StringObjActive>().isNull = true;
+		Label(badge, "NEW");
+	}
+
+	/// <summary>A menu button that opens its panel from the given level on (MainLvLockUI), listed in the
+	/// top bar's MainLvLockMgrUI so a level-up unlocks it; with no panel given, a closed one of its own.</summary>
+	public static MainLvLockUI LvLock(GameObject canvas, string name, string label, int locklv, GameObject panel = null)
+	{
+		GameObject go = Root(name, "Image", "Button", "MainLvLockUI");
+		go.transform.SetParent(canvas.transform, false);
+		Label(go, label).gameObject.AddComponent<LocalizingText>();
+		MainLvLockUI lockUI = go.GetComponent<MainLvLockUI>();
+		lockUI.locklv = locklv;
+		lockUI.isCloseImage = true;
+		if (panel != null) lockUI.panel = panel;
+		else lockUI.panel.transform.SetParent(canvas.transform, false);
+		MainLvLockMgrUI mgr = canvas.GetComponentsInChildren<MainLvLockMgrUI>(true)[0];
+		mgr.list = mgr.list.Concat(new[] { lockUI }).ToArray();
+		return lockUI;
+	}
+
+	/// <summary>The intro: the start button, the nickname panel (an input field and its button) and the
+	/// version check with its update popup (both versions and the store button); UImgr for the toasts.</summary>
+	static void IntroScene()
+	{
+		GameObject canvas = Root("Canvas", "IntroUI", "UImgr");
+		Open(canvas, "IntroUI.updateCheckUI");
+		IntroUI intro = canvas.GetComponent<IntroUI>();
+		Label(intro.btn.gameObject, "Touch to Start");
+		NickAccountUI nick = intro.nickUI;
+		Label(nick.gameObject, "Nickname (1-10)");
+		GameObject input = new GameObject("NickInput");
+		input.transform.SetParent(nick.transform, false);
+		nick.nickStr.transform.SetParent(input.transform, false);
+		input.AddComponent<InputField>().textComponent = nick.nickStr;
+		UpdateCheckUI update = intro.updateCheckUI;
+		foreach (Component c in new Component[] { update._textVersion, update._playStoreVersion, update.btn })
+			c.transform.SetParent(update._popupVersionCheckerPrefab.transform, false);
+	}
+
+	/// <summary>A static label under a button or panel, as the saved scene holds it.</summary>
+	public static Text Label(GameObject parent, string text)
+	{
+		GameObject go = new GameObject("Text");
+		go.transform.SetParent(parent.transform, false);
+		Text t = go.AddComponent<Text>();
+		t.text = text;
+		return t;
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -32,7 +32,7 @@ public class MyServerLogin : SingletonMonoBehaviour<MyServerLogin>
 		if (!bro.IsSuccess())
 			return;
 
-		string nick = PlayerPrefs.GetString("NICK");
+		string nick = SingletonMonoBehaviour<GameOption>.Instance.nick;
 		if (!string.IsNullOrEmpty(nick))
 		{
 			Backend.BMember.CreateNickname(nick);

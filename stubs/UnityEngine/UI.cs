@@ -203,6 +203,8 @@ namespace UnityEngine.UI
 		string value = "";
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public SubmitEvent onEndEdit = new SubmitEvent();
+		// The Text that shows what was typed.
+		public Text textComponent;
 
 		public string text
 		{
@@ -212,6 +214,7 @@ namespace UnityEngine.UI
 				string v = value ?? "";
 				if (v == this.value) return;
 				this.value = v;
+				if (textComponent != null) textComponent.text = v;
 				onValueChanged.Invoke(v);
 			}
 		}

@@ -48,6 +48,66 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		CraftingPets(canvas);
+	}
+
+	/// <summary>Crafting (a tab per part's equipment, scrolls, relics, owned scrolls and relic
+	/// materials), materials, the relic bag and pets, each a panel with its menu button.</summary>
+	static void CraftingPets(GameObject canvas)
+	{
+		GameObject making = Panel(canvas, "Making", "MakingTotalMgrUI");
+		Opener(canvas, "MakingMenu", making);
+		foreach (ItemParts parts in Enum.GetValues(typeof(ItemParts)))
+		{
+			GameObject tab = Panel(making, "Making" + parts, "MakingMgrUI");
+			tab.GetComponent<MakingMgrUI>().parts = parts;
+			Opener(making, "Making" + parts + "Tab", tab);
+		}
+		foreach (string tab in new[] { "MakingItemMgrUI", "MakingRelicsMgrUI", "MakingItemInvenMgrUI", "MakingRelicsInvenMgrUI" })
+			Opener(making, tab.Replace("MgrUI", "Tab"), Panel(making, tab.Replace("MgrUI", ""), tab));
+		// The craft panel's material slots (each pressed by pointer), the scroll panel's cost slots,
+		// and the count dialog's input field, whose text its countStr shows.
+		ItemMakingUI item = making.GetComponent<MakingTotalMgrUI>().makingUI;
+		item.matUI = Slots<MakingMatUI>(item.gameObject, "mat", 4);
+		foreach (MakingMatUI m in item.matUI) m.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+		MakingItemMakeInfoUI scroll = making.GetComponentsInChildren<MakingItemMgrUI>(true)[0].infoUI;
+		scroll.rewardUI = Slots<MakingRewardUI>(scroll.gameObject, "reward", 4);
+		Text count = item.countUI.countStr;
+		InputField input = new GameObject("Count", typeof(InputField)).GetComponent<InputField>();
+		input.transform.SetParent(count.transform.parent, false);
+		count.transform.SetParent(input.transform, false);
+		input.onValueChanged.AddListener(v => count.text = v);
+
+		Opener(canvas, "MaterialMenu", Panel(canvas, "Material", "MaterialMgrUI"));
+
+		GameObject relics = Panel(canvas, "Relics", "InvenRelicsMgrUI");
+		Root("Equip", "EquipRelicsMgrUI").transform.SetParent(relics.transform, false);
+		Opener(canvas, "RelicsMenu", relics);
+
+		GameObject pet = Panel(canvas, "Pet", "PetTotalMgrUI");
+		Opener(canvas, "PetMenu", pet);
+		Opener(pet, "PetListTab", Panel(pet, "PetList", "PetMgrUI"));
+		// The parts these panels show open: the upgrade panel's material grid, the pet info boxes,
+		// the egg and the pets of the hatch and evolution popups.
+		foreach (string part in new[] { "RelicsUpgradeUI.invenMgrUI", "PetTotalMgrUI.infoUI", "PetMgrUI.infoUI", "PetTotalMgrUI.eggani",
+			"PetGetchaUI.mainpet", "PetEvolutionUI.pet" })
+			Open(canvas, part);
+		// The relic upgrade panel's close button also hides it (its script only sorts the bag).
+		RelicsUpgradeUI upgrade = canvas.GetComponent<UImgr>().relicsUpgradeUI;
+		upgrade.close.onClick.AddListener(() => upgrade.gameObject.SetActive(false));
+	}
+
+	/// <summary>N slots of a widget under the parent, as a saved panel holds them.</summary>
+	static T[] Slots<T>(GameObject parent, string name, int n) where T : Component
+	{
+		T[] slots = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject go = new GameObject(name + i);
+			go.transform.SetParent(parent.transform, false);
+			slots[i] = go.AddComponent<T>();
+		}
+		return slots;
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -273,11 +273,14 @@ public class MaterialBoxOpenUI : MonoBehaviour
                 break;
             case RewardType.ITEM:
                 // The gear rating is rolled between ratings 1 and 5, and the part is picked
-                // uniformly over all ItemParts values.
+                // uniformly over the parts whose bag has a free slot, so the item is kept.
                 ItemRating maxRating = ItemRating.RATING_5;
                 ItemRating rating = Singleton<ItemMgr>.Instance.GetRating(maxRating, ItemRating.RATING_1);
                 int max = Enum.GetValues(typeof(ItemParts)).Length;
-                ItemParts parts = (ItemParts)Util.Rand(0, max);
+                List<ItemParts> free = new List<ItemParts>();
+                for (int f = 0; f < max; ++f)
+                    if (SingletonMonoBehaviour<InvenMgr>.Instance.IsValidInven(1, (ItemParts)f)) free.Add((ItemParts)f);
+                ItemParts parts = free[Util.Rand(0, free.Count)];
                 ItemScript s = Singleton<ItemMgr>.Instance.CreateParts(parts, rating);
                 // Copied so the rolled value is set on a separate ItemScript rather than the one
                 // CreateParts returned.

@@ -48,6 +48,93 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		ShopPanels(canvas);
+	}
+
+	/// <summary>The shop (issue 10): the store, exchanges, packages and ad rewards in one panel, the
+	/// draws and the dragon-point shop in panels of their own, each opened by its menu button; the ad
+	/// buff icons; the PvP panel's ad recharge (when no other part made the PvP panel).</summary>
+	static void ShopPanels(GameObject canvas)
+	{
+		foreach (string prefab in new[] { "UI/AdBuffBtn", "UI/AdFreeGoldTimerBtn" })
+			if (Resources.Load<GameObject>(prefab).GetComponentsInChildren<LockTimerUI>(true).Length == 0) Timer(Resources.Load<GameObject>(prefab));
+		GameObject shop = Panel(canvas, "Shop", "ShopBtnUI");
+		Opener(canvas, "ShopBtn", shop);
+		ShopBtnUI shopBtn = shop.GetComponent<ShopBtnUI>();
+		foreach (RewardType t in new[] { RewardType.DIA, RewardType.REINFORCEMENT, RewardType.MATERIAL })
+			Part<ShopGoldMgrUI>(shop, t + "List", m => m.type = t, false);
+		Part<ShopDailyGoldExMgrUI>(shop, "DailyExList", null, false);
+		Part<ShopGoldExUI>(shop, "GoldEx0", e => { e.gold = 10; e.goldtype = RewardType.DIA; e.exgold = 10000; e.exgoldtype = RewardType.GOLD; e.str = "SHOP_GOLD_EX0"; e.goldStr.text = "10"; e.exgoldStr.text = "10000"; }, true, true);
+		Part<ShopGoldExUI>(shop, "GoldEx1", e => { e.gold = 10; e.goldtype = RewardType.REINFORCEMENT; e.exgold = 5000; e.exgoldtype = RewardType.GOLD; e.str = "SHOP_GOLD_EX1"; e.goldStr.text = "10"; e.exgoldStr.text = "5000"; }, true, true);
+		Part<AdFreeGoldExTimerUI>(shop, "AdGoldEx", e => { e.gold = 5000; e.goldtype = RewardType.GOLD; e.exgold = 5; e.exgoldtype = RewardType.DIA; e.str = "AD_GOLD_EX0"; e.time = 30; e.isAwakeInit = true; }, true, true);
+		shopBtn.adPackUI = Part<ShopAdPackUI>(shop, "AdPack", null, false);
+		shopBtn.adPackUI.btn.onClick.AddListener(() => ShopBtnUI.Instance.BuyProductID(InAppPurchaser.adpack));
+		Part<PackageAdUI>(shop, "PackageAd", p => { p.str = InAppPurchaser.packagead; p.money = 5500; });
+		Part<PackageBuffUI>(shop, "PackageBuff", p => { p.str = InAppPurchaser.packagebuff; p.money = 11000; });
+		Package(shop, "PackageGold", InAppPurchaser.packagegold, 3300, 500000, RewardType.GOLD);
+		Package(shop, "PackageDia", InAppPurchaser.packagedia, 5500, 500, RewardType.DIA);
+		Package(shop, "PackageReinforcement", InAppPurchaser.packagereinforcement, 5500, 300, RewardType.REINFORCEMENT);
+		Part<PackagePetUI>(shop, "PackagePet", p => { p.str = InAppPurchaser.packagepet; p.money = 5500; }, true, true);
+		shopBtn.adbuffMgrUI = Part<AdBuffBtnMgrUI>(shop, "AdBuffList", null, false);
+		Part<AdFreeGoldTimerMgrUI>(shop, "AdFreeGoldList", null, false);
+		Part<AdFreeGoldServerTimerUI>(shop, "AdFreeDia", a => { a.gold = 30; a.type = RewardType.DIA; a.lockTime = 60; a.str = "AD_FREE_DIA"; });
+		Part<AdFreeItemTimerUI>(shop, "AdFreeItem", a => { a.lockTime = 60; a.maxRating = ItemRating.RATING_3; });
+
+		GameObject getcha = Panel(canvas, "GetCha", "GetChaMgrUI");
+		Opener(canvas, "GetChaBtn", getcha);
+		foreach (ItemParts parts in Enum.GetValues(typeof(ItemParts)))
+			foreach (int count in new[] { 1, 10 })
+				Part<GetChaBtnUI>(getcha, "Draw" + parts + count, g => { g.parts = parts; g.count = count; g.gold = 5000 * count; g.dia = 50 * count; });
+		Part<GetChaRelicsBtnUI>(getcha, "DrawRelics", g => { g.type = RewardType.RELICS; g.dia = 300; g.titleStr.text = "유물 뽑기"; });
+		Part<GetChaRelicsBtnUI>(getcha, "DrawRelicsMaterial", g => { g.type = RewardType.MAKING_RELICS; g.dia = 100; g.titleStr.text = "유물 재료 뽑기"; });
+
+		GameObject dragon = Panel(canvas, "ShopDragon");
+		Opener(canvas, "ShopDragonBtn", dragon);
+		Part<ShopDragonGoldUI>(dragon, "DragonGold", d => { d.gold = 100; d.rewardtype = RewardType.GOLD; d.minReward = 20000; d.reward = 50000; }, false);
+		Part<ShopDragonGoldUI>(dragon, "DragonDia", d => { d.gold = 200; d.rewardtype = RewardType.DIA; d.minReward = 50; d.reward = 100; }, false);
+		Part<ShopDragonItemUI>(dragon, "DragonItem", d => { d.gold = 300; d.reward = 5; d.minRating = ItemRating.RATING_3; d.maxRating = ItemRating.RATING_5; }, false);
+		Part<ShopDragonRelicsUI>(dragon, "DragonRelics", d => { d.gold = 150; d.reward = 10; }, false);
+		Part<ShopDragonScrollUI>(dragon, "DragonScroll", d => { d.gold = 100; d.reward = 1; }, false);
+		Part<ShopDragonTowerReset>(dragon, "DragonTowerReset", d => d.gold = 50, false);
+
+		Part<AdBuffCollTimeMgr>(canvas, "AdBuffIcons", null, false);
+		if (canvas.GetComponentsInChildren<RankingMgrUI>(true).Length == 0)
+			Opener(canvas, "RankingBtn", Panel(canvas, "Ranking", "RankingMgrUI"));
+	}
+
+	/// <summary>An object under the parent holding T (and a Button, and a cooldown timer that only keeps
+	/// the time), its inspector values set before it wakes; it wakes when the parent opens.</summary>
+	static T Part<T>(GameObject parent, string name, Action<T> set, bool button = true, bool timer = false) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.SetParent(parent.transform, false);
+		if (button) go.AddComponent<Button>();
+		if (timer) go.AddComponent<LockTimerUI>().connectBtn = false;
+		T c = go.AddComponent<T>();
+		if (set != null) set(c);
+		go.SetActive(true);
+		return c;
+	}
+
+	/// <summary>A prefab's LockTimerUI child that only keeps the time: its owner handles the clicks.</summary>
+	static void Timer(GameObject owner)
+	{
+		GameObject go = new GameObject("Timer");
+		go.SetActive(false);
+		go.transform.SetParent(owner.transform, false);
+		go.AddComponent<LockTimerUI>().connectBtn = false;
+		go.SetActive(true);
+	}
+
+	/// <summary>A weekly package of one currency, locked for a week after it is bought.</summary>
+	static void Package(GameObject shop, string name, string product, int money, int gold, RewardType type)
+	{
+		Part<PackageGoldUI>(shop, name, p => {
+			p.str = product;
+			p.money = money;
+			p.list = new List<PackageGoldInfo> { new PackageGoldInfo { gold = gold, type = type } };
+		}, true, true);
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -49,7 +49,7 @@ public class AdBuffCollTimeUI : MonoBehaviour {
     /// <summary>
     /// Package purchase clears the stored end time and turns the timer off. Value then stays at
     /// buffvalue, because Update skips the time check and the empty key makes Check leave value
-    /// alone.
+    /// alone. The icon takes no more clicks, so no ad timer can end the bought buff.
     /// </summary>
     public void Buyed() {
         if (script.index >= 2) {
@@ -58,6 +58,7 @@ public class AdBuffCollTimeUI : MonoBehaviour {
 
         value = buffvalue;
         closeImage.enabled = false;
+        btn.enabled = false;
         timecheck = false;
         PlayerPrefs.SetString(str, string.Empty);
         PlayerPrefs.Save();      
@@ -121,6 +122,7 @@ public class AdBuffCollTimeUI : MonoBehaviour {
     public void EndTime() {
         timecheck = false;
         closeImage.enabled = true;
+        btn.enabled = true;
         value = script.basicValue;
     }
 

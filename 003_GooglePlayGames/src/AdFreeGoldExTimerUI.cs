@@ -22,14 +22,16 @@ public class AdFreeGoldExTimerUI : PlayerPrefsTimer {
     }
 
     /// <summary>
-    /// The message is shown before the spend and the grant run.
+    /// Nothing is granted when the payment fails.
     /// </summary>
     protected override void Reward() {
+        if (!Util.UseGoldRewardType(gold, goldtype)) {
+            return;
+        }
         string str = Util.GetRewardName(exgoldtype);
         string valueStr = string.Format("+{0} {1}", str, exgold);
         SingletonMonoBehaviour<UImgr>.Instance.ShowEx(valueStr, Color.white);
 
-        Util.UseGoldRewardType(gold, goldtype);
         Util.GetReward(exgold, exgoldtype);
     }
 

@@ -8,22 +8,15 @@ public class AdFreeGoldTimerUI : PlayerPrefsTimer {
     public Text nameStr;
 
     /// <summary>
-    /// Must run before Reward, which reads script.
+    /// Must run before Reward, which reads script. The cooldown is kept per reward type.
     /// </summary>
     public void Init(AdFreeGoldTimerScript _script) {
         script = _script;
         image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         nameStr.text = script.name;
-    }
-
-    /// <summary>
-    /// Does not call base.Awake. The timer is initialised here only when isAwakeInit is set.
-    /// </summary>
-    protected override void Awake() {
-        timerUI = GetComponentInChildren<LockTimerUI>();
-        if (isAwakeInit) {
-            timerUI.Init(time, str);
-        }
+        goldStr.text = string.Format("+ {0}", script.gold + PlayerPrefs.GetInt("AdFreeGoldTimerUI" + script.type) * script.add);
+        str = string.Format("AdFreeGoldTimerUI_TIME{0}", script.type);
+        timerUI.Init(time, str);
     }
 
     /// <summary>

@@ -26,13 +26,11 @@ public class AdFreeItemTimerUI : LockTimerServerUI {
     }
 
     /// <summary>
-    /// Free slots are counted per part first, so GetRandParts only picks parts that still have
-    /// room.
+    /// Once the ad was watched: free slots are counted per part first, so GetRandParts only picks
+    /// parts that still have room.
     /// </summary>
     void Reward() {
         SingletonMonoBehaviour<AdmobRewardScript>.Instance.OnShowAds(() => {
-            
-        });
         SingletonMonoBehaviour<AudioMgr>.Instance.EffectPlay("itemGet");
         UpdateTimer();
         maps.Clear();
@@ -55,6 +53,7 @@ public class AdFreeItemTimerUI : LockTimerServerUI {
 
         // False turns off the panel's audio, since itemGet has already played.
         SingletonMonoBehaviour<UImgr>.Instance.ShowGetCha(ref list, false);
+        });
     }
 
     ItemParts GetRandParts() {

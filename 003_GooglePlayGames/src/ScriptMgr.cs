@@ -381,6 +381,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		Load<ShopGoldScript> (ShopReinforcementScript, "ShopReinforcementScript");
 		Load<ShopGoldScript> (ShopMatScript, "ShopMatScript");
 		Load<ShopExplainScript> (ShopExplainScript, "ShopExplainScript");
+		Load<AdFreeGoldTimerScript> (AdFreeGoldTimerScript, "AdFreeGoldTimerScript");
 	}
 
 	void Load<T> (List<T> script, string scriptName) where T : new()

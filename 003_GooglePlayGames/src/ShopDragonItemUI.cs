@@ -35,6 +35,14 @@ public class ShopDragonItemUI : ShopDragonUI
     {
         List<GetChaInfo> list = new List<GetChaInfo>();
 
+        maps.Clear();
+
+        // Free slots are counted per part once, so no part gets more items than it can hold.
+        for (int i = 0; i < max; i++)
+        {
+            maps.Add((ItemParts)i, SingletonMonoBehaviour< InvenMgr>.Instance.GetValidInvenCount((ItemParts)i));
+        }
+
         for( int i = 0; i < reward; i++ )
         {
             GetChaInfo info = new GetChaInfo();
@@ -51,14 +59,6 @@ public class ShopDragonItemUI : ShopDragonUI
 
     ItemParts GetRandParts()
     {
-         maps.Clear();
-
-        // Free slots are counted per part, so no part gets more items than it can hold.
-        for (int i = 0; i < max; i++)
-        {
-            maps.Add((ItemParts)i, SingletonMonoBehaviour< InvenMgr>.Instance.GetValidInvenCount((ItemParts)i));
-        }
-
         int l = System.Enum.GetValues( typeof( ItemParts ) ).Length;
 
         ItemParts parts;
@@ -72,7 +72,6 @@ public class ShopDragonItemUI : ShopDragonUI
 
             if (count > 0)
             {
-                // One slot is used up here, but the map is rebuilt on the next call.
                 maps[parts]--;
                 break;
             }

@@ -32,7 +32,6 @@ public class ShopGoldExUI : MonoBehaviour
     void OnClicked()
     {
 
-        // Only GOLD, DIA and TIKET balances are checked; other cost types always pass.
         switch (goldtype)
         {
             case RewardType.GOLD:
@@ -55,6 +54,10 @@ public class ShopGoldExUI : MonoBehaviour
                 break;
         }
 
+        if (!Util.UseGoldRewardType( gold, goldtype ))
+        {
+            return;
+        }
         // The cooldown starts before the reward, so a second click cannot repeat the exchange.
         timerUI.OnClicked();
         Reward();
@@ -67,9 +70,6 @@ public class ShopGoldExUI : MonoBehaviour
         string str = string.Format("+{0} {1}", rewardName, exgold);
         SingletonMonoBehaviour<UImgr>.Instance.ShowEx( str, Color.white );
 
-        // The result of the payment is ignored; the balance checked above is what keeps it from
-        // failing.
-        Util.UseGoldRewardType( gold, goldtype );
         Util.GetReward( exgold, exgoldtype );
     }
 

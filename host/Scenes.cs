@@ -41,6 +41,12 @@ public static class Scenes
 		Engine.RegisterScene("kit-pets", KitPets);
 		// The lobby, and the scenes each mode plays in.
 		Engine.RegisterScene("main", MainScene);
+		// Boss, dragon raid, event, infinity and legend boss.
+		Engine.RegisterScene("boss", () => ModeScene());
+		Engine.RegisterScene("dragon", () => ModeScene());
+		Engine.RegisterScene("event", () => ModeScene());
+		Engine.RegisterScene("infinity", () => ModeScene("InfinityIngameUI"));
+		Engine.RegisterScene("legendboss", () => ModeScene());
 	}
 
 	/// <summary>The lobby: MainUI and UImgr with the panels their fields hold, and the menu buttons
@@ -48,6 +54,64 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		ModesLobby(canvas);
+	}
+
+	/// <summary>The lobby's entries to the boss, dragon raid, event, infinity and legend boss modes:
+	/// the boss list (a BossUI button for each boss), the dragon raid and its ranking, the infinity
+	/// and legend boss entries, each behind a menu button, and the event entry MainUI shows when the
+	/// server says the event is on (a button with its cooldown timer), with its cooldown reset panel.</summary>
+	static void ModesLobby(GameObject canvas)
+	{
+		// The boss button prefab holds its cooldown timer.
+		GameObject bossBtn = Resources.Load<GameObject>("UI/BossBtn");
+		if (bossBtn.GetComponentInChildren<LockTimerServerUI>() == null)
+			new GameObject("Timer", typeof(LockTimerServerUI)).transform.SetParent(bossBtn.transform, false);
+		Opener(canvas, "BossMenu", Panel(canvas, "BossPanel", "BossMgrUI"));
+		Opener(canvas, "DragonMenu", Panel(canvas, "DragonPanel", "DragonEnterUI"));
+		GameObject ranking = Panel(canvas, "DragonRankingPanel", "DragonRankingMgrUI");
+		Open(ranking, "DragonRankingMgrUI.myRank");
+		Opener(canvas, "DragonRankingMenu", ranking);
+		Opener(canvas, "InfinityMenu", Panel(canvas, "InfinityPanel", "InfinityEnterUI"));
+		GameObject legend = Panel(canvas, "LegendBossPanel", "LegendBossEnterUI");
+		legend.GetComponent<LegendBossEnterUI>().selects = Enumerable.Range(0, 3)
+			.Select(i => Child(legend, "Select" + i, "LegendPlayerUI").GetComponent<LegendPlayerUI>()).ToArray();
+		Opener(canvas, "LegendBossMenu", legend);
+		EventEnterUI eventEnter = canvas.GetComponent<MainUI>().eventEnterUI;
+		eventEnter.gameObject.AddComponent<LockTimerServerUI>();
+		Opener(canvas, "EventResetMenu", eventEnter.timerReset.gameObject);
+	}
+
+	/// <summary>A fight scene of the modes GameMgr runs: GameMgr, StageMgr, the fight's UI (both
+	/// sides' panels with their hp bars, UImgr with its panels and a fade), the named extra UI and a
+	/// main camera that can shake. The defeat overlay holds a button back to the lobby; the legend
+	/// boss result shows its two reward slots.</summary>
+	static void ModeScene(params string[] ui)
+	{
+		Root("GameMgr", "GameMgr");
+		Root("StageMgr", "StageMgr");
+		GameObject canvas = Root("Canvas", new[] { "IngameUI", "UImgr" }.Concat(ui).ToArray());
+		IngameUI ingame = canvas.GetComponent<IngameUI>();
+		foreach (IngamePlayerUI side in new[] { ingame.player, ingame.npc })
+		{
+			side.gameObject.SetActive(true);
+			side.hp.gameObject.SetActive(true);
+		}
+		UImgr uimgr = canvas.GetComponent<UImgr>();
+		uimgr.fade.speed = 2;
+		uimgr.fade.gameObject.SetActive(true);
+		Child(uimgr.defeat, "Exit", "Button", "ReturnMainSceneUI");
+		for (int i = 0; i < 2; i++)
+			Child(uimgr.legendbossResultUI.parent.gameObject, "Reward" + i, "StageRewardUI");
+		if (Camera.main.GetComponent<ShakePosition>() == null) Camera.main.gameObject.AddComponent<ShakePosition>();
+	}
+
+	/// <summary>An open object under the parent, holding the named scripts.</summary>
+	static GameObject Child(GameObject parent, string name, params string[] scripts)
+	{
+		GameObject go = Root(name, scripts);
+		go.transform.SetParent(parent.transform, false);
+		return go;
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -49,6 +49,9 @@ public partial class DragonRankingMgrUI : MonoBehaviour
         id = GSGSLoginMgr.Instance.GetNameGPGS();    
 
         RankingListInfo myInfo = list.Find(l => l.id == id);
+        // A player with no dragon score yet has no row of their own.
+        if (myInfo == null)
+            return;
 
         string value = string.Format("{0}{1}", myInfo.score, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("점"));
         myRank.Init(myInfo.nick, value, myInfo.ranking);

@@ -65,6 +65,11 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 			case GameModeType.TOWER: gameMode = gameObject.AddComponent<TowerGameMode>(); break;
 			case GameModeType.PVP: gameMode = gameObject.AddComponent<PvPGameMode>(); break;
 			case GameModeType.WINNING: gameMode = gameObject.AddComponent<WinningGameMode>(); break;
+			case GameModeType.BOSS: gameMode = gameObject.AddComponent<BossGameMode>(); break;
+			case GameModeType.DRAGON: gameMode = gameObject.AddComponent<DragonGameMode>(); break;
+			case GameModeType.EVENT: gameMode = gameObject.AddComponent<EventGameMode>(); break;
+			case GameModeType.INFINITY: gameMode = gameObject.AddComponent<InfinityGameMode>(); break;
+			case GameModeType.LEGEND_BOSS: gameMode = gameObject.AddComponent<LegendBossGameMode>(); break;
 			default:
 				Debug.LogError("[GameMgr] No game mode for " + GameOption.Instance.mode);
 				return;

@@ -48,6 +48,76 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		Items(canvas);
+	}
+
+	/// <summary>The item panels: the bag (InvenTotalMgr with its part tabs, the bag list, the equipped
+	/// slots, the stat summary and the hero), the collection book (a page a part) and the confirm
+	/// dialog, each opened by a menu button; the item info panels and the panels their buttons open
+	/// are UImgr's fields, with the parts the saved scene holds open, the arrays at their saved sizes
+	/// and a close button each.</summary>
+	static void Items(GameObject canvas)
+	{
+		GameObject bag = Panel(canvas, "Inven", "ButtonOnOffArrMgrUI", "InvenTotalMgr");
+		Opener(canvas, "InvenBtn", bag);
+		Open(bag, "InvenTotalMgr.mainPlayer");
+		foreach (string part in new[] { "EquipMgrUI", "InvenInfoMgrUI" })
+			Root(part, part).transform.SetParent(bag.transform, false);
+		Opener(bag, "Close", bag);
+
+		GameObject book = Panel(canvas, "Collect");
+		Opener(canvas, "CollectBtn", book);
+		foreach (ItemParts parts in Enum.GetValues(typeof(ItemParts)))
+		{
+			GameObject page = new GameObject(parts.ToString());
+			page.transform.SetParent(book.transform, false);
+			page.AddComponent<CollectMgrUI>().parts = parts;
+		}
+		Opener(book, "Close", book);
+		Panel(canvas, "Dialog", "DialogManager");
+
+		// The bag cells and the awakened-upgrade material cells: a star a rating.
+		Elements(Resources.Load<GameObject>("UI/InvenBtn").GetComponent<InvenUI>(), "ratings", 6);
+		Elements(Resources.Load<GameObject>("UI/AwakingInvenBtn").GetComponent<AwakingInvenUI>(), "ratings", 6);
+
+		UImgr ui = canvas.GetComponent<UImgr>();
+		foreach (ItemInfoUI info in new[] { ui.itemInfoUI, ui.itemInfoUI2 })
+		{
+			Elements(info, "setStr", 3);
+			info.itemUI.gameObject.SetActive(true);
+		}
+		ui.upgradeUI.itemUI.gameObject.SetActive(true);
+		ui.awakingUpgradeUI.itemUI.gameObject.SetActive(true);
+		ui.awakingUpgradeUI.matitemUI.gameObject.SetActive(true);
+		ui.awakingUpgradeUI.invenMgrUI.gameObject.SetActive(true);
+		ui.awakingUI.itemUI.gameObject.SetActive(true);
+		ui.legendAwakingUI.itemUI.gameObject.SetActive(true);
+		ui.addOptionUI.itemUI.gameObject.SetActive(true);
+		ui.resetUI.resetUI.itemUI.gameObject.SetActive(true);
+		ui.resetUI.resultUI.itemUI.gameObject.SetActive(true);
+		ui.synthesisToTalMgrUI.enrollmentMgrUI.gameObject.SetActive(true);
+		ui.synthesisToTalMgrUI.synthesisMgrUI.gameObject.SetActive(true);
+		foreach (Component panel in new Component[] { ui.itemInfoUI, ui.itemInfoUI2, ui.upgradeUI, ui.awakingUpgradeUI, ui.sellUI,
+			ui.resetUI, ui.awakingUI, ui.legendAwakingUI, ui.addOptionUI, ui.synthesisToTalMgrUI, ui.invenMoreInfoMgrUI })
+			Opener(panel.gameObject, "Close", panel.gameObject);
+	}
+
+	/// <summary>Gives a script's array field its saved size: an object for each element, holding the
+	/// element's type (closed when it is one of the game's scripts, as a placeholder starts).</summary>
+	static void Elements(Component c, string field, int count)
+	{
+		FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		Type t = f.FieldType.GetElementType();
+		if (((Array)f.GetValue(c)).Length == count) return;
+		Array arr = Array.CreateInstance(t, count);
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = new GameObject(field + i);
+			go.transform.SetParent(c.transform, false);
+			if (t == typeof(GameObject) || !(t.Namespace ?? "").StartsWith("UnityEngine")) go.SetActive(false);
+			arr.SetValue(t == typeof(GameObject) ? (object)go : go.AddComponent(t), i);
+		}
+		f.SetValue(c, arr);
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -865,7 +865,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         // with level 0.
         invens[parts][i].lv = 0;
         PlayerPrefs.SetInt("INVEN_LV" + parts + info.id, invens[parts][i].lv);
-		invens[parts][i].value = invens[parts][info.id].value;
+		invens[parts][i].value = info.value;
 		PlayerPrefs.SetFloat("INVEN_VALUE" + parts + i, invens[parts][info.id].value);
 		invens[parts][i].failed = 0;
 		PlayerPrefs.SetInt("INVEN_FAILED" + parts + info.id, invens[parts][i].failed);

@@ -81,19 +81,19 @@ public class ItemInfoBtnUI : MonoBehaviour {
         }
 
         ItemAwakeningType awaking = (ItemAwakeningType)info.awakening;
-        // Fully awakened items lose upgrade. Add option needs level 10 or any awakening.
-        upgradaebtn.gameObject.SetActive( awaking < ItemAwakeningType.AWAKENING );
+        // Legend items lose upgrade. Add option needs level 10 or any awakening.
+        upgradaebtn.gameObject.SetActive( awaking < ItemAwakeningType.LEGEND );
 
         if (info.lv >= 10 || info.awakening > 0) {
             addoptionbtn.gameObject.SetActive(true);
         }
         awakeningBtn.gameObject.SetActive(false);
-        // Awakening is offered only at rating 0 or below, level 10 or more, and below AWAKENING.
-        if (info.rating <= 0 && awaking < ItemAwakeningType.AWAKENING) {
+        // Awakening is offered only at rating 0 or below, level 10 or more, and below LEGEND.
+        if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
             awakeningBtn.gameObject.SetActive(info.lv >= 10);
         }
         if (resetbtn != null) {
-            resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.AWAKENING);
+            resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
             // Necks and rings never show reset, overriding the awakening check above.
             if (info.parts == ItemParts.NECK || info.parts == ItemParts.RING) {
                 resetbtn.gameObject.SetActive(false);
@@ -124,19 +124,19 @@ public class ItemInfoBtnUI : MonoBehaviour {
         }
 
         ItemAwakeningType awaking = (ItemAwakeningType)info.awakening;
-        upgradaebtn.gameObject.SetActive(awaking < ItemAwakeningType.AWAKENING);
+        upgradaebtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
 
         if (info.lv >= 10 || info.awakening > 0) {
             addoptionbtn.gameObject.SetActive(true);
         }
 
         awakeningBtn.gameObject.SetActive(false);
-        if (info.rating <= 0 && awaking < ItemAwakeningType.AWAKENING) {
+        if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
             awakeningBtn.gameObject.SetActive(info.lv >= 10);
         }
 
         if (resetbtn != null) {
-            resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.AWAKENING);
+            resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
 
             if (info.parts == ItemParts.NECK || info.parts == ItemParts.RING) {
                 resetbtn.gameObject.SetActive(false);

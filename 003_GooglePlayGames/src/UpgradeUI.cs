@@ -81,8 +81,8 @@ public class UpgradeUI : MonoBehaviour
     {
         bool m = lv >= 10;
         btn.enabled = !m;
-        // From level 9 the scroll button appears as a second way to attempt the final upgrade.
-        scrollbtn.gameObject.SetActive(lv >= 9);
+        // At level 9 the scroll button appears as a second way to attempt the final upgrade.
+        scrollbtn.gameObject.SetActive(lv >= 9 && !m);
 
         adbtn.gameObject.SetActive(!m);
 

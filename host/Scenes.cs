@@ -97,9 +97,12 @@ public static class Scenes
 		ui.resetUI.resultUI.itemUI.gameObject.SetActive(true);
 		ui.synthesisToTalMgrUI.enrollmentMgrUI.gameObject.SetActive(true);
 		ui.synthesisToTalMgrUI.synthesisMgrUI.gameObject.SetActive(true);
-		foreach (Component panel in new Component[] { ui.itemInfoUI, ui.itemInfoUI2, ui.upgradeUI, ui.awakingUpgradeUI, ui.sellUI,
-			ui.resetUI, ui.awakingUI, ui.legendAwakingUI, ui.addOptionUI, ui.synthesisToTalMgrUI, ui.invenMoreInfoMgrUI })
+		foreach (Component panel in new Component[] { ui.itemInfoUI, ui.itemInfoUI2, ui.upgradeUI, ui.sellUI, ui.awakingUI,
+			ui.legendAwakingUI, ui.synthesisToTalMgrUI, ui.invenMoreInfoMgrUI })
 			Opener(panel.gameObject, "Close", panel.gameObject);
+		// The close buttons the panels hold close them too.
+		ui.awakingUpgradeUI.close.gameObject.AddComponent<ButtonOnOffSingle>().target = ui.awakingUpgradeUI.gameObject;
+		ui.resetUI.close.gameObject.AddComponent<ButtonOnOffSingle>().target = ui.resetUI.gameObject;
 	}
 
 	/// <summary>Gives a script's array field its saved size: an object for each element, holding the

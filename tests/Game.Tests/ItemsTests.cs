@@ -243,6 +243,12 @@ public class ItemsTests
 		Assert.Equal(gold, GameOption.Instance.gold);
 		ItemInfo item = Assert.Single(Bag());
 		Assert.Equal(new object[] { 1, 1, 90f }, new object[] { item.awakening, item.lv, item.value });
+
+		// Closing packs the bag where the material was.
+		Click("AwakingUpgradeUI.close");
+		Assert.False(UImgr.Instance.awakingUpgradeUI.gameObject.activeSelf);
+		Assert.Equal(1, InvenMgr.Instance.invens[WEAPON][0].awakening);
+		Assert.Equal(-1, PlayerPrefs.GetInt("INVEN_INDEX" + WEAPON + 1));
 	}
 
 	[Fact]

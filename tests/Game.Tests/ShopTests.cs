@@ -22,6 +22,18 @@ public class ShopTests
 		typeof(InAppPurchaser).GetField("storeController", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 	}
 
+	/// <summary>A new player in the lobby, with the first day's attendance reward spent: the shop's
+	/// prices are checked from nothing.</summary>
+	static void Lobby()
+	{
+		Play.Lobby();
+		GO.AddGold(-GO.gold);
+		GO.AddDia(-GO.dia);
+		GO.AddTiket(-GO.tiket);
+		GO.AddReinforcement(-GO.reinforcement);
+		GO.AddDragonPoint(-GO.dragonPoint);
+	}
+
 	static int Owned(ItemParts parts)
 	{
 		return InvenMgr.Instance.invens[(int)parts].Count(i => i.index != -1);
@@ -35,7 +47,7 @@ public class ShopTests
 	[Fact]
 	public void EquipmentDrawForGoldThenDiamondsThenRefusedWhenShort()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddGold(5000);
 		GO.AddDia(50);
 		Host.Run("click Canvas/GetChaBtn");
@@ -63,7 +75,7 @@ public class ShopTests
 	[Fact]
 	public void RelicDrawAsksThenTakesDiamonds()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddDia(300);
 		int before = InvenMgr.Instance.relicsInven.Count(i => i.index != -1);
 		Host.Run("click Canvas/GetChaBtn");
@@ -80,7 +92,7 @@ public class ShopTests
 	[Fact]
 	public void DragonShopSellsItemsAndScrollsForPoints()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddDragonPoint(400);
 		BigInteger scrolls = InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b);
 		Host.Run("click Canvas/ShopDragonBtn");
@@ -99,7 +111,7 @@ public class ShopTests
 	[Fact]
 	public void DragonItemsNeverOverfillAPart()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddDragonPoint(300);
 		// Only one free slot in each part: five items must land one in each.
 		foreach (ItemInfo[] part in InvenMgr.Instance.invens)
@@ -114,7 +126,7 @@ public class ShopTests
 	[Fact]
 	public void DailyExchangeUntilTheCountRunsOut()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.DailyReset();
 		GO.AddGold(100000);
 		Host.Run("click Canvas/ShopBtn");
@@ -137,7 +149,7 @@ public class ShopTests
 	[Fact]
 	public void CooldownExchangeOnceThenLocked()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddDia(20);
 		Host.Run("click Canvas/ShopBtn");
 
@@ -151,7 +163,7 @@ public class ShopTests
 	[Fact]
 	public void CooldownExchangeShortOfStonesGivesNothing()
 	{
-		Play.Lobby();
+		Lobby();
 		Host.Run("click Canvas/ShopBtn");
 
 		// The second exchange costs reinforcement stones, which the player has none of.
@@ -165,7 +177,7 @@ public class ShopTests
 	public void BuyingDiamondsGrantsNothingUnpaid()
 	{
 		NewStore();
-		Play.Lobby();
+		Lobby();
 		Host.Run("click Canvas/ShopBtn");
 
 		Host.Run("click ShopGoldUI.btn");
@@ -183,7 +195,7 @@ public class ShopTests
 	public void PackagesGrantNothingUnpaid()
 	{
 		NewStore();
-		Play.Lobby();
+		Lobby();
 		Host.Run("click Canvas/ShopBtn");
 
 		Host.Run("click PackageAdUI.btn");
@@ -202,7 +214,7 @@ public class ShopTests
 	[Fact]
 	public void AdBuffDoublesTheStageMaterial()
 	{
-		Play.Lobby();
+		Lobby();
 		StageRewardUI reward = Scenes.Root("Reward", "StageRewardUI").GetComponent<StageRewardUI>();
 		StageRewardPercentScript row = new StageRewardPercentScript { reward = RewardType.MATERIAL, min = 5, max = 5 };
 		reward.Set(row, 0, 1, false);
@@ -219,7 +231,7 @@ public class ShopTests
 	[Fact]
 	public void FreeCurrencyAfterAnAdThenRefusedDuringTheCooldown()
 	{
-		Play.Lobby();
+		Lobby();
 		Host.Run("click Canvas/ShopBtn");
 
 		Host.Run("click AdFreeGoldTimerUI.btn");
@@ -239,7 +251,7 @@ public class ShopTests
 	[Fact]
 	public void FreeItemAfterAnAdThenRefusedDuringTheCooldown()
 	{
-		Play.Lobby();
+		Lobby();
 		int before = OwnedAll();
 		Host.Run("click Canvas/ShopBtn");
 
@@ -255,7 +267,7 @@ public class ShopTests
 	[Fact]
 	public void PvPEntriesRechargedAfterAnAd()
 	{
-		Play.Lobby();
+		Lobby();
 		GO.AddBattleEnter(-GO.battleEnter);
 		Host.Run("click Canvas/RankingBtn");
 

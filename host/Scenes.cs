@@ -41,6 +41,7 @@ public static class Scenes
 		Engine.RegisterScene("kit-pets", KitPets);
 		// The lobby, and the scenes each mode plays in.
 		Engine.RegisterScene("main", MainScene);
+		Engine.RegisterScene("ingame", () => FightScene());
 	}
 
 	/// <summary>The lobby: MainUI and UImgr with the panels their fields hold, and the menu buttons
@@ -48,6 +49,93 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		StageMenu(canvas);
+	}
+
+	/// <summary>The lobby's stage menu (issue 5): the level bar and the currencies, the "Stage" button
+	/// opening the area list (StageMgrUI: a button for each area 0-9 and the forest gate), the stage
+	/// list of an area, UImgr's enter panels (StageEnterUI with its difficulty stepper, the ticket
+	/// panel beside it with its count field), the clear panel's reward tiles and the level-up rewards.</summary>
+	static void StageMenu(GameObject canvas)
+	{
+		if (canvas.GetComponentsInChildren<LvMgrUI>(true).Length == 0) Root("LvMgrUI", "LvMgrUI").transform.SetParent(canvas.transform, false);
+		if (canvas.GetComponentsInChildren<GoldUI>(true).Length == 0)
+		{
+			GoldUI gold = Root("GoldUI", "GoldUI").GetComponent<GoldUI>();
+			gold.transform.SetParent(canvas.transform, false);
+			gold.gold = Children<Text>(gold, "gold", 1);
+			gold.dia = Children<Text>(gold, "dia", 1);
+		}
+
+		GameObject areas = Panel(canvas, "StageMgrUI", "StageMgrUI");
+		Opener(canvas, "Stage", areas);
+		List<StageSelectScript> names = ScriptMgr.Instance.StageSelectScript;
+		for (int i = 0; i < 10; i++)
+		{
+			GameObject area = Root("Area" + i, "Button", "StageSelectUI");
+			area.transform.SetParent(areas.transform, false);
+			area.GetComponent<StageSelectUI>().index = i;
+			if (i < names.Count) Children<Text>(area.GetComponent<StageSelectUI>(), "name", 1)[0].text = names[i].name;
+		}
+		GameObject forest = Root("Forest", "Button", "ForestStageLockUI");
+		forest.transform.SetParent(areas.transform, false);
+		forest.GetComponent<ForestStageLockUI>().target = Panel(areas, "StageForestMgrUI", "StageForestMgrUI");
+
+		UImgr ui = canvas.GetComponent<UImgr>();
+		ui.StageEnterUI.lvUI.gameObject.SetActive(true);
+		TiketUseUI tiket = ui.StageEnterUI.tiketUI;
+		tiket.transform.SetParent(canvas.transform, false);
+		InputField count = Children<InputField>(tiket, "count", 1)[0];
+		count.onValueChanged.AddListener(v => tiket.countStr.text = v);
+		ClearPanel(ui);
+		ui.stageClearUI.close.onClick.AddListener(() => ui.stageClearUI.gameObject.SetActive(false));
+		ui.lvUpUI.rewards = Children<Text>(ui.lvUpUI, "reward", 3);
+	}
+
+	/// <summary>The clear panel: its eight reward tiles, shown one by one, and the auto-repeat marks, off.</summary>
+	static void ClearPanel(UImgr ui)
+	{
+		for (int i = 0; i < 8; i++)
+			Root("Reward" + i, "StageRewardUI").transform.SetParent(ui.stageClearUI.parent, false);
+		ui.stageClearUI.repeatimage.enabled = false;
+		ui.stageClearUI.repeatNextimage.enabled = false;
+	}
+
+	/// <summary>n new children of the owner holding a T each, named name0, name1...</summary>
+	static T[] Children<T>(Component owner, string name, int n) where T : Component
+	{
+		T[] parts = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject go = new GameObject(name + i);
+			go.transform.SetParent(owner.transform, false);
+			parts[i] = go.AddComponent<T>();
+		}
+		return parts;
+	}
+
+	/// <summary>A fight scene (the normal and forest stages): GameMgr, which makes the mode GameOption.mode
+	/// names, StageMgr, the main camera that shakes on a critical hit, and the canvas with both sides'
+	/// bars, UImgr's panels and the pause button. A mode's own scene can start from it and add its panels.</summary>
+	public static GameObject FightScene()
+	{
+		Root("GameMgr", "GameMgr");
+		Root("StageMgr", "StageMgr");
+		Camera.main.gameObject.AddComponent<ShakePosition>();
+		GameObject canvas = Root("Canvas", "IngameUI", "UImgr");
+		IngameUI bars = canvas.GetComponent<IngameUI>();
+		foreach (IngamePlayerUI side in new[] { bars.player, bars.npc })
+		{
+			side.gameObject.SetActive(true);
+			side.hp.gameObject.SetActive(true);
+		}
+		Root("LvMgrUI", "LvMgrUI").transform.SetParent(canvas.transform, false);
+		UImgr ui = canvas.GetComponent<UImgr>();
+		ui.fade.gameObject.SetActive(true);
+		ui.fade.speed = 2;
+		ClearPanel(ui);
+		Opener(canvas, "Pause", Panel(canvas, "PauseUI", "PauseUI"));
+		return canvas;
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

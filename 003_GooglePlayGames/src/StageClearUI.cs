@@ -108,7 +108,7 @@ public class StageClearUI : MonoBehaviour {
 		SingletonMonoBehaviour<AudioMgr>.Instance.OnButtonClicked();
 		repeatNextimage.enabled = !repeatNextimage.enabled;
 		repeatimage.enabled = false;
-		SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = StageRepeatType.NEXT;
+		SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = repeatNextimage.enabled ? StageRepeatType.NEXT : StageRepeatType.NONE;
 
 	}
 
@@ -118,7 +118,7 @@ public class StageClearUI : MonoBehaviour {
 		SingletonMonoBehaviour<AudioMgr>.Instance.OnButtonClicked();
 		repeatimage.enabled = !repeatimage.enabled;
 		repeatNextimage.enabled = false;
-		SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = StageRepeatType.CURR;
+		SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = repeatimage.enabled ? StageRepeatType.CURR : StageRepeatType.NONE;
 
 	}
 
@@ -128,7 +128,7 @@ public class StageClearUI : MonoBehaviour {
 		{
 			SingletonMonoBehaviour<GameOption>.Instance.stage++;
 			var stagelist = Singleton<ScriptMgr>.Instance.GetStageScript(select);
-			var stagelv = stagelist[stage].list.Count;
+			var stagelv = stagelist[SingletonMonoBehaviour<GameOption>.Instance.stage].list.Count;
 			SingletonMonoBehaviour<GameOption>.Instance.stagelv = stagelv;
 		}
 		SingletonMonoBehaviour<AudioMgr>.Instance.OnButtonClicked();
@@ -149,7 +149,7 @@ public class StageClearUI : MonoBehaviour {
 		istiket = _istiket;
 		addObj.SetActive(istiket);
 
-		var isForestStage = select < 10;
+		var isForestStage = SingletonMonoBehaviour<GameOption>.Instance.selectStage >= 10;
 
 		if(!istiket && !isForestStage)
 		{

@@ -58,6 +58,7 @@ public static class Scenes
 	/// panel beside it with its count field), the clear panel's reward tiles and the level-up rewards.</summary>
 	static void StageMenu(GameObject canvas)
 	{
+		// The lobby's top bar may already hold these.
 		if (canvas.GetComponentsInChildren<LvMgrUI>(true).Length == 0) Root("LvMgrUI", "LvMgrUI").transform.SetParent(canvas.transform, false);
 		if (canvas.GetComponentsInChildren<GoldUI>(true).Length == 0)
 		{
@@ -134,6 +135,9 @@ public static class Scenes
 		ui.fade.gameObject.SetActive(true);
 		ui.fade.speed = 2;
 		ClearPanel(ui);
+		// A stage's defeat panel has no opponent to look up.
+		UnityEngine.Object.Destroy(ui.defeatUI.npcinfo.gameObject);
+		ui.defeatUI.npcinfo = null;
 		Opener(canvas, "Pause", Panel(canvas, "PauseUI", "PauseUI"));
 		return canvas;
 	}

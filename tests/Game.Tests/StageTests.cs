@@ -49,6 +49,13 @@ public class StageTests
 		Until(() => Open<StageClearUI>() && UnityEngine.Object.FindObjectOfType<StageClearUI>().exit.gameObject.activeSelf);
 	}
 
+	/// <summary>A weapon that wins any fight, for the tests of what comes after one.</summary>
+	static void Strong()
+	{
+		PlayerPrefs.SetFloat("EQUIP_VALUE0", 100000);
+		InvenMgr.Instance.Init(false);
+	}
+
 	static void ToLobby()
 	{
 		Click("StageClearUI.exit");
@@ -112,6 +119,21 @@ public class StageTests
 			|| GameOption.Instance.tiket > 0 || PlayerPrefs.HasKey("MAT0"));
 		PickStage(0, 1);
 		Assert.Contains("Canvas/StageEnterUI/stageStr: STAGE 2", Host.Show());
+	}
+
+	[Fact]
+	public void TheLastStageOpensTheNextArea()
+	{
+		Play.Lobby();
+		PlayerPrefs.SetString("STAGE_CLEARSELECT0STAGE3", "CLEAR");
+		Strong();
+		Fight(0, 4);
+		Cleared();
+		Assert.False(UnityEngine.Object.FindObjectOfType<StageClearUI>().next.gameObject.activeSelf);
+		ToLobby();
+		Click("Canvas/Stage");
+		Click("Canvas/StageMgrUI/Area1");
+		Assert.Contains("Canvas/StageMgrUI/nameStr: 바람의 언덕", Host.Show());
 	}
 
 	[Fact]
@@ -226,10 +248,16 @@ public class StageTests
 		Assert.True(Open<StageForestMgrUI>());
 		Click("StageUI#0.btn");
 		Assert.Contains("Canvas/StageForestEnterUI/percentStr: 유물 조각 드랍확률 : 10%", Host.Show());
+		Strong();
 		Click("StageForestEnterUI.enterbtn");
 		Until(() => Engine.activeScene == "ingame");
 		Assert.Equal(10, GameOption.Instance.selectStage);
 		Assert.Equal(2, GameOption.Instance.stagelv);
+		Assert.Contains("StageMgr/titleStr: ROUND 1/2", Host.Show());
+		Cleared();
+		Assert.Contains("Canvas/stageClearUI/selectStr: 고대의 숲", Host.Show());
+		Assert.True(GameOption.Instance.gold >= 100);
+		Assert.Equal("CLEAR", PlayerPrefs.GetString("STAGE_CLEARSELECT10STAGE0"));
 	}
 
 	[Fact]

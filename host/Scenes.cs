@@ -41,6 +41,13 @@ public static class Scenes
 		Engine.RegisterScene("kit-pets", KitPets);
 		// The lobby, and the scenes each mode plays in.
 		Engine.RegisterScene("main", MainScene);
+		// Tower, PvP and the winning streak (issue 6): the tower entrance (reached from the lobby's
+		// tower button), the floor list, and the three fight scenes.
+		Engine.RegisterScene("towerenter", TowerEnterScene);
+		Engine.RegisterScene("towerselect", TowerSelectScene);
+		Engine.RegisterScene("tower", () => FightScene());
+		Engine.RegisterScene("pvp", () => FightScene("PvPGameUI"));
+		Engine.RegisterScene("winning", () => FightScene("PvPGameUI"));
 	}
 
 	/// <summary>The lobby: MainUI and UImgr with the panels their fields hold, and the menu buttons
@@ -48,14 +55,99 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+		TowerPvPWinningLobby(canvas);
+	}
+
+	/// <summary>The lobby's tower button (it loads the tower entrance, as the saved scene wires it to
+	/// Main.LoadingScene), the dragon shop's tower reset, the PvP panel (rank, quick entry), the
+	/// opponent choice, the top-30 list and the winning streak, each with its menu button.</summary>
+	static void TowerPvPWinningLobby(GameObject canvas)
+	{
+		GameObject tower = Root("TowerBtn", "Button");
+		tower.transform.SetParent(canvas.transform, false);
+		tower.GetComponent<Button>().onClick.AddListener(() => Main.Instance.LoadingScene("towerenter"));
+		GameObject reset = Panel(canvas, "DragonShop", "ShopDragonTowerReset");
+		reset.GetComponent<ShopDragonTowerReset>().gold = 300;
+		Opener(canvas, "DragonShopMenu", reset);
+		Opener(canvas, "RankingMenu", Panel(canvas, "Ranking", "RankingMgrUI"));
+		GameObject select = Panel(canvas, "RankingSelect", "RankingSelectMgrUI");
+		select.GetComponent<RankingSelectMgrUI>().selects = Slots<RankingSelectUI>(select, "Select", 3);
+		Opener(canvas, "RankingSelectMenu", select);
+		GameObject list = Panel(canvas, "RankingList", "RankingListMgrUI");
+		Open(list, "RankingListMgrUI.myRank");
+		Opener(canvas, "RankingListMenu", list);
+		GameObject winning = Panel(canvas, "Winning", "WinningUI");
+		winning.GetComponent<WinningUI>().uis = Slots<WinningFindCharUI>(winning, "Find", 5, "Button");
+		Opener(canvas, "WinningMenu", winning);
+	}
+
+	/// <summary>count closed cards under the panel, each holding T (after the other scripts named),
+	/// for a panel's array field.</summary>
+	static T[] Slots<T>(GameObject panel, string name, int count, params string[] with) where T : Component
+	{
+		T[] slots = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = Root(name + i, with);
+			go.transform.SetParent(panel.transform, false);
+			go.SetActive(false);
+			slots[i] = go.AddComponent<T>();
+		}
+		return slots;
+	}
+
+	/// <summary>The tower entrance: the door opens (fade) and the floor list loads (fade2).</summary>
+	static void TowerEnterScene()
+	{
+		GameObject canvas = Root("Canvas");
+		canvas.SetActive(false);
+		TowerEnterUI enter = canvas.AddComponent<TowerEnterUI>();
+		enter.fade.speed = 2;
+		enter.fade2.speed = 2;
+		enter.fade.gameObject.SetActive(true);
+		enter.fade2.gameObject.SetActive(true);
+		canvas.SetActive(true);
+	}
+
+	/// <summary>The floor list: TowerMainUI opens the floor panel and the list, which share the panel;
+	/// a button back to the lobby.</summary>
+	static void TowerSelectScene()
+	{
+		GameObject canvas = Root("Canvas", "TowerMainUI", "UImgr");
+		TowerMainUI main = canvas.GetComponent<TowerMainUI>();
+		main.mgrUI.infoUI = main.infoUI;
+		main.infoUI.ratings = Slots<Image>(main.infoUI.gameObject, "Rating", 6);
+		GameObject back = Root("Back", "Button", "ReturnMainSceneUI");
+		back.transform.SetParent(canvas.transform, false);
+	}
+
+	/// <summary>A fight scene: GameMgr and StageMgr, the fight's UI (both hp panels open) with UImgr
+	/// and its fade, the named extra panels, and the main camera that shakes on critical hits.</summary>
+	static void FightScene(params string[] panels)
+	{
+		Root("GameMgr", "GameMgr");
+		Root("StageMgr", "StageMgr");
+		GameObject canvas = Root("Canvas", new[] { "IngameUI", "UImgr" }.Concat(panels).ToArray());
+		IngameUI ui = canvas.GetComponent<IngameUI>();
+		foreach (IngamePlayerUI side in new[] { ui.player, ui.npc })
+		{
+			side.gameObject.SetActive(true);
+			side.hp.gameObject.SetActive(true);
+		}
+		SceneFadeInOut fade = canvas.GetComponent<UImgr>().fade;
+		fade.speed = 2;
+		fade.gameObject.SetActive(true);
+		Root("Main Camera", "Camera", "ShakePosition");
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>
 	public static GameObject Panel(GameObject canvas, string name, params string[] scripts)
 	{
-		GameObject go = Root(name, scripts);
+		// Closed before its scripts are added: they wake when the panel first opens.
+		GameObject go = Root(name);
 		go.SetActive(false);
 		go.transform.SetParent(canvas.transform, false);
+		AddScripts(go, scripts);
 		return go;
 	}
 
@@ -152,13 +244,18 @@ public static class Scenes
 	public static GameObject Root(string name, params string[] scripts)
 	{
 		GameObject go = new GameObject(name);
+		AddScripts(go, scripts);
+		return go;
+	}
+
+	static void AddScripts(GameObject go, string[] scripts)
+	{
 		foreach (string s in scripts)
 		{
 			Type t = types.FirstOrDefault(x => x.Name == s);
 			if (t == null) Debug.Log("[host] " + s + " is not in the build yet");
 			else go.AddComponent(t);
 		}
-		return go;
 	}
 
 	/// <summary>Marks as active the object in a script's field, as the saved scene holds it open.</summary>

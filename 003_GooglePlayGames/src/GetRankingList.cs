@@ -24,7 +24,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
 
     public void GetRanking(Action<List<RankingListInfo>> _func = null)
     {
-        StopAllCoroutines();
+        StopCoroutine("StartRankingDB");
         StartCoroutine("StartRankingDB", _func);
     }
 
@@ -112,12 +112,14 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
 
     public void GetDragonRanking(Action<List<RankingListInfo>> _func = null)
     {
-        StopAllCoroutines();
+        StopCoroutine("StartDragonRankingDB");
         StartCoroutine("StartDragonRankingDB", _func);
     }
 
     IEnumerator StartDragonRankingDB(Action<List<RankingListInfo>> func = null)
     {
+        // Its own list: GetReadyList and myInfo stay the PvP ranking's.
+        List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(dragonUrl);
         yield return www;
         string id = string.Empty;
@@ -149,10 +151,6 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
                 {
                     continue;
                 }
-                if (rInfo.id == id)
-                {
-                    myInfo = rInfo;
-                }
                 list.Add(rInfo);
             }
 
@@ -174,12 +172,14 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
 
     public void GetLvRanking(Action<List<RankingListInfo>> _func = null)
     {
-        StopAllCoroutines();
+        StopCoroutine("StartLvRankingDB");
         StartCoroutine("StartLvRankingDB", _func);
     }
 
     IEnumerator StartLvRankingDB(Action<List<RankingListInfo>> func = null)
     {
+        // Its own list: GetReadyList and myInfo stay the PvP ranking's.
+        List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(lvUrl);
         yield return www;
         string id = string.Empty;
@@ -211,10 +211,6 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
                 {
                     continue;
                 }
-                if (rInfo.id == id)
-                {
-                    myInfo = rInfo;
-                }
                 list.Add(rInfo);
             }
 
@@ -242,12 +238,14 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
 
     public void Get100LvRanking(Action<List<RankingListInfo>> _func = null)
     {
-        StopAllCoroutines();
+        StopCoroutine("Start100LvRankingDB");
         StartCoroutine("Start100LvRankingDB", _func);
     }
 
     IEnumerator Start100LvRankingDB(Action<List<RankingListInfo>> func = null)
     {
+        // Its own list: GetReadyList and myInfo stay the PvP ranking's.
+        List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(url);
         yield return www;
         string id = string.Empty;
@@ -305,10 +303,6 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
                 rInfo.relics = info[9];
 
 
-                if (rInfo.id == id)
-                {
-                    myInfo = rInfo;
-                }
                 list.Add(rInfo);
             }
 

@@ -52,6 +52,7 @@ public class RankingListMgrUI : MonoBehaviour
         id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 
         RankingListInfo my = list.Find(l => l.id == id);
+        if (my == null) return;
         string myScore = string.Format("{0}{1}", my.score, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("점"));
         myRank.Init(my.nick, myScore, my.ranking);
     }

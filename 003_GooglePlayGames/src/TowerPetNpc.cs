@@ -11,22 +11,8 @@ public class TowerPetNpc : TowerNpc
 {
     public override void Initialize()
     {
+        // TowerNpc.Initialize already takes the failed tries' weakening off, once.
         base.Initialize();
-
-        int failed = SingletonMonoBehaviour<GameOption>.Instance.towerFailed;
-
-        if (failed <= 0)
-        {
-            return;
-        }
-
-        info.hp -= Convert.ToInt32((float)info.hp * failed * 0.01f);
-        info.maxHp = info.hp;
-
-        info.att -= Convert.ToInt32((float)info.att * failed * 0.01f);
-        info.def -= Convert.ToInt32((float)info.def * failed * 0.01f);
-
-        SetHp(info.hp);
     }
 
     public override void ScriptInit()

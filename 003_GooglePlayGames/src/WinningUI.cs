@@ -100,11 +100,10 @@ public class WinningUI : SingletonMonoBehaviour<WinningUI>
 		Array.ForEach (uis, (u) => u.gameObject.SetActive (false));
 		List<RankingListInfo> infolist = new List<RankingListInfo> ();
 
-		// The loop draws indices below maxfind (50) until five distinct ids are collected. It
-		// needs at least 50 entries after filtering, or list[i] can go out of range. It also needs
-		// at least five distinct ids, or it never ends.
+		// The loop draws indices below maxfind (50), within the list, until five distinct ids are
+		// collected. It needs at least five distinct ids, or it never ends.
 		while (true) {
-			int i = Util.Rand (0, maxfind);
+			int i = Util.Rand (0, Math.Min (maxfind, list.Count));
 			RankingListInfo info = list [i];
 			RankingListInfo found = infolist.Find ((f) => f.id == info.id);
 			if (found == null) {

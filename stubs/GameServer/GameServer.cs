@@ -3,7 +3,8 @@
 // computed from what earlier requests stored. What it stores is kept in one JSON file (setting
 // GAME_SERVER_DATA, default gameserver.json in the working folder).
 // An endpoint is a static method of this class named as the .php file (any case), taking the
-// request's form fields and returning the answer; each job adds its own in a partial file.
+// request's form fields and returning the answer (JsonData, or a string for a plain-text answer);
+// each job adds its own in a partial file.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,7 +58,7 @@ public static partial class GameServer
 			string name = Path.GetFileNameWithoutExtension(context.Request.Url.AbsolutePath);
 			MethodInfo endpoint = typeof(GameServer).GetMethod(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.IgnoreCase,
 				null, new[] { typeof(Dictionary<string, string>) }, null);
-			if (endpoint == null || endpoint.ReturnType != typeof(JsonData))
+			if (endpoint == null || (endpoint.ReturnType != typeof(JsonData) && endpoint.ReturnType != typeof(string)))
 			{
 				status = 404;
 				answer = "{\"error\":404}";
@@ -69,7 +70,8 @@ public static partial class GameServer
 				lock (sync)
 				{
 					if (data == null) data = File.Exists(FilePath) ? JsonMapper.ToObject(File.ReadAllText(FilePath, Encoding.UTF8)) : Child(null, null);
-					answer = ((JsonData)endpoint.Invoke(null, new object[] { form })).ToJson();
+					object result = endpoint.Invoke(null, new object[] { form });
+					answer = result as string ?? ((JsonData)result).ToJson();
 					JsonWriter w = new JsonWriter { PrettyPrint = true };
 					data.ToJson(w);
 					File.WriteAllText(FilePath, w.ToString(), new UTF8Encoding(false));

@@ -26,7 +26,9 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (mainCamera == null) mainCamera = new GameObject("Main Camera").AddComponent<Camera>();
+				// The scene's camera (a saved scene holds one, tagged MainCamera), else a new one.
+				if (mainCamera == null || !mainCamera.gameObject.activeInHierarchy)
+					mainCamera = (Camera)Object.FindObjectOfType(typeof(Camera)) ?? new GameObject("Main Camera").AddComponent<Camera>();
 				return mainCamera;
 			}
 		}

@@ -38,6 +38,13 @@ public static class Scenes
 		Engine.RegisterScene("kit-pets", KitPets);
 		// The lobby, and the scenes each mode plays in.
 		Engine.RegisterScene("main", MainScene);
+		// Tower, PvP and the winning streak (issue 6): the tower entrance (reached from the lobby's
+		// tower button), the floor list, and the three fight scenes.
+		Engine.RegisterScene("towerenter", TowerEnterScene);
+		Engine.RegisterScene("towerselect", TowerSelectScene);
+		Engine.RegisterScene("tower", () => Battle());
+		Engine.RegisterScene("pvp", () => Battle("PvPGameUI"));
+		Engine.RegisterScene("winning", () => Battle("PvPGameUI"));
 		Engine.RegisterScene("ingame", () => FightScene());
 		// Boss, dragon raid, event, infinity and legend boss.
 		Engine.RegisterScene("boss", () => ModeScene());
@@ -58,6 +65,7 @@ public static class Scenes
 		ModesLobby(canvas);
 		Items(canvas);
 		StageMenu(canvas);
+		TowerPvPWinningLobby(canvas);
 	}
 
 	/// <summary>The lobby's base: the first-run tutorial and the event entry that MainUI opens, the top
@@ -345,28 +353,14 @@ public static class Scenes
 		Opener(canvas, "EventResetMenu", eventEnter.timerReset.gameObject);
 	}
 
-	/// <summary>A fight scene of the modes GameMgr runs: GameMgr, StageMgr, the fight's UI (both
-	/// sides' panels with their hp bars, UImgr with its panels and a fade), the named extra UI and a
-	/// main camera that can shake. The defeat overlay holds a button back to the lobby; the legend
-	/// boss result shows its two reward slots.</summary>
+	/// <summary>The boss, dragon, event, infinity and legend boss fights: a fight scene whose defeat
+	/// overlay has its exit and whose legend result has its reward tiles.</summary>
 	static void ModeScene(params string[] ui)
 	{
-		Root("GameMgr", "GameMgr");
-		Root("StageMgr", "StageMgr");
-		GameObject canvas = Root("Canvas", new[] { "IngameUI", "UImgr" }.Concat(ui).ToArray());
-		IngameUI ingame = canvas.GetComponent<IngameUI>();
-		foreach (IngamePlayerUI side in new[] { ingame.player, ingame.npc })
-		{
-			side.gameObject.SetActive(true);
-			side.hp.gameObject.SetActive(true);
-		}
-		UImgr uimgr = canvas.GetComponent<UImgr>();
-		uimgr.fade.speed = 2;
-		uimgr.fade.gameObject.SetActive(true);
+		UImgr uimgr = Battle(ui).GetComponent<UImgr>();
 		Child(uimgr.defeat, "Exit", "Button", "ReturnMainSceneUI");
 		for (int i = 0; i < 2; i++)
 			Child(uimgr.legendbossResultUI.parent.gameObject, "Reward" + i, "StageRewardUI");
-		if (Camera.main.GetComponent<ShakePosition>() == null) Camera.main.gameObject.AddComponent<ShakePosition>();
 	}
 
 	/// <summary>An open object under the parent, holding the named scripts.</summary>
@@ -452,9 +446,11 @@ public static class Scenes
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>
 	public static GameObject Panel(GameObject canvas, string name, params string[] scripts)
 	{
-		GameObject go = Root(name, scripts);
+		// Closed before its scripts are added: they wake when the panel first opens.
+		GameObject go = Root(name);
 		go.SetActive(false);
 		go.transform.SetParent(canvas.transform, false);
+		AddScripts(go, scripts);
 		return go;
 	}
 
@@ -551,13 +547,18 @@ public static class Scenes
 	public static GameObject Root(string name, params string[] scripts)
 	{
 		GameObject go = new GameObject(name);
+		AddScripts(go, scripts);
+		return go;
+	}
+
+	static void AddScripts(GameObject go, string[] scripts)
+	{
 		foreach (string s in scripts)
 		{
 			Type t = types.FirstOrDefault(x => x.Name == s);
 			if (t == null) Debug.Log("[host] " + s + " is not in the build yet");
 			else go.AddComponent(t);
 		}
-		return go;
 	}
 
 	/// <summary>Marks as active the object in a script's field, as the saved scene holds it open.</summary>
@@ -639,25 +640,104 @@ public static class Scenes
 	/// bars, UImgr's panels and the pause button. A mode's own scene can start from it and add its panels.</summary>
 	public static GameObject FightScene()
 	{
-		Root("GameMgr", "GameMgr");
-		Root("StageMgr", "StageMgr");
-		Camera.main.gameObject.AddComponent<ShakePosition>();
-		GameObject canvas = Root("Canvas", "IngameUI", "UImgr");
-		IngameUI bars = canvas.GetComponent<IngameUI>();
-		foreach (IngamePlayerUI side in new[] { bars.player, bars.npc })
-		{
-			side.gameObject.SetActive(true);
-			side.hp.gameObject.SetActive(true);
-		}
+		GameObject canvas = Battle();
 		Root("LvMgrUI", "LvMgrUI").transform.SetParent(canvas.transform, false);
 		UImgr ui = canvas.GetComponent<UImgr>();
-		ui.fade.gameObject.SetActive(true);
-		ui.fade.speed = 2;
 		ClearPanel(ui);
 		// A stage's defeat panel has no opponent to look up.
 		UnityEngine.Object.Destroy(ui.defeatUI.npcinfo.gameObject);
 		ui.defeatUI.npcinfo = null;
 		Opener(canvas, "Pause", Panel(canvas, "PauseUI", "PauseUI"));
+		return canvas;
+	}
+
+	/// <summary>The lobby's tower button (it loads the tower entrance, as the saved scene wires it to
+	/// Main.LoadingScene), the dragon shop's tower reset, the PvP panel (rank, quick entry), the
+	/// opponent choice, the top-30 list and the winning streak, each with its menu button.</summary>
+	static void TowerPvPWinningLobby(GameObject canvas)
+	{
+		GameObject tower = Root("TowerBtn", "Button");
+		tower.transform.SetParent(canvas.transform, false);
+		tower.GetComponent<Button>().onClick.AddListener(() => Main.Instance.LoadingScene("towerenter"));
+		GameObject reset = Panel(canvas, "DragonShop", "ShopDragonTowerReset");
+		reset.GetComponent<ShopDragonTowerReset>().gold = 300;
+		Opener(canvas, "DragonShopMenu", reset);
+		Locked(canvas, "PvPMenu", Panel(canvas, "Ranking", "RankingMgrUI"));
+		GameObject select = Panel(canvas, "RankingSelect", "RankingSelectMgrUI");
+		select.GetComponent<RankingSelectMgrUI>().selects = Slots<RankingSelectUI>(select, "Select", 3);
+		Opener(canvas, "RankingSelectMenu", select);
+		GameObject list = Panel(canvas, "RankingList", "RankingListMgrUI");
+		Open(list, "RankingListMgrUI.myRank");
+		Opener(canvas, "RankingListMenu", list);
+		GameObject winning = Panel(canvas, "Winning", "WinningUI");
+		winning.GetComponent<WinningUI>().uis = Slots<WinningFindCharUI>(winning, "Find", 5, "Button");
+		Locked(canvas, "WinningMenu", winning);
+	}
+
+	/// <summary>Gives the lobby's level-locked menu button (LvLock) the panel it opens.</summary>
+	static void Locked(GameObject canvas, string menu, GameObject panel)
+	{
+		canvas.transform.Find(menu).GetComponent<MainLvLockUI>().panel = panel;
+	}
+
+	/// <summary>count closed cards under the panel, each holding T (after the other scripts named),
+	/// for a panel's array field.</summary>
+	static T[] Slots<T>(GameObject panel, string name, int count, params string[] with) where T : Component
+	{
+		T[] slots = new T[count];
+		for (int i = 0; i < count; i++)
+		{
+			GameObject go = Root(name + i, with);
+			go.transform.SetParent(panel.transform, false);
+			go.SetActive(false);
+			slots[i] = go.AddComponent<T>();
+		}
+		return slots;
+	}
+
+	/// <summary>The tower entrance: the door opens (fade) and the floor list loads (fade2).</summary>
+	static void TowerEnterScene()
+	{
+		GameObject canvas = Root("Canvas");
+		canvas.SetActive(false);
+		TowerEnterUI enter = canvas.AddComponent<TowerEnterUI>();
+		enter.fade.speed = 2;
+		enter.fade2.speed = 2;
+		enter.fade.gameObject.SetActive(true);
+		enter.fade2.gameObject.SetActive(true);
+		canvas.SetActive(true);
+	}
+
+	/// <summary>The floor list: TowerMainUI opens the floor panel and the list, which share the panel;
+	/// a button back to the lobby.</summary>
+	static void TowerSelectScene()
+	{
+		GameObject canvas = Root("Canvas", "TowerMainUI", "UImgr");
+		TowerMainUI main = canvas.GetComponent<TowerMainUI>();
+		main.mgrUI.infoUI = main.infoUI;
+		main.infoUI.ratings = Slots<Image>(main.infoUI.gameObject, "Rating", 6);
+		GameObject back = Root("Back", "Button", "ReturnMainSceneUI");
+		back.transform.SetParent(canvas.transform, false);
+	}
+
+	/// <summary>What every fight scene holds: GameMgr and StageMgr, the canvas with IngameUI (both hp
+	/// bar panels open), UImgr (its fade open) and the mode's own panels, and the main camera that
+	/// shakes on a critical.</summary>
+	static GameObject Battle(params string[] panels)
+	{
+		Root("GameMgr", "GameMgr");
+		Root("StageMgr", "StageMgr");
+		GameObject canvas = Root("Canvas", new[] { "IngameUI", "UImgr" }.Concat(panels).ToArray());
+		IngameUI ui = canvas.GetComponent<IngameUI>();
+		foreach (IngamePlayerUI side in new[] { ui.player, ui.npc })
+		{
+			side.gameObject.SetActive(true);
+			side.hp.gameObject.SetActive(true);
+		}
+		SceneFadeInOut fade = canvas.GetComponent<UImgr>().fade;
+		fade.speed = 2;
+		fade.gameObject.SetActive(true);
+		Root("Main Camera", "Camera", "ShakePosition");
 		return canvas;
 	}
 }

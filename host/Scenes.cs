@@ -66,6 +66,7 @@ public static class Scenes
 		Items(canvas);
 		StageMenu(canvas);
 		TowerPvPWinningLobby(canvas);
+		RewardsSocial(canvas);
 	}
 
 	/// <summary>The lobby's base: the first-run tutorial and the event entry that MainUI opens, the top
@@ -135,6 +136,43 @@ public static class Scenes
 		badge.GetComponent<StringObjActive>().str = "BUTTON_EXPLAIN";
 		badge.GetComponent<StringObjActive>().isNull = true;
 		Label(badge, "NEW");
+	}
+
+	/// <summary>Rankings, rewards, quests and social (issue 11): the level ranking, the quests, the
+	/// recommendation and the player lookup, each a panel with its menu button (the two names typed in
+	/// input fields), the lookup's card a part, and the season reward panel's close button.</summary>
+	static void RewardsSocial(GameObject canvas)
+	{
+		GameObject lvRanking = Panel(canvas, "LvRanking", "LvRankingMgrUI");
+		Open(lvRanking, "LvRankingMgrUI.myRank");
+		Opener(canvas, "LvRankingMenu", lvRanking);
+		GameObject quest = Panel(canvas, "Quest", "QuestMgrUI");
+		Opener(canvas, "QuestMenu", quest);
+		Opener(quest, "Close", quest);
+		GameObject recommend = Panel(canvas, "Recommend", "RecommendUI");
+		Typed(recommend.GetComponent<RecommendUI>().nameStr, "Nick");
+		Opener(canvas, "RecommendMenu", recommend);
+		GameObject find = Panel(canvas, "UserFind", "UserFindInvenTotalMgr");
+		UserFindInvenTotalMgr finder = find.GetComponent<UserFindInvenTotalMgr>();
+		Typed(finder.findStr, "Nick");
+		Elements(finder, "itemUIs", Enum.GetValues(typeof(ItemParts)).Length);
+		Array.ForEach(finder.itemUIs, u => u.gameObject.SetActive(true));
+		finder.relicsUI.gameObject.AddComponent<Button>();
+		finder.relicsUI.gameObject.SetActive(true);
+		Open(find, "UserFindInvenTotalMgr.mainPlayer");
+		Open(find, "UserFindInvenTotalMgr.petinfoUI");
+		Opener(canvas, "UserFindMenu", find);
+		RankRewardUI rankReward = canvas.GetComponent<UImgr>().rankRewardUI;
+		Opener(rankReward.gameObject, "Close", rankReward.gameObject);
+	}
+
+	/// <summary>An input field named name in the text's place, whose typing the text shows.</summary>
+	static void Typed(Text text, string name)
+	{
+		GameObject input = new GameObject(name);
+		input.transform.SetParent(text.transform.parent, false);
+		text.transform.SetParent(input.transform, false);
+		input.AddComponent<InputField>().textComponent = text;
 	}
 
 	/// <summary>A menu button that opens its panel from the given level on (MainLvLockUI), listed in the

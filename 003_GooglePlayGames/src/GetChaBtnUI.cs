@@ -53,6 +53,8 @@ public class GetChaBtnUI : MonoBehaviour {
 				lists.Add (info);
 			}
 			SingletonMonoBehaviour<GetChaMgrUI>.Instance.OnClicked (ref lists);
+			// Each item drawn counts for the part's draw quest; necklaces and rings are accessories.
+			Singleton<QuestMgr>.Instance.Add (parts < ItemParts.NECK ? (QuestType)parts : QuestType.ACCESSORIES_GETCHA, count);
 		};
 		SingletonMonoBehaviour<GetChaMgrUI>.Instance.Set (nameStr.text, gold, dia, func);
 	}

@@ -39,7 +39,8 @@ public class MasterRewardUI : MonoBehaviour
             }
             // The item is added to the inventory before the sprite is set, so a missing sprite
             // still leaves the item granted.
-            SingletonMonoBehaviour<InvenMgr>.Instance.GetItem(result.index, parts, rating, result.value, count);
+            for (int i = 0; i < count; i++)
+                SingletonMonoBehaviour<InvenMgr>.Instance.GetItem(result.index, parts, rating, result.value);
             if (parts == ItemParts.ARMOR)
             {
                 image.sprite = Singleton<ScriptMgr>.Instance.GetSpriteArmor(result.image, rating);

@@ -15,8 +15,6 @@ public partial class QuestMgr : Singleton<QuestMgr>
         {
             Quest quest = quests[i];
             param.Add("QUEST_VALUE" + quest.id, quest.value);
-
-            quests.Add(new Quest(quest.id));
         }
 
         return SingletonMonoBehaviour<GameDataSave>.Instance.Save(tableName, param);

@@ -568,10 +568,6 @@ public static class Util {
         return str;
     }
 
-    /// <summary>
-    /// TOWER_ENTER is matched but nothing is granted here. Only the int overload calls
-    /// AddTowerEnter.
-    /// </summary>
     public static void GetReward(BigInteger gold, RewardType type) {
         switch (type) {
             case RewardType.GOLD:
@@ -590,6 +586,7 @@ public static class Util {
                 SingletonMonoBehaviour<GameOption>.Instance.AddDragonPoint(gold);
                 break;
             case RewardType.TOWER_ENTER:
+                SingletonMonoBehaviour<GameOption>.Instance.AddTowerEnter((int)gold);
                 break;
         }
     }

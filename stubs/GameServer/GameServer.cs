@@ -1,7 +1,8 @@
 // Stand-in for the game's own web server (the .php endpoints the scripts call; not that server):
 // an HttpListener on 127.0.0.1 that answers each endpoint in the JSON shape its caller reads,
 // computed from what earlier requests stored. What it stores is kept in one JSON file (setting
-// GAME_SERVER_DATA, default gameserver.json in the working folder).
+// GAME_SERVER_DATA, default gameserver.json in the working folder), read again when it was changed
+// from outside (an operator's edit: rewards sent to a player, the day of a stored date).
 // An endpoint is a static method of this class named as the .php file (any case), taking the
 // request's form fields and returning the answer (JSON, or a string for the endpoints that answer
 // in plain text); each job adds its own in a partial file.
@@ -20,6 +21,8 @@ public static partial class GameServer
 {
 	static readonly object sync = new object();
 	static JsonData data;
+	// The file's text as this server last wrote it.
+	static string written;
 
 	public static string FilePath
 	{
@@ -69,12 +72,15 @@ public static partial class GameServer
 				using (StreamReader r = new StreamReader(context.Request.InputStream, Encoding.UTF8)) form = Form(r.ReadToEnd());
 				lock (sync)
 				{
-					if (data == null) data = File.Exists(FilePath) ? JsonMapper.ToObject(File.ReadAllText(FilePath, Encoding.UTF8)) : Child(null, null);
+					// Read again when someone else changed the file (an operator's edit) or it is another file.
+					string text = File.Exists(FilePath) ? File.ReadAllText(FilePath, Encoding.UTF8) : null;
+					if (data == null || text != written) data = text != null ? JsonMapper.ToObject(text) : Child(null, null);
 					object result = endpoint.Invoke(null, new object[] { form });
 					answer = result is string ? (string)result : ((JsonData)result).ToJson();
 					JsonWriter w = new JsonWriter { PrettyPrint = true };
 					data.ToJson(w);
-					File.WriteAllText(FilePath, w.ToString(), new UTF8Encoding(false));
+					written = w.ToString();
+					File.WriteAllText(FilePath, written, new UTF8Encoding(false));
 				}
 			}
 		}

@@ -19,7 +19,7 @@ public static class Scenes
 			Open(canvas, "IntroUI.updateCheckUI");
 		});
 		// Between scenes: LoadingMgr shows Main's loading steps, then goes to the scene GameOption.SetLoad named.
-		Engine.RegisterScene("loading", () => Root("Canvas", "LoadingMgr"));
+		Engine.RegisterScene("loading", () => { Root("Canvas", "LoadingMgr"); ChatPrefab(); });
 		// The server SDK's sample scenes: custom sign-up, then its nickname scene; the data test, with a
 		// button for each of its public methods.
 		Engine.RegisterScene("signup", () => {
@@ -48,6 +48,21 @@ public static class Scenes
 	static void MainScene()
 	{
 		GameObject canvas = Root("Canvas", "MainUI", "UImgr");
+	}
+
+	/// <summary>The prefab "Chat/chatMgrPrefab" that Main.Init (in the loading scene) makes, as the saved
+	/// prefab holds it: the chat manager and the channel list on an object kept across scenes, and the
+	/// chat window (tabs, lines, message box, who is online) under it. It is filled while a scene is
+	/// set up, so nothing in the prefab itself wakes; only its copy does.</summary>
+	static void ChatPrefab()
+	{
+		GameObject prefab = Resources.Load<GameObject>("Chat/chatMgrPrefab");
+		if (prefab.GetComponentsInChildren<MyChatMgrUI>(true).Length > 0) return;
+		prefab.AddComponent<DontDestroyOnLoadScript>();
+		prefab.AddComponent<MyChannelListScript>();
+		GameObject window = Root("ChatWindow", "ChatScript", "MyChatScroll", "MyChatScript", "MyChatParticipantsScroll", "ParticipantsModal");
+		window.transform.SetParent(prefab.transform, false);
+		prefab.AddComponent<MyChatMgrUI>();
 	}
 
 	/// <summary>A closed panel under the canvas, holding the named scripts.</summary>

@@ -28,11 +28,13 @@ public class MyChannelListScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The list reply is {"rows":[{"uuid","serverHostName","serverPort","alias","joinedUserCount",
-    /// "maxUserCount"}, ...]}. Nothing is joined when the request fails or the list is empty.
+    /// Switches the SDK's word filter on (MyChatScript.Init), then asks for the list. The list reply
+    /// is {"rows":[{"uuid","serverHostName","serverPort","alias","joinedUserCount","maxUserCount"},
+    /// ...]}. Nothing is joined when the request fails or the list is empty.
     /// </summary>
     public void Init()
     {
+        GetComponentInChildren<MyChatScript>().Init();
         list.Clear();
         BackendReturnObject bro = Backend.Chat.GetChannelList();
         if (!bro.IsSuccess())

@@ -32,7 +32,9 @@ public class MyServerLogin : SingletonMonoBehaviour<MyServerLogin>
 		if (!bro.IsSuccess())
 			return;
 
-		string nick = PlayerPrefs.GetString("NICK");
+		// GameOption holds the nickname even on a first start, when Main.DataInit has just wiped the
+		// saved preferences (and "NICK" with them) before this login.
+		string nick = GameOption.Instance.nick;
 		if (!string.IsNullOrEmpty(nick))
 		{
 			Backend.BMember.CreateNickname(nick);

@@ -33,9 +33,15 @@ namespace BackEnd
 			callback();
 		}
 
-		/// <summary>Forgets the session and what the store read, as a restart of the program does.</summary>
+		/// <summary>Forgets the session and what the store read, as a restart of the program does; its
+		/// chat connections close with it.</summary>
 		internal static void Reload()
 		{
+			if (Chat != null)
+			{
+				Chat.LeaveChannel(BackEnd.Chat.ChannelType.Public);
+				Chat.LeaveChannel(BackEnd.Chat.ChannelType.Guild);
+			}
 			IsInitialized = false;
 			Chat = null;
 			user = null;

@@ -1,6 +1,8 @@
 // Stand-in for the server SDK's raw requests (not the SDK itself): ServerNetWork answers the chat
 // URLs that GameChat asks for (channel lists, chat status, word filter, reports) in-process from
 // the store's "chat" member; FinishChecker hands an asynchronous answer to the caller's callback.
+// A channel of the lists runs on the chat server stand-in (stubs/ChatServer), which the answer
+// names with the count of players in it now.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -59,8 +61,8 @@ namespace BackEnd
 			return Backend.Run(signedIn, data => {
 				JsonData chat = BackendStore.Child(data, "chat", false);
 				JsonData answer = BackendStore.NewObject();
-				if (url == Value.URLS.GET_CHANNEL_LIST) answer["rows"] = BackendStore.Child(chat, "channels", true);
-				else if (url == Value.URLS.GET_GUILD_CHANNEL) answer["rows"] = BackendStore.Child(chat, "guildChannels", true);
+				if (url == Value.URLS.GET_CHANNEL_LIST) answer["rows"] = Rows(Channels("channels"));
+				else if (url == Value.URLS.GET_GUILD_CHANNEL) answer["rows"] = Rows(Channels("guildChannels"));
 				else if (url == Value.URLS.GET_CHAT_STATUS)
 				{
 					JsonData rows = BackendStore.NewArray();
@@ -74,6 +76,43 @@ namespace BackEnd
 				else return BackendReturnObject.Fail(404, "NotFoundException", "the stand-in does not answer " + url);
 				return BackendReturnObject.Ok(200, answer);
 			});
+		}
+
+		/// <summary>The store's channels of a kind ("channels", the public ones, or "guildChannels"), each
+		/// {"uuid", "alias", "maxUserCount"} as the service's console makes them. A project with no
+		/// public channel gets one, as the console gives a new project.</summary>
+		internal static JsonData Channels(string kind)
+		{
+			JsonData list = BackendStore.Child(BackendStore.Child(BackendStore.Data, "chat", false), kind, true);
+			if (kind == "channels" && list.Count == 0)
+			{
+				JsonData c = BackendStore.NewObject();
+				c["uuid"] = Guid.NewGuid().ToString();
+				c["alias"] = "public";
+				c["maxUserCount"] = 100;
+				list.Add(c);
+				BackendStore.Save();
+			}
+			return list;
+		}
+
+		/// <summary>The list reply: each channel with where it runs and how many are in it.</summary>
+		static JsonData Rows(JsonData channels)
+		{
+			JsonData rows = BackendStore.NewArray();
+			foreach (JsonData c in channels)
+			{
+				JsonData row = BackendStore.NewObject();
+				string uuid = (string)c["uuid"];
+				row["uuid"] = uuid;
+				row["alias"] = c.ContainsKey("alias") ? c["alias"] : uuid;
+				row["serverHostName"] = "127.0.0.1";
+				row["serverPort"] = BackEnd.Chat.ChatServer.Port;
+				row["joinedUserCount"] = BackEnd.Chat.ChatServer.Count(uuid);
+				row["maxUserCount"] = c.ContainsKey("maxUserCount") ? c["maxUserCount"] : 100;
+				rows.Add(row);
+			}
+			return rows;
 		}
 
 		public BackendReturnObject POST(RequestArgument arg)

@@ -466,7 +466,7 @@ namespace UnityEngine
 			map[src] = go;
 			map[src.transform] = go.transform;
 			foreach (Component c in src.components)
-				if (!(c is Transform)) map[c] = Create(c.GetType(), go);
+				if (c != src.transform) map[c] = Create(c.GetType(), go);
 			foreach (Transform t in src.transform.children.ToList()) CopyTree(t.gameObject, go.transform, map, made);
 			return go;
 		}

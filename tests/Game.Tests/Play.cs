@@ -20,6 +20,7 @@ public static class Play
 	public static void Restart(string scene = null)
 	{
 		Engine.Reset();
+		BackEnd.Backend.Reload();
 		PlayerPrefs.Reload();
 		Host.Start(scene);
 	}

@@ -33,9 +33,10 @@ namespace BackEnd.Chat
 		/// <returns> 등록되어 있으면 true, 아니면 false.</returns>
 		static public bool IsExists(string nickName)
         {
-			// This is a prefix match, not an exact match: a nickname that starts with a blocked
-			// name also counts as blocked.
-			return mTrie.IsFiltered(nickName);
+			// The whole nickname has to be a blocked name: one that only starts with a blocked name
+			// is not blocked.
+			TrieNode node = mTrie.Prefix(nickName.ToUpper());
+			return !node.IsRoot() && node.IsLeaf && node.Depth == nickName.Length;
         }
 
 	}

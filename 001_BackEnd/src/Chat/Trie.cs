@@ -109,12 +109,17 @@ namespace BackEnd.Chat
 			{
 				TrieNode endNode = node;
 				TrieNode parentNode = node.Parent;
+				node.IsLeaf = false;
 
-				// Prunes upward only while a node has no children, so a stored word that is a
-				// prefix of this one keeps its nodes.
-				while(!endNode.IsRoot() && endNode.Children.Count == 0)
+				// Prunes upward only while a node has no children and ends no other stored word, so
+				// a stored word that is a prefix of this one keeps its nodes. DeleteChildNode marks
+				// a childless node as a leaf, which is only meant for the root (empty trie).
+				while(!endNode.IsRoot() && endNode.Children.Count == 0 && !endNode.IsLeaf)
 				{
+					bool wasLeaf = parentNode.IsLeaf;
 					parentNode.DeleteChildNode(str[parentNode.Depth]);
+					if (!parentNode.IsRoot())
+						parentNode.IsLeaf = wasLeaf;
 					endNode = parentNode;
 					parentNode = parentNode.Parent;
 				}

@@ -1,6 +1,6 @@
 // Stand-in for the server SDK's raw requests (not the SDK itself): ServerNetWork answers the chat
 // URLs that GameChat asks for (channel lists, chat status, word filter, reports) in-process from
-// the store's "chat" member; FinishChecker hands an asynchronous answer to the caller's callback.
+// the store's "chat" member, and Probability's from its "probability" files; FinishChecker hands an asynchronous answer to the caller's callback.
 // A channel of the lists runs on the chat server stand-in (stubs/ChatServer), which the answer
 // names with the count of players in it now.
 using System;
@@ -73,9 +73,56 @@ namespace BackEnd
 				else if (url == Value.URLS.Get_CHAT_FilterVer)
 					answer["LastModified"] = chat.ContainsKey("filterModified") ? chat["filterModified"] : "0";
 				else if (url == Value.URLS.Get_CHAT_FilterList) answer["invalidString"] = BackendStore.Child(chat, "filter", true);
+				else if (url.StartsWith(Value.URLS.GET_PROBABILITY)) return Probability(url.Substring(Value.URLS.GET_PROBABILITY.Length), data);
 				else return BackendReturnObject.Fail(404, "NotFoundException", "the stand-in does not answer " + url);
 				return BackendReturnObject.Ok(200, answer);
 			});
+		}
+
+		/// <summary>The store's probability files, each {"id", "uuid", "v1", "rows": [typed rows with a
+		/// "percent" number]}, as the service's console makes them: "v2" lists them, "v2/{id}" or a v1
+		/// "{uuid}" gives one file's rows, "v2/{id}/get?count=n" draws n rows by their percent.</summary>
+		static BackendReturnObject Probability(string path, JsonData data)
+		{
+			JsonData files = BackendStore.Child(data, "probability", true);
+			JsonData answer = BackendStore.NewObject();
+			if (path == "v2")
+			{
+				JsonData rows = BackendStore.NewArray();
+				foreach (JsonData f in files)
+				{
+					JsonData row = BackendStore.NewObject();
+					if (f.ContainsKey("v1") && (bool)f["v1"]) row["selectedProbabilityCardFile"] = BackendStore.Typed(new Dictionary<string, string> { { "uuid", (string)f["uuid"] } });
+					else row["selectedProbabilityFileId"] = BackendStore.Typed(int.Parse(f["id"].ToString()));
+					rows.Add(row);
+				}
+				answer["rows"] = rows;
+				return BackendReturnObject.Ok(200, answer);
+			}
+			string[] p = path.Split(new[] { '/', '?', '=' });
+			string key = p[0] == "v2" && p.Length > 1 ? p[1] : p[0];
+			JsonData file = null;
+			foreach (JsonData f in files)
+				if ((f.ContainsKey("id") && f["id"].ToString() == key) || (f.ContainsKey("uuid") && f["uuid"].ToString() == key)) file = f;
+			if (file == null) return BackendReturnObject.Fail(404, "NotFoundException", "probability file not found");
+			JsonData table = BackendStore.Child(file, "rows", true);
+			if (p.Length < 5)
+			{
+				answer["rows"] = table;
+				return BackendReturnObject.Ok(200, answer);
+			}
+			double total = 0;
+			foreach (JsonData r in table) total += double.Parse(r["percent"]["N"].ToString(), CultureInfo.InvariantCulture);
+			JsonData drawn = BackendStore.NewArray();
+			for (int n = int.Parse(p[4]); n > 0 && total > 0; n--)
+			{
+				double roll = UnityEngine.Random.Range(0f, 1f) * total;
+				int i = 0;
+				while (i < table.Count - 1 && (roll -= double.Parse(table[i]["percent"]["N"].ToString(), CultureInfo.InvariantCulture)) >= 0) i++;
+				drawn.Add(table[i]);
+			}
+			answer["elements"] = drawn;
+			return BackendReturnObject.Ok(200, answer);
 		}
 
 		/// <summary>The store's channels of a kind ("channels", the public ones, or "guildChannels"), each

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using BackEnd;
+using BackEnd.Game;
 using BackEnd.Chat;
 using BackEnd.Util;
 using LitJson;
@@ -186,6 +187,27 @@ public class ChatTests : IDisposable
 		lock (BackendStore.Lock)
 			Assert.Contains(BackendStore.Data["chat"]["reports"].Cast<JsonData>(), r => (string)r["reportedUserNickname"] == other && (string)r["reason"] == "spam");
 		Assert.Equal(0, Backend.Chat.GetChatStatus().GetReturnValuetoJSON()["rows"].Count);
+	}
+
+	/// <summary>The SDK's probability tables: the list, one table, and cards drawn by their percent.</summary>
+	[Fact]
+	public void ProbabilityTableListsAndDrawsItsCards()
+	{
+		Play.Lobby(NewNick("p"));
+		lock (BackendStore.Lock)
+		{
+			JsonData files = BackendStore.Child(BackendStore.Data, "probability", true);
+			if (!files.Cast<JsonData>().Any(f => f["id"].ToString() == "77"))
+				files.Add(JsonMapper.ToObject("{\"id\":\"77\",\"rows\":[{\"name\":{\"S\":\"sword\"},\"percent\":{\"N\":\"100\"}},{\"name\":{\"S\":\"rock\"},\"percent\":{\"N\":\"0\"}}]}"));
+			BackendStore.Save();
+		}
+		Probability probability = new Probability();
+		Assert.Contains(probability.GetProbabilityCardList().GetReturnValuetoJSON()["rows"].Cast<JsonData>(), r => r["selectedProbabilityFileId"]["N"].ToString() == "77");
+		Assert.Equal(2, probability.GetProbability("77").GetReturnValuetoJSON()["rows"].Count);
+		JsonData drawn = probability.GetProbabilitys(3, "77").GetReturnValuetoJSON()["elements"];
+		Assert.Equal(3, drawn.Count);
+		Assert.All(drawn.Cast<JsonData>(), c => Assert.Equal("sword", c["name"]["S"].ToString()));
+		Assert.False(probability.GetProbability("404").IsSuccess());
 	}
 
 	/// <summary>A block list holds whole nicknames: blocking "x" hides neither "xy" nor, after unblocking

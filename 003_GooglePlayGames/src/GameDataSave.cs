@@ -4,13 +4,27 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the level, quest and inventory records in the player's private tables on the BackEnd
-/// server ("Lv", "Quest", "Inven"), one row each, and copies them back at start.
+/// server ("Lv", "Quest", "Inven"), one row each: they are copied back at start, so a new install
+/// gets them again, and written when the game closes.
 /// </summary>
 public class GameDataSave : SingletonMonoBehaviour<GameDataSave>
 {
+	bool isLoaded;
+
 	void Awake()
 	{
 		DontDestroyOnLoad(this);
+	}
+
+	/// <summary>Only after the start-up load, so a game closed before it never writes empty records.</summary>
+	void OnApplicationQuit()
+	{
+		if (!isLoaded)
+			return;
+
+		Singleton<LvMgr>.Instance.Save();
+		Singleton<QuestMgr>.Instance.Save();
+		SingletonMonoBehaviour<InvenMgr>.Instance.Save();
 	}
 
 	/// <summary>Writes the table's row: updates the row already there, or inserts the first one.</summary>
@@ -36,31 +50,34 @@ public class GameDataSave : SingletonMonoBehaviour<GameDataSave>
 	/// </summary>
 	public void Load()
 	{
-		bool isLoaded = false;
+		// The private tables need the player signed in to the server SDK.
+		SingletonMonoBehaviour<MyServerLogin>.Instance.Login();
+		bool found = false;
 
 		JsonData row = GetRow("Lv");
 		if (row != null)
 		{
 			Singleton<LvMgr>.Instance.Load(row);
-			isLoaded = true;
+			found = true;
 		}
 
 		row = GetRow("Quest");
 		if (row != null)
 		{
 			Singleton<QuestMgr>.Instance.Load(row);
-			isLoaded = true;
+			found = true;
 		}
 
 		row = GetRow("Inven");
 		if (row != null)
 		{
 			SingletonMonoBehaviour<InvenMgr>.Instance.Load(row);
-			isLoaded = true;
+			found = true;
 		}
 
-		if (isLoaded)
+		if (found)
 			SingletonMonoBehaviour<Main>.Instance.OptionInit(false);
+		isLoaded = true;
 
 		SingletonMonoBehaviour<Main>.Instance.Loaded();
 	}

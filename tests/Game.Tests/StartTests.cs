@@ -72,6 +72,29 @@ public class StartTests
 		Assert.Equal(weapon, InvenMgr.Instance.equips[(int)ItemParts.WEAPON].index);
 	}
 
+	/// <summary>The level, quests and items go to the server SDK when the game closes, and a new
+	/// install on the same account gets them back at start.</summary>
+	[Fact]
+	public void NewInstallGetsTheSavedLevelBack()
+	{
+		NewProcess();
+		TapStartAndGiveNick(NewNick());
+		Host.Run("wait 2");
+		Singleton<LvMgr>.Instance.AddExp(100000);
+		int lv = Singleton<LvMgr>.Instance.lv;
+		Assert.True(lv > 1);
+		Host.Quit();
+
+		string prefs = System.IO.Path.GetTempFileName();
+		System.IO.File.Delete(prefs);
+		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+		Play.Restart();
+		Host.Run("click IntroUI.btn");
+		Host.Run("wait 2");
+		Assert.Equal("main", Engine.activeScene);
+		Assert.Contains("Canvas/TopBar/lvStr: " + lv, Host.Show());
+	}
+
 	[Fact]
 	public void NewerVersionKeepsStartLockedAndOffersTheStore()
 	{

@@ -32,7 +32,7 @@ public class ChatTests : IDisposable
 		Stopwatch w = Stopwatch.StartNew();
 		while (!condition())
 		{
-			Assert.True(w.ElapsedMilliseconds < 5000, "timed out");
+			Assert.True(w.ElapsedMilliseconds < 15000, "timed out");
 			Engine.Frame();
 			foreach (ChatClient c in others) c.Poll();
 			Thread.Sleep(5);

@@ -7,6 +7,17 @@ using UnityEngine;
 /// argument does.</summary>
 public static class Play
 {
+	/// <summary>The servers' data files are new for each run of the tests, as on a new machine.</summary>
+	static Play()
+	{
+		foreach (string setting in new[] { "GAME_SERVER_DATA", "BACKEND_DATA" })
+		{
+			string file = Path.GetTempFileName();
+			File.Delete(file);
+			Environment.SetEnvironmentVariable(setting, file);
+		}
+	}
+
 	public static void NewGame(string scene = null)
 	{
 		string prefs = Path.GetTempFileName();

@@ -207,8 +207,9 @@ public class GameOption : SingletonMonoBehaviour<GameOption>
 	}
 
 	/// <summary>
-	/// Names the scene the loading scene goes to. Leaving a scene also ends its fight's score and
-	/// drops the listeners its screens added.
+	/// Names the scene the loading scene goes to. Leaving a scene also ends its fight's score, drops
+	/// the listeners its screens added and forgets the chosen opponent (the screens that choose one
+	/// store it after asking for the scene).
 	/// </summary>
 	public void SetLoad(string scene)
 	{
@@ -216,6 +217,7 @@ public class GameOption : SingletonMonoBehaviour<GameOption>
 		dragonDamage = 0;
 		legendScore = 0;
 		checkRankScore = null;
+		pvpNpc = null;
 	}
 
 	/// <summary>

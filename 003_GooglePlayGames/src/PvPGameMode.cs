@@ -70,8 +70,9 @@ public class PvPGameMode : BaseGameMode
             template = list;
         }
 
+        // The opponent chosen in RankingSelectUI, else a random neighbour (the quick entry).
         int index = Util.Rand(0, template.Count);
-        npcinfo = template[index];
+        npcinfo = GameOption.Instance.pvpNpc ?? template[index];
 
         PvPGameUI.Instance.SetName(GameOption.Instance.nick, npcinfo.nick);
         PvPGameUI.Instance.SetScore(myinfo.score, npcinfo.score);

@@ -163,8 +163,10 @@ public class TowerPvPTests
 		Host.Run("click Canvas/RankingSelectMenu");
 		Until(() => Open<RankingSelectUI>(), 5);
 		Host.Run("wait 0.5");
-		Host.Run("click RankingSelectUI.btn");
+		string chosen = ((UnityEngine.UI.Text)Host.Find("RankingSelectUI#2.nameStr")).text;
+		Host.Run("click RankingSelectUI#2.btn");
 		Until(() => Engine.activeScene == "pvp" && Open<VictoryUI>());
+		Assert.Equal(chosen, PvPGameUI.Instance.npcStr.text);
 		Assert.Equal(9, GameOption.Instance.battleEnter);
 		Until(() => Text("Canvas/victoryUI/rankStr") != "", 5);
 		Assert.StartsWith("3 <color=#00ff00>(+3)</color>점", Text("Canvas/victoryUI/scoreStr"));

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -97,11 +98,16 @@ public class WinningUI : SingletonMonoBehaviour<WinningUI>
 		id = GSGSLoginMgr.Instance.GetNameGPGS ();
 		// Removes the local player so they cannot be drawn as their own target.
 		list = list.FindAll ((RankingListInfo l) => l.id != id);
+		// With fewer than five distinct ids among the first maxfind, the draw below could never end.
+		if (list.GetRange (0, Math.Min (maxfind, list.Count)).ConvertAll ((l) => l.id).Distinct ().Count () < maxWin) {
+			UImgr.Instance.ShowEx (LanguageMgr.Instance.GetLanguage ("리스트를 불러오지 못했습니다"));
+			yield break;
+		}
 		Array.ForEach (uis, (u) => u.gameObject.SetActive (false));
 		List<RankingListInfo> infolist = new List<RankingListInfo> ();
 
 		// The loop draws indices below maxfind (50), within the list, until five distinct ids are
-		// collected. It needs at least five distinct ids, or it never ends.
+		// collected.
 		while (true) {
 			int i = Util.Rand (0, Math.Min (maxfind, list.Count));
 			RankingListInfo info = list [i];

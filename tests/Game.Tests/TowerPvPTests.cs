@@ -244,6 +244,31 @@ public class TowerPvPTests
 		return b != null && b.gameObject.activeInHierarchy;
 	}
 
+	/// <summary>With fewer than five other players on a new server the streak can't draw its five:
+	/// the screen says so instead of drawing forever.</summary>
+	[Fact]
+	public void WinningStreakWithFewerThanFivePlayersSaysSo()
+	{
+		string old = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+		string data = System.IO.Path.GetTempFileName();
+		System.IO.File.Delete(data);
+		Environment.SetEnvironmentVariable("GAME_SERVER_DATA", data);
+		try
+		{
+			Lobby();
+			Level(20);
+			for (int i = 0; i < 3; i++) OtherPlayer("w", 1, 5);
+			Host.Run("click Canvas/WinningMenu");
+			Host.Run("wait 2");
+			Assert.Equal("리스트를 불러오지 못했습니다", UImgr.Instance.exUI.str.text);
+			Assert.Empty(GameOption.Instance.winningList);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", old);
+		}
+	}
+
 	[Fact]
 	public void WinningStreakDrawsFiveOpponentsAndRedraws()
 	{

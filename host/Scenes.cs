@@ -385,7 +385,7 @@ public static class Scenes
 		GameObject legend = Panel(canvas, "LegendBossPanel", "LegendBossEnterUI");
 		legend.GetComponent<LegendBossEnterUI>().selects = Enumerable.Range(0, 3)
 			.Select(i => Child(legend, "Select" + i, "LegendPlayerUI").GetComponent<LegendPlayerUI>()).ToArray();
-		Opener(canvas, "LegendBossMenu", legend);
+		Opener(canvas, "LegendBossMenu", legend).AddComponent<LegendBossLockUI>();
 		EventEnterUI eventEnter = canvas.GetComponent<MainUI>().eventEnterUI;
 		eventEnter.gameObject.AddComponent<LockTimerServerUI>();
 		Opener(canvas, "EventResetMenu", eventEnter.timerReset.gameObject);

@@ -13,10 +13,12 @@ public class ButtonOnOffSingle : MonoBehaviour {
     }
 
     /// <summary>
-    /// Subclasses override this to block the toggle.
+    /// Subclasses override this to block the toggle; a lock on the same object (ButtonOnOffLockUI)
+    /// blocks it too.
     /// </summary>
     public virtual bool IsValid() {
-        return true;
+        ButtonOnOffLockUI lockUI = GetComponent<ButtonOnOffLockUI>();
+        return lockUI == null || lockUI.IsValid();
     }
 
     /// <summary>

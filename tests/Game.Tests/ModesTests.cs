@@ -245,6 +245,10 @@ public class ModesTests
 	{
 		Play.Lobby();
 		Strong();
+		// The legend boss opens at level 60.
+		Click("Canvas/LegendBossMenu");
+		Assert.False(LegendBossEnterUI.Instance.gameObject.activeSelf);
+		Singleton<LvMgr>.Instance.ServerFixLv(60);
 		Click("Canvas/LegendBossMenu");
 		Host.Run("wait 0.5");
 		Assert.Equal("도전횟수 3/3", Find<Text>("LegendBossEnterUI.enterStr").text);

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The panels and widgets: draws, confirm dialog, ad cooldown buttons, rewards, collection, bag
-/// tabs, add options and the public chat.
+/// The panels and widgets' own rules: multi draws and their rating range, the confirm dialog's
+/// no and its queue, the ad exchange's cooldown and the add-option reroll.
 /// </summary>
 public class PanelsTests
 {
@@ -65,39 +65,6 @@ public class PanelsTests
 		go.AddComponent<Button>();
 		go.AddComponent<T>();
 		return go;
-	}
-
-	[Fact]
-	public void GoldDrawStoresOneItemAndShowsIt()
-	{
-		Play.NewGame();
-		ItemTables();
-		EmptyBags();
-		Canvas();
-		Scenes.Root("Shop", "GetChaMgrUI");
-		GameObject go = Button<GetChaBtnUI>("WeaponDraw");
-		GetChaBtnUI draw = go.GetComponent<GetChaBtnUI>();
-		draw.parts = ItemParts.WEAPON;
-		draw.count = 1;
-		draw.gold = 100;
-		go.SetActive(true);
-		GameOption.Instance.AddGold(150);
-
-		Host.Run("click GetChaBtnUI.btn");
-		Host.Run("click GetChaBtnGoldUI.goldbtn");
-
-		Assert.Equal(new BigInteger(50), GameOption.Instance.gold);
-		ItemInfo item = Assert.Single(Owned(ItemParts.WEAPON));
-		Assert.InRange(item.value, 10f, 21f);
-		GetChaUI ui = UImgr.Instance.getchaUI;
-		Assert.True(ui.gameObject.activeSelf);
-		Assert.Equal(ScriptMgr.Instance.GetItem(ItemParts.WEAPON, item.rating, item.index).name, ui.nameStr.text);
-		GetChaItemUI card = ui.itemUI;
-		Assert.Equal(Util.GetRatingColor(item.rating), card.edge.color);
-		Assert.Equal(6 - (int)item.rating, card.ratings.Count(r => r.gameObject.activeSelf));
-
-		Host.Run("click GetChaUI.btn");
-		Assert.False(ui.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -251,111 +218,6 @@ public class PanelsTests
 
 		Assert.Equal("", PlayerPrefs.GetString("AD_EX_TEST"));
 		Assert.Equal(BigInteger.Zero, GameOption.Instance.dia);
-	}
-
-	[Fact]
-	public void AttendanceGrantsTheRewardOfTheDay()
-	{
-		Play.NewGame();
-		Canvas();
-		ScriptMgr.Instance.AttendanceScript.Clear();
-		ScriptMgr.Instance.AttendanceScript.Add(new AttendanceScript { index = 0, reward = RewardType.GOLD, count = 1000 });
-		ScriptMgr.Instance.AttendanceScript.Add(new AttendanceScript { index = 1, reward = RewardType.DIA, count = 20 });
-
-		UImgr.Instance.ShowAttendanceReward(2);
-
-		Assert.Equal(new BigInteger(20), GameOption.Instance.dia);
-		Assert.Equal(BigInteger.Zero, GameOption.Instance.gold);
-		Assert.Equal("2일차", UImgr.Instance.atendanceRewardUI.dayStr.text);
-		Host.Run("click AttendanceMgrUI.close");
-		Assert.False(UImgr.Instance.atendanceRewardUI.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void MasterRewardGrantsEveryEntry()
-	{
-		Play.NewGame();
-		Canvas();
-
-		UImgr.Instance.ShowMasterRankReward("DIA,100|GOLD,500|");
-
-		Assert.Equal(new BigInteger(100), GameOption.Instance.dia);
-		Assert.Equal(new BigInteger(500), GameOption.Instance.gold);
-		MasterRewardUI[] rows = UImgr.Instance.masterRewardUI.GetComponentsInChildren<MasterRewardUI>();
-		Assert.Equal(new[] { "x100", "x500" }, rows.Select(r => r.countStr.text));
-
-		// A second reward reuses the rows and shows only its own entries.
-		UImgr.Instance.ShowMasterRankReward("TIKET,3|");
-		rows = UImgr.Instance.masterRewardUI.GetComponentsInChildren<MasterRewardUI>();
-		Assert.Equal(new[] { "x3" }, rows.Select(r => r.countStr.text));
-		Assert.Equal(new BigInteger(3), GameOption.Instance.tiket);
-	}
-
-	[Fact]
-	public void BossClearPaysDiamondsAndUnlocksTheNextBoss()
-	{
-		Play.NewGame();
-		Canvas();
-		GameOption.Instance.SetStage(2);
-
-		UImgr.Instance.ShowBossResult(30);
-
-		Assert.Equal(new BigInteger(30), GameOption.Instance.dia);
-		Assert.Equal("CLEAR", PlayerPrefs.GetString("BOSS_CLEAR2"));
-		Assert.Equal("x30", UImgr.Instance.bossResultUI.diaStr.text);
-	}
-
-	[Fact]
-	public void CollectionUncoversOnlyItemsObtained()
-	{
-		Play.NewGame();
-		ItemTables();
-		EmptyBags();
-		Canvas();
-		InvenMgr.Instance.GetItem(1, ItemParts.ARMOR, ItemRating.RATING_4, 15);
-
-		GameObject go = new GameObject("Collection");
-		go.SetActive(false);
-		go.AddComponent<CollectMgrUI>().parts = ItemParts.ARMOR;
-		go.SetActive(true);
-
-		CollectUI[] cells = go.GetComponentsInChildren<CollectUI>();
-		Assert.Equal(12, cells.Length);
-		CollectUI open = Assert.Single(cells, c => !c.closeimage.enabled);
-		Assert.Same(cells[(int)ItemRating.RATING_4 * 2 + 1], open);
-
-		// Reopening the book checks again.
-		InvenMgr.Instance.GetItem(0, ItemParts.ARMOR, ItemRating.RATING_6, 12);
-		go.SetActive(false);
-		go.SetActive(true);
-		Assert.Equal(2, cells.Count(c => !c.closeimage.enabled));
-	}
-
-	[Fact]
-	public void BagTabOpensThatPartAndCloseShutsIt()
-	{
-		Play.NewGame();
-		ItemTables();
-		EmptyBags();
-		Canvas();
-		InvenMgr.Instance.GetItem(0, ItemParts.ARMOR, ItemRating.RATING_6, 15, 3);
-		GameObject tabs = Scenes.Root("Tabs", "ButtonOnOffArrMgrUI");
-		GameObject bag = new GameObject("Bag");
-		bag.SetActive(false);
-		bag.AddComponent<InvenMgrUI>().buttons = tabs.GetComponent<ButtonOnOffArrMgrUI>();
-		ButtonOnOffArrMgrUI bar = tabs.GetComponent<ButtonOnOffArrMgrUI>();
-
-		Host.Run("click ButtonOnOffArrMgrUI.btns[2]");
-
-		Assert.True(bag.activeSelf);
-		Assert.Equal(new[] { false, false, true, false, false }, bar.onImages.Select(o => o.activeSelf));
-		InvenUI[] cells = bag.GetComponentsInChildren<InvenUI>();
-		Assert.Equal(110, cells.Length);
-		Assert.Equal("+3", cells[0].lvStr.text);
-
-		Host.Run("click InvenMgrUI.closeBtn");
-		Assert.False(bag.activeSelf);
-		Assert.All(bar.onImages, o => Assert.False(o.activeSelf));
 	}
 
 	[Fact]

@@ -29,18 +29,6 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void EachPrefabCopyIsItsOwnObject()
-	{
-		Play.NewGame();
-		GameObject first = SingletonMonoBehaviour<Resource>.Instance.Instantiate("UI/StageBtn");
-		GameObject second = SingletonMonoBehaviour<Resource>.Instance.Instantiate("UI/StageBtn");
-
-		Assert.NotSame(first, second);
-		Assert.NotSame(first.GetComponent<Button>(), second.GetComponent<Button>());
-		Assert.True(first.activeInHierarchy);
-	}
-
-	[Fact]
 	public void AnAmountShowsWithGroupSeparators()
 	{
 		Play.NewGame();

@@ -625,22 +625,12 @@ public static class Scenes
 		if (go != null) go.SetActive(true);
 	}
 
-	/// <summary>The lobby's stage menu (issue 5): the level bar and the currencies, the "Stage" button
+	/// <summary>The lobby's stage menu (issue 5): the "Stage" button
 	/// opening the area list (StageMgrUI: a button for each area 0-9 and the forest gate), the stage
 	/// list of an area, UImgr's enter panels (StageEnterUI with its difficulty stepper, the ticket
-	/// panel beside it with its count field), the clear panel's reward tiles and the level-up rewards.</summary>
+	/// panel beside it with its count field) and the clear panel's reward tiles.</summary>
 	static void StageMenu(GameObject canvas)
 	{
-		// The lobby's top bar may already hold these.
-		if (canvas.GetComponentsInChildren<LvMgrUI>(true).Length == 0) Root("LvMgrUI", "LvMgrUI").transform.SetParent(canvas.transform, false);
-		if (canvas.GetComponentsInChildren<GoldUI>(true).Length == 0)
-		{
-			GoldUI gold = Root("GoldUI", "GoldUI").GetComponent<GoldUI>();
-			gold.transform.SetParent(canvas.transform, false);
-			gold.gold = Children<Text>(gold, "gold", 1);
-			gold.dia = Children<Text>(gold, "dia", 1);
-		}
-
 		GameObject areas = Panel(canvas, "StageMgrUI", "StageMgrUI");
 		Opener(canvas, "Stage", areas);
 		List<StageSelectScript> names = ScriptMgr.Instance.StageSelectScript;
@@ -649,7 +639,7 @@ public static class Scenes
 			GameObject area = Root("Area" + i, "Button", "StageSelectUI");
 			area.transform.SetParent(areas.transform, false);
 			area.GetComponent<StageSelectUI>().index = i;
-			if (i < names.Count) Children<Text>(area.GetComponent<StageSelectUI>(), "name", 1)[0].text = names[i].name;
+			if (i < names.Count) Slots<Text>(area, "name", 1)[0].text = names[i].name;
 		}
 		GameObject forest = Root("Forest", "Button", "ForestStageLockUI");
 		forest.transform.SetParent(areas.transform, false);
@@ -659,11 +649,10 @@ public static class Scenes
 		ui.StageEnterUI.lvUI.gameObject.SetActive(true);
 		TiketUseUI tiket = ui.StageEnterUI.tiketUI;
 		tiket.transform.SetParent(canvas.transform, false);
-		InputField count = Children<InputField>(tiket, "count", 1)[0];
+		InputField count = Slots<InputField>(tiket.gameObject, "count", 1)[0];
 		count.onValueChanged.AddListener(v => tiket.countStr.text = v);
 		ClearPanel(ui);
 		ui.stageClearUI.close.onClick.AddListener(() => ui.stageClearUI.gameObject.SetActive(false));
-		ui.lvUpUI.rewards = Children<Text>(ui.lvUpUI, "reward", 3);
 	}
 
 	/// <summary>The clear panel: its eight reward tiles, shown one by one, and the auto-repeat marks, off.</summary>
@@ -673,19 +662,6 @@ public static class Scenes
 			Root("Reward" + i, "StageRewardUI").transform.SetParent(ui.stageClearUI.parent, false);
 		ui.stageClearUI.repeatimage.enabled = false;
 		ui.stageClearUI.repeatNextimage.enabled = false;
-	}
-
-	/// <summary>n new children of the owner holding a T each, named name0, name1...</summary>
-	static T[] Children<T>(Component owner, string name, int n) where T : Component
-	{
-		T[] parts = new T[n];
-		for (int i = 0; i < n; i++)
-		{
-			GameObject go = new GameObject(name + i);
-			go.transform.SetParent(owner.transform, false);
-			parts[i] = go.AddComponent<T>();
-		}
-		return parts;
 	}
 
 	/// <summary>A fight scene (the normal and forest stages): GameMgr, which makes the mode GameOption.mode

@@ -114,7 +114,7 @@ public class StageTests
 
 		ToLobby();
 		shown = Host.Show();
-		Assert.DoesNotContain("Canvas/GoldUI/gold0: 0\n", shown);
+		Assert.DoesNotContain("Canvas/TopBar/Gold: 0\n", shown);
 		Assert.True(GameOption.Instance.gold > 0 || GameOption.Instance.dia > 0 || GameOption.Instance.reinforcement > 0
 			|| GameOption.Instance.tiket > 0 || PlayerPrefs.HasKey("MAT0"));
 		PickStage(0, 1);
@@ -338,10 +338,10 @@ public class StageTests
 		Assert.Equal(2, LvMgr.Instance.lv);
 		ToLobby();
 		Assert.True(Open<LvUpUI>());
-		Assert.Contains("Canvas/lvUpUI/reward1: x500", Host.Show());
+		Assert.Contains("Canvas/lvUpUI/Gold: x500", Host.Show());
 		System.Numerics.BigInteger gold = GameOption.Instance.gold;
 		Click("LvUpUI.adbtn");
 		Assert.Equal(gold + 500, GameOption.Instance.gold);
-		Assert.Contains("Canvas/lvUpUI/reward1: x1000", Host.Show());
+		Assert.Contains("Canvas/lvUpUI/Gold: x1000", Host.Show());
 	}
 }

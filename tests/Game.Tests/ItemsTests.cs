@@ -5,6 +5,7 @@ using System.Numerics;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The item jobs, played in the lobby: the bag, an item's details and its buttons (lock, equip,
@@ -62,11 +63,6 @@ public class ItemsTests
 	static int Stars(InvenUI cell)
 	{
 		return cell.ratings.Count(r => r.gameObject.activeSelf);
-	}
-
-	static string Toast()
-	{
-		return UImgr.Instance.exUI.str.text;
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// The boss, dragon raid, event, infinity and legend boss modes, entered from the lobby.
@@ -14,14 +15,6 @@ public class ModesTests
 	{
 		InvenMgr.Instance.equips[0].value = 3000;
 		InvenMgr.Instance.equips[1].value = 50000;
-	}
-
-	/// <summary>Runs the game until the condition holds, at most the given seconds.</summary>
-	static void Until(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.5f)
-			Host.Run("wait 0.5");
-		Assert.True(done(), "still waiting in scene " + Engine.activeScene);
 	}
 
 	/// <summary>A new player in the lobby whose nickname the server holds, as choosing it stores it.</summary>
@@ -42,11 +35,6 @@ public class ModesTests
 	static bool Shown(string path)
 	{
 		return ((Component)Host.Find(path)).gameObject.activeInHierarchy;
-	}
-
-	static void Click(string path)
-	{
-		Assert.Equal("", Host.Run("click " + path));
 	}
 
 	[Fact]

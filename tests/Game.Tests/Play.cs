@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using Xunit;
 
 /// <summary>Starts the game as the player does, on a fresh install: no saved preferences and a new
 /// signed-in player. A scene name starts that scene instead of the boot scene, as the host's first
@@ -44,5 +45,24 @@ public static class Play
 		GameOption.Instance.SetNick(nick);
 		Main.Instance.OnStart();
 		Host.Run("wait 3");
+	}
+
+	/// <summary>A tap the game takes: the host answers nothing.</summary>
+	public static void Click(string path)
+	{
+		Assert.Equal("", Host.Run("click " + path));
+	}
+
+	/// <summary>Runs the game until done holds, as long as it takes and no longer than the limit.</summary>
+	public static void Until(Func<bool> done, float seconds = 40)
+	{
+		for (float t = 0; t < seconds && !done(); t += 0.25f) Host.Run("wait 0.25");
+		Assert.True(done(), "still waiting in scene " + Engine.activeScene);
+	}
+
+	/// <summary>The last message the game showed (UImgr.ShowEx).</summary>
+	public static string Toast()
+	{
+		return UImgr.Instance.exUI.str.text;
 	}
 }

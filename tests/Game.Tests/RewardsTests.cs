@@ -8,6 +8,7 @@ using System.Numerics;
 using LitJson;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 /// <summary>
 /// Rankings, rewards, quests and social (issue 11): the level ranking, the attendance, season and
@@ -87,8 +88,6 @@ public class RewardsTests : IDisposable
 		Assert.Equal("", Host.Run("click " + path));
 		Assert.Empty(faults);
 	}
-
-	static string Toast() { return UImgr.Instance.exUI.str.text; }
 
 	static T[] Shown<T>() where T : Component
 	{

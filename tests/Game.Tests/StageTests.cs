@@ -2,23 +2,12 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 /// <summary>Issue 5: the stage menu in the lobby, the fight in the "ingame" scene, its clear and defeat
 /// panels, tickets, pause, and the level reward.</summary>
 public class StageTests
 {
-	static void Click(string path)
-	{
-		Assert.Equal("", Host.Run("click " + path));
-	}
-
-	/// <summary>Runs the game until done holds, as long as it takes and no longer than the limit.</summary>
-	static void Until(Func<bool> done, float seconds = 40)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f) Host.Run("wait 0.25");
-		Assert.True(done());
-	}
-
 	static bool Open<T>() where T : MonoBehaviour
 	{
 		return UnityEngine.Object.FindObjectOfType<T>() != null;

@@ -80,7 +80,7 @@ public static partial class GameServer
 					JsonWriter w = new JsonWriter { PrettyPrint = true };
 					data.ToJson(w);
 					written = w.ToString();
-					File.WriteAllText(FilePath, written, new UTF8Encoding(false));
+					if (written != text) File.WriteAllText(FilePath, written, new UTF8Encoding(false));
 				}
 			}
 		}

@@ -67,6 +67,18 @@ public static class Scenes
 		StageMenu(canvas);
 		TowerPvPWinningLobby(canvas);
 		RewardsSocial(canvas);
+		CharInfos(canvas);
+	}
+
+	/// <summary>The opponent cards (RankCharInfoUI) under the canvas: an item slot a part and the relic slot, open.</summary>
+	static void CharInfos(GameObject canvas)
+	{
+		foreach (RankCharInfoUI info in canvas.GetComponentsInChildren<RankCharInfoUI>(true))
+		{
+			Elements(info, "itemUIs", Enum.GetValues(typeof(ItemParts)).Length);
+			Array.ForEach(info.itemUIs, u => u.gameObject.SetActive(true));
+			info.relicsUI.gameObject.SetActive(true);
+		}
 	}
 
 	/// <summary>The lobby's base: the first-run tutorial and the event entry that MainUI opens, the top
@@ -324,7 +336,7 @@ public static class Scenes
 		Part<ShopDragonItemUI>(dragon, "DragonItem", d => { d.gold = 300; d.reward = 5; d.minRating = ItemRating.RATING_3; d.maxRating = ItemRating.RATING_5; }, false);
 		Part<ShopDragonRelicsUI>(dragon, "DragonRelics", d => { d.gold = 150; d.reward = 10; }, false);
 		Part<ShopDragonScrollUI>(dragon, "DragonScroll", d => { d.gold = 100; d.reward = 1; }, false);
-		Part<ShopDragonTowerReset>(dragon, "DragonTowerReset", d => d.gold = 50, false);
+		Part<ShopDragonTowerReset>(dragon, "DragonTowerReset", d => d.gold = 300, false);
 
 		Part<AdBuffCollTimeMgr>(canvas, "AdBuffIcons", null, false);
 		if (canvas.GetComponentsInChildren<RankingMgrUI>(true).Length == 0)
@@ -628,7 +640,7 @@ public static class Scenes
 	/// <summary>The lobby's stage menu (issue 5): the "Stage" button
 	/// opening the area list (StageMgrUI: a button for each area 0-9 and the forest gate), the stage
 	/// list of an area, UImgr's enter panels (StageEnterUI with its difficulty stepper, the ticket
-	/// panel beside it with its count field) and the clear panel's reward tiles.</summary>
+	/// panel beside it with its count field, each with its close button) and the clear panel's reward tiles.</summary>
 	static void StageMenu(GameObject canvas)
 	{
 		GameObject areas = Panel(canvas, "StageMgrUI", "StageMgrUI");
@@ -651,6 +663,8 @@ public static class Scenes
 		tiket.transform.SetParent(canvas.transform, false);
 		InputField count = Slots<InputField>(tiket.gameObject, "count", 1)[0];
 		count.onValueChanged.AddListener(v => tiket.countStr.text = v);
+		Opener(ui.StageEnterUI.gameObject, "Close", ui.StageEnterUI.gameObject);
+		Opener(tiket.gameObject, "Close", tiket.gameObject);
 		ClearPanel(ui);
 		ui.stageClearUI.close.onClick.AddListener(() => ui.stageClearUI.gameObject.SetActive(false));
 	}
@@ -681,16 +695,13 @@ public static class Scenes
 	}
 
 	/// <summary>The lobby's tower button (it loads the tower entrance, as the saved scene wires it to
-	/// Main.LoadingScene), the dragon shop's tower reset, the PvP panel (rank, quick entry), the
+	/// Main.LoadingScene), the PvP panel (rank, quick entry), the
 	/// opponent choice, the top-30 list and the winning streak, each with its menu button.</summary>
 	static void TowerPvPWinningLobby(GameObject canvas)
 	{
 		GameObject tower = Root("TowerBtn", "Button");
 		tower.transform.SetParent(canvas.transform, false);
 		tower.GetComponent<Button>().onClick.AddListener(() => Main.Instance.LoadingScene("towerenter"));
-		GameObject reset = Panel(canvas, "DragonShop", "ShopDragonTowerReset");
-		reset.GetComponent<ShopDragonTowerReset>().gold = 300;
-		Opener(canvas, "DragonShopMenu", reset);
 		Locked(canvas, "PvPMenu", Panel(canvas, "Ranking", "RankingMgrUI"));
 		GameObject select = Panel(canvas, "RankingSelect", "RankingSelectMgrUI");
 		select.GetComponent<RankingSelectMgrUI>().selects = Slots<RankingSelectUI>(select, "Select", 3);
@@ -767,6 +778,7 @@ public static class Scenes
 		fade.speed = 2;
 		fade.gameObject.SetActive(true);
 		Root("Main Camera", "Camera", "ShakePosition");
+		CharInfos(canvas);
 		return canvas;
 	}
 }

@@ -88,6 +88,9 @@ public class LanguageMgr : SingletonMonoBehaviour<LanguageMgr>
             case LanguageType.ENGLISH:
                 return languageMap[key].english;
 
+            case LanguageType.JAPANESE:
+                return languageMap[key].japanese;
+
             default:
                 return key;
         }

@@ -67,6 +67,11 @@ public class LegendBossEnterUI : SingletonMonoBehaviour<LegendBossEnterUI> {
         var intlist = new List<int>();
         // Removes the player's own record so they never get themselves as an opponent.
         list = list.FindAll(l => l.id != id);
+        // With fewer than max other players, the draw below could never end.
+        if (list.Count < max) {
+            SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
+            yield break;
+        }
         Util.RandomNoOverlap(ref intlist, max, 0, list.Count);
 
         Array.ForEach(selects, s => s.gameObject.SetActive(false));
@@ -74,8 +79,7 @@ public class LegendBossEnterUI : SingletonMonoBehaviour<LegendBossEnterUI> {
             LegendPlayerUI select = selects[i];
 
             select.gameObject.SetActive(true);
-            // Each card reads intlist[i], so selects.Length must not exceed max and the filtered
-            // list needs at least max entries.
+            // Each card reads intlist[i], so selects.Length must not exceed max.
             var info = list[intlist[i]];
             select.Set(info);
             yield return new WaitForSeconds(0.1f);

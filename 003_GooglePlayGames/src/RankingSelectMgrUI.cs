@@ -148,6 +148,12 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
 
         List<int> intlist = new List<int>();
         list = list.FindAll(l => l.id != id);
+        // With fewer than max other players, the draw below could never end.
+        if (list.Count < max)
+        {
+            SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
+            yield break;
+        }
 
         Util.RandomNoOverlap(ref intlist, max, 0, list.Count);
         System.Array.ForEach(selects, s => s.gameObject.SetActive(false));

@@ -231,37 +231,44 @@ public class ModesTests
 	[Fact]
 	public void ALegendBossChallengeBesideARankedPlayerPaysStonesForItsScore()
 	{
-		Play.Lobby();
-		Strong();
-		// The legend boss opens at level 60.
-		Click("Canvas/LegendBossMenu");
-		Assert.False(LegendBossEnterUI.Instance.gameObject.activeSelf);
-		Singleton<LvMgr>.Instance.ServerFixLv(60);
-		Click("Canvas/LegendBossMenu");
-		Host.Run("wait 0.5");
-		Assert.Equal("도전횟수 3/3", Find<Text>("LegendBossEnterUI.enterStr").text);
-		// The opponents come from the level ranking (loadRanking); one ranked player is shown here
-		// as LegendBossEnterUI.RenewSelect shows it.
-		LegendPlayerUI select = LegendBossEnterUI.Instance.selects[0];
-		select.gameObject.SetActive(true);
-		select.Set(new RankingListInfo { id = "p-rival", nick = "rival", lv = 120, equips = "", relics = "", collection = "", currpet = -1 });
-		Click("LegendPlayerUI.btn");
-		Until(() => Engine.activeScene == "legendboss", 5);
-		Assert.Equal("rival", GameOption.Instance.pvpNpc.nick);
-		Until(() => UImgr.Instance.legendbossResultUI.gameObject.activeSelf, 130);
-		int score = GameOption.Instance.legendScore;
-		Assert.True(score > 0);
-		Assert.Equal(score.ToString("N0"), UImgr.Instance.legendbossResultUI.scoreStr.text);
-		LegendBoss boss = Resources.FindObjectsOfTypeAll<LegendBoss>().Single();
-		int gold = ScriptMgr.Instance.legendbossScript[boss.scriptIndex].gold;
-		int stones = int.Parse(PlayerPrefs.GetString("MAT28", "0"));
-		Assert.Equal(gold * Math.Min(score, (int)boss.maxHp) / (int)boss.maxHp, stones);
-		Assert.Equal("x" + stones, UImgr.Instance.legendbossResultUI.GetComponentsInChildren<StageRewardUI>()[0].countStr.text);
+		OnNewServer(() => {
+			Play.Lobby();
+			Strong();
+			// The legend boss opens at level 60.
+			Click("Canvas/LegendBossMenu");
+			Assert.False(LegendBossEnterUI.Instance.gameObject.activeSelf);
+			Singleton<LvMgr>.Instance.ServerFixLv(60);
+			TowerPvPTests.OtherPlayer("rival", 120, 0);
+			Click("Canvas/LegendBossMenu");
+			Host.Run("wait 0.5");
+			Assert.Equal("도전횟수 3/3", Find<Text>("LegendBossEnterUI.enterStr").text);
+			// The opponents are three players of level 100 or more (loadRanking): one is too few.
+			Assert.Equal("리스트를 불러오지 못했습니다", Toast());
+			Assert.DoesNotContain(LegendBossEnterUI.Instance.selects, s => s.gameObject.activeSelf);
+			TowerPvPTests.OtherPlayer("rival", 120, 0);
+			TowerPvPTests.OtherPlayer("rival", 120, 0);
+			Click("LegendBossEnterUI.btn");
+			Host.Run("wait 0.5");
+			Assert.All(LegendBossEnterUI.Instance.selects, s => Assert.True(s.gameObject.activeSelf));
+			string rival = Find<Text>("LegendPlayerUI.nameStr").text;
+			Click("LegendPlayerUI.btn");
+			Until(() => Engine.activeScene == "legendboss", 5);
+			Assert.Equal(rival, GameOption.Instance.pvpNpc.nick);
+			Until(() => UImgr.Instance.legendbossResultUI.gameObject.activeSelf, 130);
+			int score = GameOption.Instance.legendScore;
+			Assert.True(score > 0);
+			Assert.Equal(score.ToString("N0"), UImgr.Instance.legendbossResultUI.scoreStr.text);
+			LegendBoss boss = Resources.FindObjectsOfTypeAll<LegendBoss>().Single();
+			int gold = ScriptMgr.Instance.legendbossScript[boss.scriptIndex].gold;
+			int stones = int.Parse(PlayerPrefs.GetString("MAT28", "0"));
+			Assert.Equal(gold * Math.Min(score, (int)boss.maxHp) / (int)boss.maxHp, stones);
+			Assert.Equal("x" + stones, UImgr.Instance.legendbossResultUI.GetComponentsInChildren<StageRewardUI>()[0].countStr.text);
 
-		Click("LegendBossResultUI.exit");
-		Until(() => Engine.activeScene == "main", 5);
-		Click("Canvas/LegendBossMenu");
-		Host.Run("wait 0.5");
-		Assert.Equal("도전횟수 2/3", Find<Text>("LegendBossEnterUI.enterStr").text);
+			Click("LegendBossResultUI.exit");
+			Until(() => Engine.activeScene == "main", 5);
+			Click("Canvas/LegendBossMenu");
+			Host.Run("wait 0.5");
+			Assert.Equal("도전횟수 2/3", Find<Text>("LegendBossEnterUI.enterStr").text);
+		});
 	}
 }

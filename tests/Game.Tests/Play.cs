@@ -47,6 +47,24 @@ public static class Play
 		Host.Run("wait 3");
 	}
 
+	/// <summary>Runs the steps on a new web server with no players but the ones they add, then goes
+	/// back to the run's own.</summary>
+	public static void OnNewServer(Action steps)
+	{
+		string old = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+		string data = Path.GetTempFileName();
+		File.Delete(data);
+		Environment.SetEnvironmentVariable("GAME_SERVER_DATA", data);
+		try
+		{
+			steps();
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", old);
+		}
+	}
+
 	/// <summary>A tap the game takes: the host answers nothing.</summary>
 	public static void Click(string path)
 	{

@@ -63,6 +63,9 @@ public class StageTests
 		Click("StageUI#0.btn");
 		Assert.Contains("Canvas/StageEnterUI/stageStr: STAGE 1", Host.Show());
 		Assert.Contains("획득 경험치 : 30", Host.Show());
+		Click("Canvas/StageEnterUI/Close");
+		Assert.DoesNotContain("Canvas/StageEnterUI/stageStr", Host.Show());
+		Click("StageUI#0.btn");
 
 		// An uncleared stage keeps its difficulty.
 		Click("StageLvUI.right");
@@ -256,6 +259,10 @@ public class StageTests
 		PlayerPrefs.SetString("STAGE_CLEARSELECT0STAGE0", "CLEAR");
 		GameOption.Instance.AddTiket(20);
 		PickStage(0, 0);
+		Click("StageEnterUI.tiketbtn");
+		Click("Canvas/tiketUI/Close");
+		Assert.False(Open<TiketUseUI>());
+		Click("StageUI#0.btn");
 		Click("StageEnterUI.tiketbtn");
 		Assert.Equal("", Host.Run("set Canvas/tiketUI/count0 20"));
 		Click("TiketUseUI.btn");

@@ -159,6 +159,8 @@ public class StartTests
 		Assert.Contains("Canvas/WinningMenu/Text: 연승전", Host.Show());
 		Host.Run("set Canvas/OptionPanel/Language 1");
 		Assert.Contains("Canvas/WinningMenu/Text: Winning streak", Host.Show());
+		Host.Run("set Canvas/OptionPanel/Language 2");
+		Assert.Contains("Canvas/WinningMenu/Text: 連勝戦", Host.Show());
 	}
 
 	[Fact]

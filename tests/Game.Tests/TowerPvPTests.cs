@@ -23,8 +23,8 @@ public class TowerPvPTests
 	}
 
 	/// <summary>Another player on the server: a nickname, a level and equipment sent by their game,
-	/// and a score won in their fights. Returns the nickname (made unique).</summary>
-	static string OtherPlayer(string nick, int lv, int score)
+	/// and a score won in their fights (on the 1000 a new player starts at). Returns the nickname (made unique).</summary>
+	internal static string OtherPlayer(string nick, int lv, int score)
 	{
 		string id = "other-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 		nick += id.Substring(6, 4);
@@ -113,7 +113,7 @@ public class TowerPvPTests
 		Lobby();
 		GameOption.Instance.TowerClear();
 		GameOption.Instance.TowerFailed();
-		Host.Run("click Canvas/DragonShopMenu");
+		Host.Run("click Canvas/ShopDragonBtn");
 		Host.Run("click ShopDragonTowerReset.btn");
 		Assert.Equal(1, GameOption.Instance.tower);
 		Util.GetReward(350, RewardType.DRAGON_POINT);
@@ -134,7 +134,7 @@ public class TowerPvPTests
 		Host.Run("click Canvas/PvPMenu");
 		Until(() => Text("Canvas/Ranking/rankStr") != "", 5);
 		Assert.Equal("1위", Text("Canvas/Ranking/rankStr"));
-		Assert.Equal(top + 2 + "점", Text("Canvas/Ranking/scoreStr"));
+		Assert.Equal(1000 + top + 2 + "점", Text("Canvas/Ranking/scoreStr"));
 		Host.Run("click Canvas/RankingListMenu");
 		Until(() => Text("Canvas/RankingList/myRank/idStr") == nick, 5);
 		List<string> rows = Resources.FindObjectsOfTypeAll<RankingUI>().Where(r => r.gameObject.activeInHierarchy && r.name.StartsWith("RankingUI"))
@@ -157,22 +157,28 @@ public class TowerPvPTests
 	[Fact]
 	public void PickAnOpponentAndWin()
 	{
-		Lobby();
-		Level(30000);
-		for (int i = 0; i < 3; i++) OtherPlayer("foe", 1, 1);
-		Host.Run("click Canvas/RankingSelectMenu");
-		Until(() => Open<RankingSelectUI>(), 5);
-		Host.Run("wait 0.5");
-		string chosen = ((UnityEngine.UI.Text)Host.Find("RankingSelectUI#2.nameStr")).text;
-		Host.Run("click RankingSelectUI#2.btn");
-		Until(() => Engine.activeScene == "pvp" && Open<VictoryUI>());
-		Assert.Equal(chosen, PvPGameUI.Instance.npcStr.text);
-		Assert.Equal(9, GameOption.Instance.battleEnter);
-		Until(() => Text("Canvas/victoryUI/rankStr") != "", 5);
-		Assert.StartsWith("3 <color=#00ff00>(+3)</color>점", Text("Canvas/victoryUI/scoreStr"));
-		Assert.Equal(3, GetRankingList.Instance.myInfo.score);
-		Host.Run("click VictoryUI.exit");
-		Until(() => Engine.activeScene == "main", 10);
+		Play.OnNewServer(() => {
+			Lobby();
+			Level(30000);
+			for (int i = 0; i < 3; i++) OtherPlayer("foe", 1, 1);
+			Host.Run("click Canvas/RankingSelectMenu");
+			Until(() => Open<RankingSelectUI>(), 5);
+			Host.Run("wait 0.5");
+			string chosen = ((UnityEngine.UI.Text)Host.Find("RankingSelectUI#2.nameStr")).text;
+			Host.Run("click RankingSelectUI#2.infobtn");
+			Assert.Contains("Canvas/RankingSelect/infoUI/nameStr: " + chosen, Host.Show());
+			Assert.Contains("Canvas/RankingSelect/infoUI/itemUIs1/lvStr: +1", Host.Show());
+			Assert.Contains("Canvas/RankingSelect/infoUI/relicsUI/lvStr: +0", Host.Show());
+			Host.Run("click RankingSelectUI#2.btn");
+			Until(() => Engine.activeScene == "pvp" && Open<VictoryUI>());
+			Assert.Equal(chosen, PvPGameUI.Instance.npcStr.text);
+			Assert.Equal(9, GameOption.Instance.battleEnter);
+			Until(() => Text("Canvas/victoryUI/rankStr") != "", 5);
+			Assert.StartsWith("1003 <color=#00ff00>(+3)</color>점", Text("Canvas/victoryUI/scoreStr"));
+			Assert.Equal(1003, GetRankingList.Instance.myInfo.score);
+			Host.Run("click VictoryUI.exit");
+			Until(() => Engine.activeScene == "main", 10);
+		});
 	}
 
 	[Fact]
@@ -181,8 +187,8 @@ public class TowerPvPTests
 		Lobby();
 		Level(20);
 		int bottom = -1000000 * (1 + (int)(DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond % 1000));
-		Post("updateScore", "id", Environment.GetEnvironmentVariable("PLAYER_ID"), "score", bottom.ToString());
-		for (int i = 1; i <= 10; i++) OtherPlayer("strong", 5000, bottom + i);
+		Post("updateScore", "id", Environment.GetEnvironmentVariable("PLAYER_ID"), "score", (bottom - 1000).ToString());
+		for (int i = 1; i <= 10; i++) OtherPlayer("strong", 5000, bottom - 1000 + i);
 		Host.Run("click Canvas/PvPMenu");
 		Until(() => Text("Canvas/Ranking/scoreStr") == bottom + "점", 5);
 		Host.Run("click RankingMgrUI.btn");
@@ -235,6 +241,9 @@ public class TowerPvPTests
 		Until(() => Engine.activeScene == "winning" && Open<WinningResultUI>(), 200);
 		Assert.Equal("32", Text("Canvas/winningResultUI/diaStr"));
 		Assert.Equal(32, (int)GameOption.Instance.reinforcement);
+		Host.Run("click WinningResultUI.npcinfo");
+		Assert.Contains("Canvas/winningResultUI/infoUI/itemUIs1/lvStr: +1", Host.Show());
+		Assert.Contains("Canvas/winningResultUI/infoUI/relicsUI/lvStr: +0", Host.Show());
 		Assert.Empty(GameOption.Instance.winningList);
 	}
 
@@ -249,12 +258,7 @@ public class TowerPvPTests
 	[Fact]
 	public void WinningStreakWithFewerThanFivePlayersSaysSo()
 	{
-		string old = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
-		string data = System.IO.Path.GetTempFileName();
-		System.IO.File.Delete(data);
-		Environment.SetEnvironmentVariable("GAME_SERVER_DATA", data);
-		try
-		{
+		Play.OnNewServer(() => {
 			Lobby();
 			Level(20);
 			for (int i = 0; i < 3; i++) OtherPlayer("w", 1, 5);
@@ -262,11 +266,7 @@ public class TowerPvPTests
 			Host.Run("wait 2");
 			Assert.Equal("리스트를 불러오지 못했습니다", UImgr.Instance.exUI.str.text);
 			Assert.Empty(GameOption.Instance.winningList);
-		}
-		finally
-		{
-			Environment.SetEnvironmentVariable("GAME_SERVER_DATA", old);
-		}
+		});
 	}
 
 	[Fact]
@@ -281,6 +281,10 @@ public class TowerPvPTests
 		Assert.Equal(5, first.Select(r => r.id).Distinct().Count());
 		Assert.DoesNotContain(first, r => r.id == Environment.GetEnvironmentVariable("PLAYER_ID"));
 		Assert.Equal(first[0].ranking + 1 + "위", Text("Canvas/Winning/Find0/rankStr"));
+		Host.Run("click Canvas/Winning/Find0");
+		Assert.Contains("Canvas/Winning/infoUI/nameStr: " + first[0].nick, Host.Show());
+		Assert.Contains("Canvas/Winning/infoUI/itemUIs1/lvStr: +1", Host.Show());
+		Assert.Contains("Canvas/Winning/infoUI/relicsUI/lvStr: +0", Host.Show());
 		Host.Run("click WinningUI.findAgainbtn");
 		Host.Run("wait 2");
 		Assert.NotSame(first, GameOption.Instance.winningList);

@@ -532,12 +532,16 @@ public static class Scenes
 
 	/// <summary>The character sprite editor kit: two sprite packages in Resources (as the kit's
 	/// resource tool saves them), the resource manager, the UI manager and a character with a slot
-	/// object for each ECharacterSlot.</summary>
+	/// object for each ECharacterSlot. The editor panel is not in the code: its controls are wired to
+	/// the kit here, a list of both packages' sprites and a random button for each slot they fill.</summary>
 	static void KitCharacter()
 	{
-		foreach (string package in new[] { "Human", "Elf" })
+		string[] packages = { "Human", "Elf" };
+		List<CESpriteContainer> containers = new List<CESpriteContainer>();
+		foreach (string package in packages)
 		{
 			CESpriteContainer container = Resources.Load<GameObject>("CharacterSprite/" + package).GetComponent<CESpriteContainer>();
+			containers.Add(container);
 			if (container.p_listSprite.Count > 0) continue;
 			container.EventRegist_DropDownData(ECharacterSlot.Head, SpriteData(container, "1_Head", "2_Head"));
 			container.EventRegist_DropDownData(ECharacterSlot.Hair, SpriteData(container, "1_Hair", "1_Hair_Side", "2_Hair", "2_Hair_Side"));
@@ -554,6 +558,19 @@ public static class Scenes
 			GameObject go = new GameObject("Slot_" + slot, typeof(SpriteRenderer), typeof(CECharacterSlot));
 			slotField.SetValue(go.GetComponent<CECharacterSlot>(), slot);
 			go.transform.SetParent(character.transform, false);
+		}
+		CECharacter target = character.GetComponent<CECharacter>();
+		GameObject editor = ui.transform.Find(CEManagerUI.EUIPanel.CEUIPanel_CharacterEditor.ToString()).gameObject;
+		foreach (ECharacterSlot slot in containers.SelectMany(c => c.p_listSprite.Select(l => l.eSlot)).Distinct())
+		{
+			ECharacterSlot last;
+			slot.CheckHasMultipleData(out last);
+			// A header entry (a package's name) holds no sprite: the kit changes nothing for it.
+			List<CUGUIDropDown.SDropDownData> data = containers.SelectMany(c => c.GetDropDownData(slot)).ToList();
+			Dropdown list = Child(editor, slot.ToString(), "Dropdown").GetComponent<Dropdown>();
+			list.options.AddRange(data.Select(d => new Dropdown.OptionData(d.strName)));
+			list.onValueChanged.AddListener(i => target.DoChangeSpriteSlot(slot, last, data[i] as CESpriteContainer.SDropDownDataSprite, true));
+			Child(editor, "Random" + slot, "Button").GetComponent<Button>().onClick.AddListener(() => CEManagerCharacterResource.instance.DoChangeCharacterSprite_Random(packages.ToList(), target, slot));
 		}
 	}
 

@@ -1,8 +1,6 @@
-using System.Collections.Generic;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>The kits and test panels (K1-K3), each started as `mono Host.exe kit-...` starts it.</summary>
@@ -14,61 +12,40 @@ public class KitsTests
 		Host.Start(scene);
 	}
 
-	static string SpriteName(CECharacter character, ECharacterSlot slot)
-	{
-		Sprite sprite = character.GetCharacterSlot(slot).GetCurrentSprite();
-		return sprite == null ? null : sprite.name;
-	}
+	const string Editor = "CEManagerUI/CEUIPanel_CharacterEditor/";
 
 	[Fact]
 	public void CharacterSpriteChangesBySlotAndAtRandom()
 	{
 		Open("kit-character");
-		CECharacter character = (CECharacter)Host.Find("CECharacter");
-		CEManagerCharacterResource resource = (CEManagerCharacterResource)Host.Find("CEManagerCharacterResource");
 
-		// By slot: the editor's Hair list (a header, then the main sprites); the pick brings its side part.
-		List<CUGUIDropDown.SDropDownData> hairs = resource.p_listSpriteContainer.First(c => c.name == "Human").GetDropDownData(ECharacterSlot.Hair);
-		Assert.Equal(new[] { "Human", "Human1_Hair", "Human2_Hair" }, hairs.Select(d => d.strName));
-		character.DoChangeSpriteSlot(ECharacterSlot.Hair, ECharacterSlot.Hair_Back, (CESpriteContainer.SDropDownDataSprite)hairs[2], true);
-		Assert.Equal("Human2_Hair", SpriteName(character, ECharacterSlot.Hair));
-		Assert.Equal("Human2_Hair_Side", SpriteName(character, ECharacterSlot.Hair_Side));
+		// At random from both packages: a main hair sprite with its own side part.
+		Assert.Equal("", Host.Run("click " + Editor + "RandomHair"));
+		string shown = Host.Run("sprites");
+		string hair = new[] { "Human1_Hair", "Human2_Hair", "Elf1_Hair", "Elf2_Hair" }.Single(h => shown.Contains("Character/Slot_Hair: " + h + "\n"));
+		Assert.Contains("Character/Slot_Hair_Side: " + hair + "_Side\n", shown);
 
-		// At random from the Elf package: a main hair sprite with its own side part.
-		resource.DoChangeCharacterSprite_Random(new List<string> { "Elf" }, character, ECharacterSlot.Hair);
-		string hair = SpriteName(character, ECharacterSlot.Hair);
-		Assert.Contains(hair, new[] { "Elf1_Hair", "Elf2_Hair" });
-		Assert.Equal(hair + "_Side", SpriteName(character, ECharacterSlot.Hair_Side));
-	}
-
-	static void Drag(CUGUIInventorySlot from, CUGUIInventorySlot to)
-	{
-		PointerEventData pointer = new PointerEventData(EventSystem.current) { position = new Vector2(10, 10) };
-		from.OnBeginDrag(pointer);
-		pointer.position = new Vector2(40, 30);
-		from.OnDrag(pointer);
-		pointer.pointerCurrentRaycast = new RaycastResult { gameObject = to.gameObject };
-		from.OnEndDrag(pointer);
+		// By slot: the Hair list (each package's header, then its main sprites); the pick brings its side part.
+		Host.Run("set " + Editor + "Hair 2");
+		shown = Host.Run("sprites");
+		Assert.Contains("Character/Slot_Hair: Human2_Hair\n", shown);
+		Assert.Contains("Character/Slot_Hair_Side: Human2_Hair_Side\n", shown);
+		Host.Run("set " + Editor + "Hair 3");
+		Assert.Equal(shown, Host.Run("sprites"));
 	}
 
 	[Fact]
 	public void InventoryItemsMoveToTheEquipPanelAndTradePlaces()
 	{
 		Open("kit-inventory");
-		UGUIInventory_Test inventory = (UGUIInventory_Test)Host.Find("UGUIInventory_Test");
+		Assert.Equal("", Host.Run("drag CUGUIInventorySlot#1 CUGUIInventorySlot#5"));
+		Assert.Equal("Inventory/Slot3/_pImage_Item: Airplane_1\nEquip/Slot0/_pImage_Item: Uranos\n", Host.Run("sprites"));
+
+		// Dropped on a full slot, the two items trade places; from an empty slot nothing moves.
+		Host.Run("drag CUGUIInventorySlot#5 Inventory/Slot3");
+		Host.Run("drag Inventory/Slot2 Inventory/Slot3");
+		Assert.Equal("Inventory/Slot3/_pImage_Item: Uranos\nEquip/Slot0/_pImage_Item: Airplane_1\n", Host.Run("sprites"));
 		UGUIInventoryEquip_Test equip = (UGUIInventoryEquip_Test)Host.Find("UGUIInventoryEquip_Test");
-		Assert.Equal("Uranos", inventory.GetSlot(1).p_pImage_Item.sprite.name);
-		Assert.Null(inventory.GetSlot(2).p_pData);
-		Assert.Equal("Airplane_1", inventory.GetSlot(3).p_pImage_Item.sprite.name);
-
-		Drag(inventory.GetSlot(1), equip.GetSlot(0));
-		Assert.Null(inventory.GetSlot(1).p_pData);
-		Assert.Equal("Uranos", equip.GetSlot(0).p_pData.p_strImageName);
-
-		// Dropped on a full slot, the two items trade places.
-		Drag(equip.GetSlot(0), inventory.GetSlot(3));
-		Assert.Equal("Uranos", inventory.GetSlot(3).p_pImage_Item.sprite.name);
-		Assert.Equal("Airplane_1", equip.GetSlot(0).p_pImage_Item.sprite.name);
 		Assert.Same(equip, equip.GetSlot(0).p_pData.p_pInventory);
 
 		// The test item disappears when attracted.

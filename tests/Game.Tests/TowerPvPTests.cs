@@ -232,19 +232,21 @@ public class TowerPvPTests
 	[Fact]
 	public void WinningStreakFiveRoundsGiveStones()
 	{
-		Lobby();
-		Level(30000);
-		for (int i = 0; i < 5; i++) OtherPlayer("streak", 1, 2);
-		Host.Run("click Canvas/WinningMenu");
-		Until(() => Open<WinningUI>() && GameOption.Instance.winningList.Count == 5 && GetButton("WinningUI.btn"), 5);
-		Host.Run("click WinningUI.btn");
-		Until(() => Engine.activeScene == "winning" && Open<WinningResultUI>(), 200);
-		Assert.Equal("32", Text("Canvas/winningResultUI/diaStr"));
-		Assert.Equal(32, (int)GameOption.Instance.reinforcement);
-		Host.Run("click WinningResultUI.npcinfo");
-		Assert.Contains("Canvas/winningResultUI/infoUI/itemUIs1/lvStr: +1", Host.Show());
-		Assert.Contains("Canvas/winningResultUI/infoUI/relicsUI/lvStr: +0", Host.Show());
-		Assert.Empty(GameOption.Instance.winningList);
+		Play.OnNewServer(() => {
+			Lobby();
+			Level(30000);
+			for (int i = 0; i < 5; i++) OtherPlayer("streak", 1, 2);
+			Host.Run("click Canvas/WinningMenu");
+			Until(() => Open<WinningUI>() && GameOption.Instance.winningList.Count == 5 && GetButton("WinningUI.btn"), 5);
+			Host.Run("click WinningUI.btn");
+			Until(() => Engine.activeScene == "winning" && Open<WinningResultUI>(), 200);
+			Assert.Equal("32", Text("Canvas/winningResultUI/diaStr"));
+			Assert.Equal(32, (int)GameOption.Instance.reinforcement);
+			Host.Run("click WinningResultUI.npcinfo");
+			Assert.Contains("Canvas/winningResultUI/infoUI/itemUIs1/lvStr: +1", Host.Show());
+			Assert.Contains("Canvas/winningResultUI/infoUI/relicsUI/lvStr: +0", Host.Show());
+			Assert.Empty(GameOption.Instance.winningList);
+		});
 	}
 
 	static bool GetButton(string path)
@@ -272,22 +274,24 @@ public class TowerPvPTests
 	[Fact]
 	public void WinningStreakDrawsFiveOpponentsAndRedraws()
 	{
-		Lobby();
-		Level(20);
-		for (int i = 0; i < 6; i++) OtherPlayer("w", 1, 5);
-		Host.Run("click Canvas/WinningMenu");
-		Host.Run("wait 2");
-		List<RankingListInfo> first = GameOption.Instance.winningList;
-		Assert.Equal(5, first.Select(r => r.id).Distinct().Count());
-		Assert.DoesNotContain(first, r => r.id == Environment.GetEnvironmentVariable("PLAYER_ID"));
-		Assert.Equal(first[0].ranking + 1 + "위", Text("Canvas/Winning/Find0/rankStr"));
-		Host.Run("click Canvas/Winning/Find0");
-		Assert.Contains("Canvas/Winning/infoUI/nameStr: " + first[0].nick, Host.Show());
-		Assert.Contains("Canvas/Winning/infoUI/itemUIs1/lvStr: +1", Host.Show());
-		Assert.Contains("Canvas/Winning/infoUI/relicsUI/lvStr: +0", Host.Show());
-		Host.Run("click WinningUI.findAgainbtn");
-		Host.Run("wait 2");
-		Assert.NotSame(first, GameOption.Instance.winningList);
-		Assert.Equal(5, GameOption.Instance.winningList.Select(r => r.id).Distinct().Count());
+		Play.OnNewServer(() => {
+			Lobby();
+			Level(20);
+			for (int i = 0; i < 6; i++) OtherPlayer("w", 1, 5);
+			Host.Run("click Canvas/WinningMenu");
+			Host.Run("wait 2");
+			List<RankingListInfo> first = GameOption.Instance.winningList;
+			Assert.Equal(5, first.Select(r => r.id).Distinct().Count());
+			Assert.DoesNotContain(first, r => r.id == Environment.GetEnvironmentVariable("PLAYER_ID"));
+			Assert.Equal(first[0].ranking + 1 + "위", Text("Canvas/Winning/Find0/rankStr"));
+			Host.Run("click Canvas/Winning/Find0");
+			Assert.Contains("Canvas/Winning/infoUI/nameStr: " + first[0].nick, Host.Show());
+			Assert.Contains("Canvas/Winning/infoUI/itemUIs1/lvStr: +1", Host.Show());
+			Assert.Contains("Canvas/Winning/infoUI/relicsUI/lvStr: +0", Host.Show());
+			Host.Run("click WinningUI.findAgainbtn");
+			Host.Run("wait 2");
+			Assert.NotSame(first, GameOption.Instance.winningList);
+			Assert.Equal(5, GameOption.Instance.winningList.Select(r => r.id).Distinct().Count());
+		});
 	}
 }

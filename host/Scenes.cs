@@ -483,8 +483,9 @@ public static class Scenes
 
 	/// <summary>The prefab "Chat/chatMgrPrefab" that Main.Init (in the loading scene) makes, as the saved
 	/// prefab holds it: the chat manager and the channel list on an object kept across scenes, and the
-	/// chat window (tabs, lines, message box, who is online) under it. It is filled while a scene is
-	/// set up, so nothing in the prefab itself wakes; only its copy does.</summary>
+	/// chat window (tabs, lines, message box, who is online, the channel grid and its cell prefab: alias,
+	/// participants, join button) under it. It is filled while a scene is set up, so nothing in the
+	/// prefab itself wakes; only its copy does.</summary>
 	static void ChatPrefab()
 	{
 		GameObject prefab = Resources.Load<GameObject>("Chat/chatMgrPrefab");
@@ -493,6 +494,15 @@ public static class Scenes
 		prefab.AddComponent<MyChannelListScript>();
 		GameObject window = Root("ChatWindow", "ChatScript", "MyChatScroll", "MyChatScript", "MyChatParticipantsScroll", "ParticipantsModal");
 		window.transform.SetParent(prefab.transform, false);
+		GameObject cell = Resources.Load<GameObject>("Chat/channelCell");
+		Label(cell, "").name = "Alias";
+		Label(cell, "").name = "Participants";
+		Root("Join", "Button").transform.SetParent(cell.transform, false);
+		MyChannelGridScroll grid = Root("Channels", "MyChannelGridScroll").GetComponent<MyChannelGridScroll>();
+		grid.transform.SetParent(window.transform, false);
+		grid.prefab = cell;
+		grid.parent = Root("Content").transform;
+		grid.parent.SetParent(grid.transform, false);
 		prefab.AddComponent<MyChatMgrUI>();
 	}
 

@@ -55,6 +55,7 @@ public class MyChannelListScript : MonoBehaviour
             node.participants = string.Format("{0}/{1}", row["joinedUserCount"], row["maxUserCount"]);
             list.Add(node);
         }
+        GetComponentInChildren<MyChannelGridScroll>().PopulatePublic(list);
         if (list.Count > 0)
         {
             JoinChannel(list[0]);

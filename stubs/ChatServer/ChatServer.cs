@@ -114,8 +114,8 @@ namespace BackEnd.Chat
 					}
 				}
 			}
-			// A connection that breaks or closes ends here.
-			catch (Exception) { }
+			// A connection that breaks ends here, and what broke it goes to the log.
+			catch (Exception e) { UnityEngine.Debug.LogError("[chat server] " + e); }
 			finally
 			{
 				Leave(s);
@@ -328,11 +328,20 @@ namespace BackEnd.Chat
 			catch (Exception) { }
 		}
 
-		/// <summary>A self-signed RSA certificate for "talrobex" (the name the client asks for), with its key.</summary>
+		/// <summary>A self-signed RSA certificate for "talrobex" (the name the client asks for), with its key.
+		/// Mono's TLS hands the key to BoringSSL as DER integers written from its exported values as they are,
+		/// and Mono pads those with zero bytes to a fixed length; BoringSSL refuses an integer led by a zero
+		/// byte it does not need, and the handshake fails, so a key with a zero-led value is made again.</summary>
 		static X509Certificate2 MakeCertificate()
 		{
-			RSACryptoServiceProvider rsa = new RSACryptoServiceProvider(2048);
-			RSAParameters p = rsa.ExportParameters(false);
+			RSACryptoServiceProvider rsa;
+			RSAParameters p;
+			do
+			{
+				rsa = new RSACryptoServiceProvider(2048);
+				p = rsa.ExportParameters(true);
+			}
+			while (new[] { p.D, p.P, p.Q, p.DP, p.DQ, p.InverseQ }.Any(v => v[0] == 0));
 			byte[] sha256Rsa = Der(0x30, Leaf(6, 0x2a, 0x86, 0x48, 0x86, 0xf7, 0x0d, 1, 1, 11), Leaf(5));
 			byte[] name = Der(0x30, Der(0x31, Der(0x30, Leaf(6, 0x55, 4, 3), Leaf(0x0c, Encoding.UTF8.GetBytes("talrobex")))));
 			byte[] key = Der(0x30, Der(0x30, Leaf(6, 0x2a, 0x86, 0x48, 0x86, 0xf7, 0x0d, 1, 1, 1), Leaf(5)),

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using BackEnd;
 using BackEnd.Game;
@@ -79,10 +80,18 @@ public class ChatTests : IDisposable
 	[Fact]
 	public void JoinPublicChatShowsWhoIsOnline()
 	{
+		lock (BackendStore.Lock)
+		{
+			JsonData channels = ServerNetWork.Channels("channels");
+			if (channels.Count == 1) channels.Add(JsonMapper.ToObject("{\"uuid\":\"second\",\"alias\":\"second\",\"maxUserCount\":30}"));
+			BackendStore.Save();
+		}
 		string me = NewNick("a"), other = NewNick("b");
 		Play.Lobby(me);
 		Until(() => GameOption.Instance.isJoinChannel && Online().Contains(me));
 		Assert.Equal("main", Engine.activeScene);
+		string cell = "chatMgrPrefab(Clone)/ChatWindow/Channels/Content/channelCell(Clone)", at = Regex.Escape(cell);
+		Assert.Matches(at + "/Alias: public\n" + at + @"/Participants: \d+/100\n" + at + "/Alias: second\n" + at + "/Participants: 0/30\n", Host.Run("show"));
 
 		List<string> seen = new List<string>();
 		ChatClient b = Other(other);
@@ -93,6 +102,20 @@ public class ChatTests : IDisposable
 		b.LeaveChannel();
 		Until(() => !Online().Contains(other));
 		Assert.Contains(me, Online());
+
+		// The second channel's cell moves the player there; a player left in the first gets none of its lines.
+		ChatClient c = Other(NewNick("c"));
+		List<string> got = new List<string>();
+		c.OnChat = args => got.Add(args.Message);
+		Play.Click(cell + "/Join#1");
+		Until(() => Online().SequenceEqual(new[] { me }));
+		Host.Run("set MyChatScript.publicMessage in second");
+		Host.Run("click MyChatScript.btn");
+		Until(() => Lines().Length == 1);
+		Assert.EndsWith("in second", Lines()[0]);
+		c.ChatToChannel("in first");
+		Until(() => got.Contains("in first"));
+		Assert.Equal(new[] { "in first" }, got);
 	}
 
 	[Fact]

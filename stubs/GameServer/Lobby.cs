@@ -66,7 +66,7 @@ public static partial class GameServer
 			string nick = Stored(accounts[id], "nick", "");
 			if (nick.Length > 0 && nick != "운영자" && Number(Stored(accounts[id], "block", "0")) <= 0) ids.Add(id);
 		}
-		List<string> pvp = ids.OrderByDescending(id => Number(Stored(accounts[id], "score", "1000"))).ToList();
+		List<string> pvp = ids.OrderByDescending(id => Number(Stored(accounts[id], "score", StartScore))).ToList();
 		// The dragon ranking lists only the players with a raid score; one without comes after them, with no reward.
 		List<string> dragon = ids.Where(id => raid.ContainsKey(id) && raid[id].ContainsKey("score"))
 			.OrderByDescending(id => Number((string)raid[id]["score"])).ToList();

@@ -7,12 +7,15 @@ using LitJson;
 
 public static partial class GameServer
 {
-	/// <summary>Adds the fight's points (score, negative on a defeat) to the player's PvP score (a new player starts at 1000, as RankHelpUI tells).</summary>
+	/// <summary>The PvP score of a player who has not fought yet, as RankHelpUI tells.</summary>
+	const string StartScore = "1000";
+
+	/// <summary>Adds the fight's points (score, negative on a defeat) to the player's PvP score.</summary>
 	static JsonData UpdateScore(Dictionary<string, string> form)
 	{
 		JsonData account = FindAccount(Field(form, "id"));
 		if (account == null) return Answer("error", 1);
-		double score = Number(Stored(account, "score", "1000")) + Number(Field(form, "score"));
+		double score = Number(Stored(account, "score", StartScore)) + Number(Field(form, "score"));
 		account["score"] = score.ToString(CultureInfo.InvariantCulture);
 		return Answer("error", 0);
 	}
@@ -29,7 +32,7 @@ public static partial class GameServer
 			JsonData a = accounts[id];
 			if (Stored(a, "nick", "").Length == 0) continue;
 			sb.Append(string.Join("%", id, Stored(a, "nick", ""), Stored(a, "lv", "1"), Stored(a, "equips", ""),
-				Stored(a, "score", "1000"), Stored(a, "block", "0"), Stored(a, "currpet", "-1"), Stored(a, "petlist", ""),
+				Stored(a, "score", StartScore), Stored(a, "block", "0"), Stored(a, "currpet", "-1"), Stored(a, "petlist", ""),
 				Stored(a, "collection", ""), Stored(a, "relicsEquips", ""))).Append('\n');
 		}
 		return sb.ToString();

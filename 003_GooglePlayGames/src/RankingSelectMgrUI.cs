@@ -78,7 +78,7 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
     {
         List<RankingListInfo> list = SingletonMonoBehaviour<GetRankingList>.Instance.GetReadyList();
         List<RankingListInfo> range = new List<RankingListInfo>();
-        range = list.FindAll(l => l.ranking >= myrank);
+        range = list.FindAll(l => l.ranking > myrank);
         if (range.Count < max)
         {
             list = list.FindAll(l => l.ranking < myrank);
@@ -89,6 +89,11 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
 
             List<int> nums = new List<int>();
             int remain = max - range.Count;
+            if (list.Count < remain)
+            {
+                SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
+                return;
+            }
             Util.RandomNoOverlap(ref nums, remain, 0, list.Count);
             for (int i = 0; i < remain; i++)
             {
@@ -114,6 +119,11 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
 
             List<int> nums = new List<int>();
             int remain = max - range.Count;
+            if (list.Count < remain)
+            {
+                SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
+                return;
+            }
             Util.RandomNoOverlap(ref nums, remain, 0, list.Count);
             for (int i = 0; i < remain; i++)
             {

@@ -181,6 +181,42 @@ public class TowerPvPTests
 		});
 	}
 
+	/// <summary>The up and down buttons draw three opponents from above and below the player's score,
+	/// topped up from the other side; with too few other players they say so at once.</summary>
+	[Fact]
+	public void UpAndDownDrawAboveAndBelowOrSaySo()
+	{
+		Func<string[]> shown = () => Resources.FindObjectsOfTypeAll<RankingSelectUI>().Where(s => s.gameObject.activeInHierarchy).Select(s => s.nameStr.text).ToArray();
+		Play.OnNewServer(() => {
+			Lobby();
+			Level(30000);
+			OtherPlayer("one", 1, 1);
+			Host.Run("click Canvas/RankingSelectMenu");
+			Host.Run("wait 0.5");
+			UImgr.Instance.exUI.str.text = "";
+			Host.Run("click RankingSelectMgrUI.upbtn");
+			Assert.Equal("리스트를 불러오지 못했습니다", UImgr.Instance.exUI.str.text);
+			UImgr.Instance.exUI.str.text = "";
+			Host.Run("click RankingSelectMgrUI.downbtn");
+			Assert.Equal("리스트를 불러오지 못했습니다", UImgr.Instance.exUI.str.text);
+		});
+		Play.OnNewServer(() => {
+			Lobby();
+			Level(30000);
+			for (int i = 0; i < 3; i++) OtherPlayer("above", 1, 2000);
+			for (int i = 0; i < 2; i++) OtherPlayer("below", 1, -500 - i);
+			Host.Run("click Canvas/RankingSelectMenu");
+			Host.Run("wait 0.5");
+			Host.Run("click RankingSelectMgrUI.upbtn");
+			Host.Run("wait 0.5");
+			Assert.Equal(3, shown().Where(n => n.StartsWith("above")).Distinct().Count());
+			Host.Run("click RankingSelectMgrUI.downbtn");
+			Host.Run("wait 0.5");
+			Assert.Equal(3, shown().Distinct().Count());
+			Assert.Equal(2, shown().Count(n => n.StartsWith("below")));
+		});
+	}
+
 	[Fact]
 	public void QuickPvPAgainstStrongerNeighboursIsLost()
 	{

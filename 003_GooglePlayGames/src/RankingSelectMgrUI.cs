@@ -88,12 +88,8 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
             list = list.FindAll(l => l.id != id);
 
             List<int> nums = new List<int>();
-            int remain = max - range.Count;
-            if (list.Count < remain)
-            {
-                SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
-                return;
-            }
+            // With too few players the range stays short, and RenewSelect says so.
+            int remain = System.Math.Min(max - range.Count, list.Count);
             Util.RandomNoOverlap(ref nums, remain, 0, list.Count);
             for (int i = 0; i < remain; i++)
             {
@@ -118,12 +114,8 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
             list = list.FindAll(l => l.id != id);
 
             List<int> nums = new List<int>();
-            int remain = max - range.Count;
-            if (list.Count < remain)
-            {
-                SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("리스트를 불러오지 못했습니다"));
-                return;
-            }
+            // With too few players the range stays short, and RenewSelect says so.
+            int remain = System.Math.Min(max - range.Count, list.Count);
             Util.RandomNoOverlap(ref nums, remain, 0, list.Count);
             for (int i = 0; i < remain; i++)
             {

@@ -84,7 +84,7 @@ public class ItemInfoBtnUI : MonoBehaviour {
         // Legend items lose upgrade. Add option needs level 10 or any awakening.
         upgradaebtn.gameObject.SetActive( awaking < ItemAwakeningType.LEGEND );
 
-        if (info.lv >= 10 || info.awakening > 0) {
+        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
         awakeningBtn.gameObject.SetActive(false);
@@ -126,7 +126,7 @@ public class ItemInfoBtnUI : MonoBehaviour {
         ItemAwakeningType awaking = (ItemAwakeningType)info.awakening;
         upgradaebtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
 
-        if (info.lv >= 10 || info.awakening > 0) {
+        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
 

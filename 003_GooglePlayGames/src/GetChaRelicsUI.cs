@@ -41,7 +41,8 @@ public class GetChaRelicsUI : MonoBehaviour {
 
 	public void Init(ItemInfo _info){
 		info = _info;
-		btn.enabled = info.index != -1;
+		if (btn != null)
+			btn.enabled = info.index != -1;
 		Set (info);
 	}
 
@@ -62,7 +63,8 @@ public class GetChaRelicsUI : MonoBehaviour {
 		info = _info;
 		image.enabled = true;
 		lvStr.text = string.Format ("+{0}", info.lv);
-		btn.enabled = info.index != -1;
+		if (btn != null)
+			btn.enabled = info.index != -1;
 		if (info.index == -1) {
 			image.color = Color.grey;
 			// isEquip is never set here, so empty slots always hide both picture and level.

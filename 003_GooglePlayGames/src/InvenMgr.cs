@@ -989,6 +989,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		PlayerPrefs.SetInt("EQUIP_ADD1" + parts, equips[parts].add1);		
 		PlayerPrefs.SetInt("EQUIP_ADD2" + parts, equips[parts].add2);		
 		PlayerPrefs.SetInt("EQUIP_AWAKENING" + parts, equips[parts].awakening);				
+		PlayerPrefs.SetString("EQUIP_LOCK" + parts, equips[parts].isLock.ToString());
 		PlayerPrefs.Save();
 	}		
 

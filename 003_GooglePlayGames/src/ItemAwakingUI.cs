@@ -101,12 +101,12 @@ public class ItemAwakingUI : MonoBehaviour
         // caller.
         info = new ItemInfo(info);
 
-        // Necklaces and rings reroll within the plain table range and get no 15% boost; valueStr
-        // is not updated for them.
+        // Necklaces and rings reroll within the plain table range and get no 15% boost.
         if (info.parts == ItemParts.NECK || info.parts == ItemParts.RING)
         {
             // 반지/목걸이는 기본 최소~최대 범위에서 재설정
             info.value = Util.Rand(script.min, script.max);
+            valueStr.text = info.value.ToString("N0");
         }
         else
         {

@@ -28,7 +28,7 @@ public class ItemAwakingHelpUI : MonoBehaviour
             case LanguageType.JAPANESE:
                 // The {0} value 15 is the percentage shown in the help text; the other languages
                 // use the same number.
-                value1.text = string.Format("機器を覚醒します\n強化が初期化されますが\n基本能力値の{0}％が上方ます\n<color=＃ff0000>（アクセサリーを除く）\u00A0</color>", 15);
+                value1.text = string.Format("機器を覚醒します\n強化が初期化されますが\n基本能力値の{0}％が上方ます\n<color=#ff0000>（アクセサリーを除く）\u00A0</color>", 15);
                 break;
             case LanguageType.ENGLISH:
                 value1.text = string.Format("Awareness of equipment\nHarden is initialized\nUpgrades {0}% of base abilities\n<color=#ff0000> (without accessories)\u00A0 </color>", 15);

@@ -306,7 +306,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
                 list.Add(rInfo);
             }
 
-           
+            list.Sort(CompareScore);
             for (int i = 0; i < list.Count; i++)
             {
                 list[i].ranking = i;

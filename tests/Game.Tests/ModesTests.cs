@@ -238,18 +238,25 @@ public class ModesTests
 			Click("Canvas/LegendBossMenu");
 			Assert.False(LegendBossEnterUI.Instance.gameObject.activeSelf);
 			Singleton<LvMgr>.Instance.ServerFixLv(60);
-			TowerPvPTests.OtherPlayer("rival", 120, 0);
+			string third = TowerPvPTests.OtherPlayer("rival", 120, 0);
 			Click("Canvas/LegendBossMenu");
 			Host.Run("wait 0.5");
 			Assert.Equal("도전횟수 3/3", Find<Text>("LegendBossEnterUI.enterStr").text);
 			// The opponents are three players of level 100 or more (loadRanking): one is too few.
 			Assert.Equal("리스트를 불러오지 못했습니다", Toast());
 			Assert.DoesNotContain(LegendBossEnterUI.Instance.selects, s => s.gameObject.activeSelf);
-			TowerPvPTests.OtherPlayer("rival", 120, 0);
-			TowerPvPTests.OtherPlayer("rival", 120, 0);
+			string second = TowerPvPTests.OtherPlayer("rival", 120, 1);
+			string first = TowerPvPTests.OtherPlayer("rival", 120, 2);
 			Click("LegendBossEnterUI.btn");
 			Host.Run("wait 0.5");
 			Assert.All(LegendBossEnterUI.Instance.selects, s => Assert.True(s.gameObject.activeSelf));
+			// Their ranks follow the scores, not the server's order.
+			for (int n = 0; n < 3; n++)
+			{
+				Click("LegendPlayerUI#" + n + ".infobtn");
+				RankCharInfoUI info = LegendBossEnterUI.Instance.infoUI;
+				Assert.Equal(Array.IndexOf(new[] { first, second, third }, info.nameStr.text) + 1 + "위", info.rankStr.text);
+			}
 			string rival = Find<Text>("LegendPlayerUI.nameStr").text;
 			Click("LegendPlayerUI.btn");
 			Until(() => Engine.activeScene == "legendboss", 5);

@@ -56,6 +56,7 @@ public class RecommendUI : MonoBehaviour
         form.AddField("nick", nick);
         WWW www = new WWW(url, form);
         yield return www;
+        PlayerPrefs.DeleteKey("RECOMMED_USED");
         JSONObject json = JSONObject.Parse(www.text);
 
         if (json != null)
@@ -104,6 +105,8 @@ public class RecommendUI : MonoBehaviour
             return;
         }
 
+        // Marked used while the request runs, so a second tap meanwhile is refused; the answer sets it again on success.
+        PlayerPrefs.SetString("RECOMMED_USED", "COMPLETE");
         StartCoroutine("StartRecommed");
     }
 
@@ -145,8 +148,12 @@ public class RecommendUI : MonoBehaviour
         string id = string.Empty;
         id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
         form.AddField("id", id);
+        // Nothing to claim while the request runs, so a second tap meanwhile claims nothing more.
+        int count = receive;
+        receive = 0;
         WWW www = new WWW(reseturl, form);
         yield return www;
+        receive = count;
         JSONObject json = JSONObject.Parse(www.text);
         if (json != null)
         {

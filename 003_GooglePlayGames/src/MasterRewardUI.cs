@@ -52,7 +52,7 @@ public class MasterRewardUI : MonoBehaviour
             {
                 image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(result.image, SpritesType.ITEM);
             }
-            countStr.text = string.Format("x{0}", result.name);
+            countStr.text = string.Format("x{0}", count);
         }
         else if( type == RewardType.SCROLL)
         {

@@ -21,7 +21,7 @@ public class TowerHelpUI : MonoBehaviour
             case LanguageType.JAPANESE:
                 value1.text = "1日5つのキーが与えられます\n鍵を消費して\n登山のトップに入場することができます";
                 value2.text 
-                    = "その階に\n挑戦に失敗するたびに、\nモンスターが弱体化されます\n<color=＃ff0000>（最大20％）</color>";
+                    = "その階に\n挑戦に失敗するたびに、\nモンスターが弱体化されます\n<color=#ff0000>（最大20％）</color>";
                 break;
             case LanguageType.ENGLISH:
                 value1.text = "Five keys are given per day\nBy consuming the key\nyou can enter the Tower of Death.";

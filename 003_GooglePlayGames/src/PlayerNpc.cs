@@ -155,10 +155,10 @@ public class PlayerNpc : BaseCharacter
         }
 
         // One digit per collection, where '1' means complete. A string shorter than the list
-        // leaves the rest at 0.
+        // leaves the rest at 0; digits past the list are not read.
         string collection = info.collection; /* 보유수집품 정보 */
         char[] chars = collection.ToCharArray();
-        for (int i = 0; i < chars.Length; i++)
+        for (int i = 0; i < chars.Length && i < list.Count; i++)
         {
             nullCheckList[i] = int.Parse(chars[i].ToString());
         }

@@ -102,4 +102,8 @@ public class AdBuffBtnUI : PlayerPrefsTimer {
 		SingletonMonoBehaviour<UImgr>.Instance.ShowEx(nameStr.text, Color.white);
         SingletonMonoBehaviour<AdBuffCollTimeMgr>.Instance.Active(type);
     }
+
+    void OnDestroy() {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

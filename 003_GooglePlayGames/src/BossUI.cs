@@ -94,4 +94,9 @@ public class BossUI : MonoBehaviour
         timerUI.CheckClicked();
     }
 
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
+
 }

@@ -119,4 +119,9 @@ public class DragonEnterUI : MonoBehaviour {
         // The scene only launches through UpdateDragonDB's time check callback.
         SingletonMonoBehaviour<UpdateDragonDB>.Instance.CheckTime(Active);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

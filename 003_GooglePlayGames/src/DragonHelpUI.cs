@@ -33,4 +33,9 @@ public class DragonHelpUI : MonoBehaviour
                 break;
         }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

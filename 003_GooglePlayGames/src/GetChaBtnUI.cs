@@ -22,7 +22,7 @@ public class GetChaBtnUI : MonoBehaviour {
 		ChangeLanguage ();
 		diaStr.text = dia.ToString ();
 
-		// Subscribed so the label follows later language changes; nothing here unsubscribes.
+		// Subscribed so the label follows later language changes; OnDestroy unsubscribes.
 		LanguageMgr.OnChangeLanguage += ChangeLanguage;
 	}
 
@@ -57,6 +57,10 @@ public class GetChaBtnUI : MonoBehaviour {
 			Singleton<QuestMgr>.Instance.Add (parts < ItemParts.NECK ? (QuestType)parts : QuestType.ACCESSORIES_GETCHA, count);
 		};
 		SingletonMonoBehaviour<GetChaMgrUI>.Instance.Set (nameStr.text, gold, dia, func);
+	}
+
+	void OnDestroy() {
+		LanguageMgr.OnChangeLanguage -= ChangeLanguage;
 	}
 
 }

@@ -17,8 +17,7 @@ public class ItemAwakingHelpUI : MonoBehaviour
         // Runs once at start so the text is right before any language change happens.
         ChangeLanguage();
 
-        // Registered on a static event and never removed, so the handler stays tied to this
-        // component.
+        // Registered on a static event; OnDestroy removes it.
         LanguageMgr.OnChangeLanguage += ChangeLanguage;
     }
 
@@ -37,5 +36,10 @@ public class ItemAwakingHelpUI : MonoBehaviour
                 value1.text = string.Format("장비를 각성합니다\n강화가 초기화되지만\n기본 능력치의 {0}%가 상향됩니다\n<color=#ff0000>(악세사리 제외) </color>", 15);
                 break;
         }
+    }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
     }
 }

@@ -36,4 +36,9 @@ public class ItemLegendAwakingHelpUI : MonoBehaviour
 
         value1.text = str;
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

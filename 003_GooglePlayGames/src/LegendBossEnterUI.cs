@@ -97,4 +97,8 @@ public class LegendBossEnterUI : SingletonMonoBehaviour<LegendBossEnterUI> {
         StopCoroutine("RenewSelect");
         StartCoroutine("RenewSelect", list);
     }
+
+    void OnDestroy() {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

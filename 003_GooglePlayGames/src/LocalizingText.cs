@@ -24,4 +24,9 @@ public class LocalizingText : MonoBehaviour
     {
         str.text = LanguageMgr.Instance.GetLanguage(original);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

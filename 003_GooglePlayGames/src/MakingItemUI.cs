@@ -58,4 +58,9 @@ public class MakingItemUI : MonoBehaviour
         image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         ChangeLanguage();
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -200,4 +200,9 @@ public partial class MaterialGetMgrUI : MonoBehaviour
         }
         Init(lists);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -48,4 +48,9 @@ public partial class MaterialGetUI : MonoBehaviour
         closeimage.enabled = !isClear;
     }
 
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
+
 }

@@ -46,4 +46,9 @@ public class PackageUI : MonoBehaviour
     {
         
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

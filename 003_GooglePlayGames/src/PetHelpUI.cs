@@ -55,4 +55,9 @@ public class PetHelpUI : MonoBehaviour
                 break;
 	    }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

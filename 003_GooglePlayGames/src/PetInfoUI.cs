@@ -119,4 +119,9 @@ public class PetInfoUI : MonoBehaviour
         pet.gameObject.SetActive(true);
         pet.Set(index, lv);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -128,4 +128,9 @@ public class PetTotalMgrUI : SingletonMonoBehaviour<PetTotalMgrUI>
         List<PetInfo> temp = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;
         isMax = temp.TrueForAll(l => l.lv >= 10);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

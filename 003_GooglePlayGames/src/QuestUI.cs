@@ -99,4 +99,9 @@ public partial class QuestUI : MonoBehaviour
         bar.fillAmount = System.Convert.ToSingle(value) / script.value;
         CheckBtn();
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -28,5 +28,10 @@ public partial class RankHelpUI : MonoBehaviour
                 break;
         }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
   
 }

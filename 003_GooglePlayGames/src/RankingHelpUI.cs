@@ -30,4 +30,9 @@ public class RankingHelpUI : MonoBehaviour
                 break;
         }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -82,4 +82,9 @@ public class RankingMgrUI : MonoBehaviour
         rankStr.text = string.Format("{0}{1}", myrank + 1, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("위"));
         scoreStr.text = string.Format("{0}{1}", myscore, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("점"));
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

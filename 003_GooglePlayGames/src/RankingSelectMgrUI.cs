@@ -185,4 +185,9 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
         scoreStr.text = string.Format("{0}{1}", myscore, SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("점"));
         StartCoroutine("RenewSelect",list);
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -169,4 +169,9 @@ public class RecommendUI : MonoBehaviour
             }
         }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -32,7 +32,7 @@ public class StageEnterUI : MonoBehaviour {
         // The starting difficulty is the number of entries in the stage script.
         lvUI.Init(script.list.Count, isValidTiket);
         ChangeLanguage();
-        // The handler is added on every enable, so repeated opens add it again.
+        // The handler is added on every enable and removed on disable.
         LanguageMgr.OnChangeLanguage += ChangeLanguage;
     }
     void ChangeLanguage() {
@@ -69,5 +69,9 @@ public class StageEnterUI : MonoBehaviour {
         }
         tiketUI.gameObject.SetActive(true);
         gameObject.SetActive(false);
+    }
+
+    void OnDisable() {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
     }
 }

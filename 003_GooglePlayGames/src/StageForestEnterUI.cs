@@ -51,4 +51,8 @@ public class StageForestEnterUI : MonoBehaviour {
         SingletonMonoBehaviour<GameOption>.Instance.SetStage(stage);
         SingletonMonoBehaviour<Main>.Instance.LoadingScene("ingame");
     }
+
+    void OnDisable() {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

@@ -24,4 +24,8 @@ public class StageForestHelpUI : MonoBehaviour {
 			value1.text = "■ 유물 드랍\n-> 공격력, 방어력, 체력\n■ 스테이지마다 2%씩 드랍율 상승"; break;
 		}
 	}
+
+	void OnDestroy() {
+		LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+	}
 }

@@ -57,4 +57,8 @@ public class StageHelpUI : MonoBehaviour {
             break;
         }
     }
+
+    void OnDestroy() {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

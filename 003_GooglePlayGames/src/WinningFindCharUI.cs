@@ -29,7 +29,7 @@ public class WinningFindCharUI : MonoBehaviour
         int length = System.Enum.GetValues(typeof(ItemParts)).Length;
         equips = new ItemInfo[length];
 
-        // Registered on a static event with no matching removal in this class.
+        // Registered on a static event; OnDestroy removes it.
         LanguageMgr.OnChangeLanguage += ChangeLanguage;
     }
 
@@ -160,5 +160,10 @@ public class WinningFindCharUI : MonoBehaviour
             ItemScript s = Singleton<ScriptMgr>.Instance.GetItem(ItemParts.HELMET, e.rating, e.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(s.image, SpritesType.ITEM);
         }
+    }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
     }
 }

@@ -163,6 +163,26 @@ public class StartTests
 		Assert.Contains("Canvas/WinningMenu/Text: 連勝戦", Host.Show());
 	}
 
+	/// <summary>The screens of a scene that is left, and a panel opened twice, leave the language
+	/// change once.</summary>
+	[Fact]
+	public void LanguageChangeReachesNoScreenOfALeftScene()
+	{
+		Play.Lobby();
+		foreach (string tap in new[] { "Canvas/ShopBtn", "Canvas/GetChaBtn", "Canvas/BossMenu", "Canvas/DragonMenu",
+			"Canvas/Stage", "Canvas/StageMgrUI/Area0", "StageUI#0.btn", "Canvas/StageEnterUI/Close", "StageUI#0.btn" })
+			Host.Run("click " + tap);
+		Func<Delegate[]> handlers = () => ((Delegate)typeof(LanguageMgr).GetField("OnChangeLanguage",
+			BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).GetInvocationList();
+		Assert.Single(handlers(), h => h.Target is StageEnterUI);
+		Assert.Contains(handlers(), h => h.Target is BossUI);
+
+		Host.Run("click StageEnterUI.enterbtn");
+		Host.Run("wait 2");
+		Assert.Equal("ingame", Engine.activeScene);
+		Assert.DoesNotContain(handlers(), h => h.Target is UnityEngine.Object o && o == null);
+	}
+
 	[Fact]
 	public void SoundSwitchAndVolumesAreKept()
 	{

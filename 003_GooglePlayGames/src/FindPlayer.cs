@@ -47,9 +47,10 @@ public class FindPlayer : BaseCharacter {
         }
 
         // One digit per collection script, and '1' means complete. A shorter string leaves the
-        // rest incomplete. A longer string, or a character that is not a digit, throws.
+        // rest incomplete, and digits past the scripts are not read. A character that is not a
+        // digit throws.
         char[] c = collection.ToCharArray();
-        for (int i = 0; i < c.Length; ++i) {
+        for (int i = 0; i < c.Length && i < scriptlist.Count; ++i) {
             collectionlist[i] = int.Parse(c[i].ToString());
         }
 

@@ -43,9 +43,11 @@ public partial class LvRankingMgrUI : MonoBehaviour
 
 
             RankingListInfo myInfo = list.Find(l => l.id == id);
-
+            if (myInfo != null)
+            {
              name = string.Format("LV.{0}", myInfo.lv);
             myRank.Init(myInfo.nick, name, myInfo.ranking);
+            }
 
 
             count++;

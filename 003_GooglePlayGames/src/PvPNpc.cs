@@ -139,10 +139,11 @@ public class PvPNpc : BaseCharacter
             nullCheckList.Add(0);
         }
 
-        // One digit per collection, where '1' means complete. Missing digits count as 0.
+        // One digit per collection, where '1' means complete. Missing digits count as 0; digits
+        // past the list are not read.
         string collection = info.collection; /* 보유수집품 정보 */
         char[] chars = collection.ToCharArray();
-        for (int i = 0; i < chars.Length; i++)
+        for (int i = 0; i < chars.Length && i < list.Count; i++)
         {
             nullCheckList[i] = int.Parse(chars[i].ToString());
         }

@@ -108,6 +108,16 @@ public class RewardsTests : IDisposable
 	}
 
 	[Fact]
+	public void LevelRankingWithoutMeStillListsTheOthers()
+	{
+		Play.Lobby("nobody");
+		Other("low", 3);
+		Other("high", 40);
+		Host.Run("click Canvas/LvRankingMenu");
+		Assert.Equal(new[] { "high 1위", "low 2위" }, Shown<RankingUI>().Where(r => r.name.StartsWith("RankingUI")).Select(r => r.idStr.text + " " + r.rankingStr.text));
+	}
+
+	[Fact]
 	public void AttendanceGivesTheFirstDayThenTheSecondOnTheNextDay()
 	{
 		Lobby();

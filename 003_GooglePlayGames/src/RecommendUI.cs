@@ -176,4 +176,9 @@ public class RecommendUI : MonoBehaviour
             }
         }
     }
+
+    void OnDestroy()
+    {
+        LanguageMgr.OnChangeLanguage -= ChangeLanguage;
+    }
 }

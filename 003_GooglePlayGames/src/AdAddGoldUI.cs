@@ -18,10 +18,12 @@ public class AdAddGoldUI : MonoBehaviour {
     public void Show(int _gold, System.Action clicked) {
         gold = _gold;
         goldStr.text = gold.ToCalcValue();
+        okBtn.onClick.RemoveAllListeners();
         okBtn.onClick.AddListener(() => {
             OnClicked();
             clicked.Invoke();
         });
+        cancelBtn.onClick.RemoveAllListeners();
         cancelBtn.onClick.AddListener(() => {
             gameObject.SetActive(false);
             clicked.Invoke();

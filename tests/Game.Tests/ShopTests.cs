@@ -265,6 +265,21 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void AdGoldPanelShownAgainAnswersOnlyTheNewCallback()
+	{
+		Play.NewGame();
+		AdAddGoldUI ui = new GameObject("AdAddGold").AddComponent<AdAddGoldUI>();
+		string answers = "";
+		ui.Show(100, () => answers += "first ");
+		ui.Show(200, () => answers += "second ");
+
+		ui.okBtn.onClick.Invoke();
+		ui.cancelBtn.onClick.Invoke();
+
+		Assert.Equal("second second ", answers);
+	}
+
+	[Fact]
 	public void PvPEntriesRechargedAfterAnAd()
 	{
 		Lobby();

@@ -98,8 +98,8 @@ public class AdBuffCollTimeUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// An empty key means no buff is running. In that case value is left untouched and the closed
-    /// overlay is shown.
+    /// An empty key means no ad buff is running. In that case value is left untouched and the closed
+    /// overlay is shown, unless the bought package holds value at buffvalue.
     /// </summary>
     void Check() {
         string timeStr = PlayerPrefs.GetString(str);
@@ -109,7 +109,7 @@ public class AdBuffCollTimeUI : MonoBehaviour {
             timecheck = true;
             value = buffvalue;
         }
-        closeImage.enabled = !check;
+        closeImage.enabled = !check && value != buffvalue;
     }
 
     void CheckTime() {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Numerics;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -96,11 +97,14 @@ public class ShopTests
 		GO.AddDragonPoint(400);
 		BigInteger scrolls = InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b);
 		Host.Run("click Canvas/ShopDragonBtn");
+		// A pack of three scrolls: all three come, as the popup says.
+		Resources.FindObjectsOfTypeAll<ShopDragonScrollUI>().First().reward = 3;
 
 		Host.Run("click ShopDragonItemUI.btn");
 		Assert.Equal(5, OwnedAll());
 		Host.Run("click ShopDragonScrollUI.btn");
-		Assert.Equal(scrolls + 1, InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b));
+		Assert.Equal(scrolls + 3, InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b));
+		Assert.Equal("+3", ((UnityEngine.UI.Text)Host.Find("GetItemUI.countStr")).text);
 		Assert.Equal(BigInteger.Zero, GO.dragonPoint);
 
 		// No points left: refused.
@@ -254,6 +258,13 @@ public class ShopTests
 		Lobby();
 		int before = OwnedAll();
 		Host.Run("click Canvas/ShopBtn");
+
+		// The ad manager loads an ad as it wakes; with that ad gone, nothing is given and no cooldown starts.
+		Assert.NotNull(AdmobRewardScript.Instance);
+		typeof(RewardBasedVideoAd).GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(RewardBasedVideoAd.Instance, false);
+		Host.Run("click AdFreeItemTimerUI.btn");
+		Host.Run("wait 1");
+		Assert.Equal(before, OwnedAll());
 
 		Host.Run("click AdFreeItemTimerUI.btn");
 		Host.Run("wait 1");

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Numerics;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -96,11 +97,14 @@ public class ShopTests
 		GO.AddDragonPoint(400);
 		BigInteger scrolls = InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b);
 		Host.Run("click Canvas/ShopDragonBtn");
+		// A pack of three scrolls: all three come, as the popup says.
+		Resources.FindObjectsOfTypeAll<ShopDragonScrollUI>().First().reward = 3;
 
 		Host.Run("click ShopDragonItemUI.btn");
 		Assert.Equal(5, OwnedAll());
 		Host.Run("click ShopDragonScrollUI.btn");
-		Assert.Equal(scrolls + 1, InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b));
+		Assert.Equal(scrolls + 3, InvenMgr.Instance.GetMakingItems().Aggregate(BigInteger.Zero, (a, b) => a + b));
+		Assert.Equal("+3", ((UnityEngine.UI.Text)Host.Find("GetItemUI.countStr")).text);
 		Assert.Equal(BigInteger.Zero, GO.dragonPoint);
 
 		// No points left: refused.
@@ -255,6 +259,13 @@ public class ShopTests
 		int before = OwnedAll();
 		Host.Run("click Canvas/ShopBtn");
 
+		// The ad manager loads an ad as it wakes; with that ad gone, nothing is given and no cooldown starts.
+		Assert.NotNull(AdmobRewardScript.Instance);
+		typeof(RewardBasedVideoAd).GetField("loaded", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(RewardBasedVideoAd.Instance, false);
+		Host.Run("click AdFreeItemTimerUI.btn");
+		Host.Run("wait 1");
+		Assert.Equal(before, OwnedAll());
+
 		Host.Run("click AdFreeItemTimerUI.btn");
 		Host.Run("wait 1");
 		Assert.Equal(before + 1, OwnedAll());
@@ -262,6 +273,21 @@ public class ShopTests
 
 		Assert.Contains("can't be pressed", Host.Run("click AdFreeItemTimerUI.btn"));
 		Assert.Equal(before + 1, OwnedAll());
+	}
+
+	[Fact]
+	public void AdGoldPanelShownAgainAnswersOnlyTheNewCallback()
+	{
+		Play.NewGame();
+		AdAddGoldUI ui = new GameObject("AdAddGold").AddComponent<AdAddGoldUI>();
+		string answers = "";
+		ui.Show(100, () => answers += "first ");
+		ui.Show(200, () => answers += "second ");
+
+		ui.okBtn.onClick.Invoke();
+		ui.cancelBtn.onClick.Invoke();
+
+		Assert.Equal("second second ", answers);
 	}
 
 	[Fact]

@@ -94,6 +94,16 @@ public class StageTests
 	}
 
 	[Fact]
+	public void AnEquippedPetsBuffTakesEffectInTheFight()
+	{
+		Play.Lobby();
+		InvenMgr.Instance.UpgradePet(0);
+		InvenMgr.Instance.SetPet(0);
+		Fight(0, 0);
+		Until(() => GameMgr.Instance.GetPlayer().GetComponent<BuffMgr>().IsActive(BuffType.ATT), 5);
+	}
+
+	[Fact]
 	public void AClearGivesRewardsAndExpAndOpensTheNextStage()
 	{
 		Play.Lobby();

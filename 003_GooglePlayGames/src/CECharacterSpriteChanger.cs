@@ -70,7 +70,7 @@ public class CECharacterSpriteChanger : CObjectBase {
                 if(!_mapSpriteOrigin.ContainsKey(eSlot)) {
                     _mapSpriteOrigin.Add(eSlot, _pCharacterOwner.GetCharacterSlot(eSlot).GetCurrentSprite());
 
-                    if(eSlot == ECharacterSlot.Eyes) {
+                    if(eSlot == ECharacterSlot.Eyes && !_mapSpriteOrigin.ContainsKey(ECharacterSlot.Eyeball)) {
                         _mapSpriteOrigin.Add(ECharacterSlot.Eyeball, _pCharacterOwner.GetCharacterSlot(ECharacterSlot.Eyeball).GetCurrentSprite());
                     }
                 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
@@ -31,6 +32,30 @@ public class KitsTests
 		Assert.Contains("Character/Slot_Hair: Human2_Hair\n", shown);
 		Assert.Contains("Character/Slot_Hair_Side: Human2_Hair_Side\n", shown);
 		Host.Run("set " + Editor + "Hair 3");
+		Assert.Equal(shown, Host.Run("sprites"));
+	}
+
+	[Fact]
+	public void CharacterSpriteOverridesOfTheEyeballBeforeTheEyesAreAllRestored()
+	{
+		// The scene as saved with overrides for three animations: the eyeball, the eyes, the hair.
+		Engine.Reset();
+		Scenes.Register();
+		Engine.LoadSceneNow("kit-character");
+		CECharacterSpriteChanger changer = (CECharacterSpriteChanger)Host.Find("CECharacterSpriteChanger");
+		ECharacterSlot[] slots = { ECharacterSlot.Eyeball, ECharacterSlot.Eyes, ECharacterSlot.Hair };
+		for (int i = 0; i < slots.Length; i++)
+			changer.p_listChangeInfo.Add(new CECharacterSpriteChanger.SSpriteChangeInfoList {
+				eAnimationTarget = ECEAnimationName.attack1 + i,
+				listChangeInfo = new List<CECharacterSpriteChanger.SSpriteChangeInfo> {
+					new CECharacterSpriteChanger.SSpriteChangeInfo { eSlotTarget = slots[i], pSprite = Resources.Load<Sprite>("Override") } } });
+		Host.Run("wait 0.5");
+		string shown = Host.Run("sprites");
+
+		CECharacter character = changer.GetComponent<CECharacter>();
+		character.DoPlayAnimation(ECEAnimationName.attack3);
+		Assert.Contains("Character/Slot_Hair: Override\n", Host.Run("sprites"));
+		character.DoPlayAnimation(ECEAnimationName.idle);
 		Assert.Equal(shown, Host.Run("sprites"));
 	}
 

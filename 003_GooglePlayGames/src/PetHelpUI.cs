@@ -22,16 +22,14 @@ public class PetHelpUI : MonoBehaviour
         switch (SingletonMonoBehaviour<LanguageMgr>.Instance.type)
 	    {
 		    case LanguageType.JAPANESE:
-                // The Japanese strings use a full-width '＃' in the colour tags, unlike the other
-                // languages.
-                value1.text = "<color=＃ff0000>2.5秒</ color>に\n" +
-                                "<color=＃00ff00>バフ</color>、<color=＃00ff00>デバフ</color>ま\n" +
-                                "たは<color=＃00ff00>攻撃</color>をします";
+                value1.text = "<color=#ff0000>2.5秒</color>に\n" +
+                                "<color=#00ff00>バフ</color>、<color=#00ff00>デバフ</color>ま\n" +
+                                "たは<color=#00ff00>攻撃</color>をします";
                 value2.text = "同じペットを孵化させる\n" +
                                 "レベルアップをし\n" +
-                                "<color=＃ff0000>（最高レベル：10LV）</color>";
+                                "<color=#ff0000>（最高レベル：10LV）</color>";
                 value3.text = "レベルアップ時\n" +
-                                "<color=＃00ff00>能力値が上昇</color>し";
+                                "<color=#00ff00>能力値が上昇</color>し";
                 break;
             case LanguageType.ENGLISH:
                 value1.text = "Every <color=#ff0000> 2.5 seconds </color>\n" +

@@ -240,6 +240,20 @@ public class StartTests
 	}
 
 	[Fact]
+	public void PetHelpInJapaneseColoursItsWords()
+	{
+		Play.Lobby();
+		Host.Run("click Canvas/OptionBtn");
+		Host.Run("set Canvas/OptionPanel/Language 2");
+		Host.Run("click Canvas/OptionPanel/HelpBtn");
+		Host.Run("click Canvas/OptionPanel/HelpPanel/PetHelpBtn");
+		string shown = Host.Show();
+		Assert.Contains("PetHelpUI/value1: <color=#ff0000>2.5秒</color>に / <color=#00ff00>バフ</color>", shown);
+		Assert.Contains("PetHelpUI/value2: 同じペットを孵化させる / レベルアップをし / <color=#ff0000>", shown);
+		Assert.Contains("PetHelpUI/value3: レベルアップ時 / <color=#00ff00>能力値が上昇</color>し", shown);
+	}
+
+	[Fact]
 	public void LockedMenuOpensFromItsLevel()
 	{
 		Play.Lobby();

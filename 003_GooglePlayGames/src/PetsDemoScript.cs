@@ -150,7 +150,7 @@ public class PetsDemoScript : MonoBehaviour
 
 		// A "Super" animation may belong to another pet, so it is swapped for "Stand_1".
 		var currentTrack = skeletonAnimation.state.GetCurrent( 0 );
-		if ( currentTrack.Animation.Name.Contains("Super") ) { skeletonAnimation.state.SetAnimation(0, "Stand_1", true); }
+		if ( currentTrack != null && currentTrack.Animation.Name.Contains("Super") ) { skeletonAnimation.state.SetAnimation(0, "Stand_1", true); }
 	}
 
 	void Mutate( string skin1, string skin2 )

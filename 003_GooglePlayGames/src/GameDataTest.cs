@@ -321,7 +321,7 @@ public class GameDataTest : MonoBehaviour {
 		// No limit is passed. Only the first row's inDate is used.
 		var contents = Backend.GameInfo.GetPublicContents(public_table_name);
 
-		if(contents.GetReturnValuetoJSON()["rows"].Count > 0) {
+		if(contents.IsSuccess() && contents.GetReturnValuetoJSON()["rows"].Count > 0) {
 			// This overwrites the shared Indate that GameInfoUpdate and GameInfoDelete later
 			// target.
 			Indate = contents.GetReturnValuetoJSON()["rows"][0]["inDate"]["S"].ToString();
@@ -350,7 +350,7 @@ public class GameDataTest : MonoBehaviour {
 		// The lookup is blocking; only the fetch by inDate below uses a callback.
 		var privateContents = Backend.GameInfo.GetPrivateContents(private_table_name);
 
-		if(privateContents.GetReturnValuetoJSON()["rows"].Count > 0) {
+		if(privateContents.IsSuccess() && privateContents.GetReturnValuetoJSON()["rows"].Count > 0) {
 			Indate = privateContents.GetReturnValuetoJSON()["rows"][0]["inDate"]["S"].ToString();
 
 			Debug.Log("-----------------A Get Contents By Indate(private)-----------------");
@@ -704,6 +704,10 @@ public class GameDataTest : MonoBehaviour {
 		BackEnd.BackendReturnObject bro = BackEnd.Backend.Chart.GetChartAndSave();
 
 		Debug.Log (bro);
+		if (!bro.IsSuccess() || bro.GetReturnValuetoJSON()["rows"].Count == 0) {
+			Debug.Log("there is no data");
+			return;
+		}
 		// Only the first chart's name is kept, so PlayerPrefsChartOne shows that chart alone.
 		ChartName = bro.GetReturnValuetoJSON()["rows"][0]["chartName"]["S"].ToString();
 		// The read-back expects the chart stored in PlayerPrefs under its chart name.
@@ -723,6 +727,10 @@ public class GameDataTest : MonoBehaviour {
 		Backend.Chart.GetChartAndSave(
 			(chartsave)=> {
 				Debug.Log(chartsave.ToString());
+				if (!chartsave.IsSuccess() || chartsave.GetReturnValuetoJSON()["rows"].Count == 0) {
+					Debug.Log("there is no data");
+					return;
+				}
 				
 				// Update saves only when this is true, so a failed fetch leaves the old chart
 				// object unsaved.
@@ -752,6 +760,10 @@ public class GameDataTest : MonoBehaviour {
         BackEnd.BackendReturnObject bro = Backend.Chart.GetChartList();
 
 		Debug.Log (bro);
+		if (!bro.IsSuccess() || bro.GetReturnValuetoJSON()["rows"].Count == 0) {
+			Debug.Log("there is no data");
+			return;
+		}
         //이 경우 selectedChartFile "chartName" 에 대응하는 차트에 맞는 uuid를 얻을 수 있다.
         LitJson.JsonData _json = bro.GetReturnValuetoJSON()["rows"][0];
 		// Only the first chart is checked. Without selectedChartFile, ChartFileUuid keeps its
@@ -774,6 +786,10 @@ public class GameDataTest : MonoBehaviour {
 			(list) => {
 
 				Debug.Log (list);
+				if (!list.IsSuccess() || list.GetReturnValuetoJSON()["rows"].Count == 0) {
+					Debug.Log("there is no data");
+					return;
+				}
 				LitJson.JsonData _json = list.GetReturnValuetoJSON()["rows"][0];
 				if (_json.Keys.Contains("selectedChartFile")) {
 					ChartFileUuid = _json ["selectedChartFile"]["M"]["uuid"]["S"].ToString();

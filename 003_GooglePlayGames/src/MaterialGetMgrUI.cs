@@ -179,6 +179,7 @@ public partial class MaterialGetMgrUI : MonoBehaviour
                 if (srpsr.reward == RewardType.MAKING_ITEM && srpsr.rewardindex == iindex)
                 {
                     stageselectlist.Add(i);
+                    break;
                 }
             }
         }

@@ -33,6 +33,9 @@ public class PetEvolutionUI : MonoBehaviour
         
         // Resets the frame counter so a repeated Set restarts the flicker from the start.
         index = 0;
+        btn.gameObject.SetActive(false);
+        textObj.SetActive(false);
+        eff.SetActive(false);
         StartCoroutine("Animation");
     }
 

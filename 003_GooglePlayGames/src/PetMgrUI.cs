@@ -56,7 +56,7 @@ public class PetMgrUI : SingletonMonoBehaviour<PetMgrUI>
         btnEvolution.gameObject.SetActive(false);
         infoUI.SetCurrPet(selected, SingletonMonoBehaviour<InvenMgr>.Instance.petlist[selected].lv);
         uis[selected].Check();
-        PetTotalMgrUI.Instance.Equip(selected);
+        PetTotalMgrUI.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.currpet);
     }
 
 	void OnEnable()

@@ -53,7 +53,7 @@ public class MakingUI : MonoBehaviour
 
     private void OnDisable()
     {
-        CancelInvoke("CheckMat");
+        StopCoroutine("CheckMat");
     }
 
     /// <summary>

@@ -38,6 +38,11 @@ public class HowToUIButtonExplain : MonoBehaviour
         Time.timeScale = 0f;
     }
 
+    void OnEnable()
+    {
+        Time.timeScale = 0f;
+    }
+
     void OnPrev()
     {
         AudioMgr.Instance.OnButtonClicked();

@@ -23,7 +23,8 @@ public class HowToUI : MonoBehaviour {
         PlayerPrefs.SetString("TUTO", "COMPLETE");
         PlayerPrefs.Save();
         close.onClick.AddListener(() => { OnClose(); });
-        close.gameObject.SetActive(false);
+        close.gameObject.SetActive(max <= 1);
+        next.gameObject.SetActive(max > 1);
     }
     void OnClose() {
         gameObject.SetActive(false);

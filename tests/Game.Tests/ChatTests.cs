@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BackEnd;
@@ -258,5 +260,23 @@ public class ChatTests : IDisposable
 		Assert.True(Backend.Chat.IsUserBlocked(longer));
 		Assert.True(Backend.Chat.UnblockUser(longer));
 		Assert.False(Backend.Chat.IsUserBlocked(longer));
+	}
+
+	/// <summary>A chat server that cuts the connection during the TLS handshake: the join is reported as
+	/// failed, as a refused handshake is, and the client is left connecting no longer.</summary>
+	[Fact]
+	public void HandshakeCutOffReportsTheFailedJoin()
+	{
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		new Thread(() => { Socket s = server.AcceptSocket(); s.Receive(new byte[1]); s.LingerState = new LingerOption(true, 0); s.Close(); server.Stop(); }) { IsBackground = true }.Start();
+		ChatClient c = new ChatClient();
+		others.Add(c);
+		ErrorInfo error, failed = null;
+		c.OnJoinChannel = args => failed = args.ErrInfo;
+		Assert.True(c.JoinChannel(new ChatClientJoinArgs { ServerAddress = "127.0.0.1", ServerPort = (ushort)((IPEndPoint)server.LocalEndpoint).Port, ChannelUUID = "x" }, out error));
+		Until(() => failed != null);
+		Assert.Equal(ErrorCode.OperationFailed_Category_Local, failed.Detail);
+		Assert.False(c.Connected);
 	}
 }

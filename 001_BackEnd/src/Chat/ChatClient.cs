@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Security;
 using System.Net.Sockets;
@@ -927,6 +928,15 @@ namespace BackEnd.Chat
                     IssueReceive();
                 }
                 catch (AuthenticationException e)
+                {
+                    ProcessDisconnecting(
+                        ErrorInfo.From(
+                            ErrorCode.OperationFailed_Generic,
+                            ErrorCode.OperationFailed_Category_Local,
+                            e.Message), false);
+                    return;
+                }
+                catch (IOException e)
                 {
                     ProcessDisconnecting(
                         ErrorInfo.From(

@@ -71,10 +71,10 @@ namespace BackEnd.Chat
 		/// <returns>Message 수신 버퍼에 담긴 content data (byte[])</returns>
 		public byte[] ToArray()
 		{
-			// Copies from index 0 and ignores mReadOnlyBufferOffset, so this matches the written
-			// content only for write-mode instances.
+			// A read-only instance's content starts at mReadOnlyBufferOffset in the container; a
+			// write-mode instance's offset is 0.
 			byte[] data = new byte[this.Length];
-			Buffer.BlockCopy(mBuffer, 0, data, 0, this.Length);
+			Buffer.BlockCopy(mBuffer, mReadOnlyBufferOffset, data, 0, this.Length);
 			return data;
 		}
 
@@ -152,7 +152,7 @@ namespace BackEnd.Chat
 		{
 			get
 			{
-				return new ArraySegment<byte>(mBuffer, 0, this.mWriteOffset);
+				return new ArraySegment<byte>(mBuffer, mReadOnlyBufferOffset, this.mWriteOffset);
 			}
 		}
 
@@ -436,7 +436,7 @@ namespace BackEnd.Chat
 		/// <param name="rhs"></param>
 		public void Write(Message rhs)
 		{
-			this.Write(rhs.mBuffer, 0, rhs.Length);
+			this.Write(rhs.mBuffer, rhs.mReadOnlyBufferOffset, rhs.Length);
 		}
 
 		public void Write(ChannelType rhs)

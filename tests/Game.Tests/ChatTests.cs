@@ -151,6 +151,19 @@ public class ChatTests : IDisposable
 		Until(() => Lines().Length == 2 && got.Count == 2);
 		Assert.EndsWith("from b", Lines()[1]);
 		Assert.Equal(other + ":from b", got[1]);
+
+		// A start that finds the word list's version saved but no words saved downloads the words
+		// (a new process holds no words in memory).
+		PlayerPrefs.DeleteKey("FilteringData");
+		PlayerPrefs.Save();
+		Play.Restart();
+		GlobalChatFilter.Clear();
+		Main.Instance.OnStart();
+		Until(() => GameOption.Instance.isJoinChannel && Online().Contains(me));
+		Host.Run("set MyChatScript.publicMessage badword");
+		Host.Run("click MyChatScript.btn");
+		Until(() => Lines().Length == 1);
+		Assert.EndsWith(" *******", Lines()[0]);
 	}
 
 	[Fact]

@@ -375,23 +375,27 @@ namespace BackEnd.Game
                 string _verTemp = bro.GetReturnValuetoJSON()["LastModified"].ToString();
 
                 // A new server version invalidates both the saved version and the words in memory.
-                // The version is saved before the list download succeeds, so a failed download
-                // leaves the new version stored with no words.
+                // The version is saved only after the list download succeeds, so a failed download
+                // leaves the old version and the next check downloads again.
                 if (!FilteringVer.Equals(_verTemp))
                 {
+                    if (!GlobalChatFilter.IsEmpty)
+                        GlobalChatFilter.Clear();
+
+                    if (!GetFilteringList())
+                        return false;
+
                     FilteringVer = _verTemp;
 
                     UnityEngine.PlayerPrefs.SetString(FilteringVerKey, _verTemp);
                     UnityEngine.PlayerPrefs.Save();
-
-                    if (!GlobalChatFilter.IsEmpty)
-                        GlobalChatFilter.Clear();
-
-                    return GetFilteringList();
                 }
                 else if (GlobalChatFilter.IsEmpty)
                 {
                     //버전은 같은데 튜닝리스트가 비어있을경우 로컬에서 불러옴
+                    if (!UnityEngine.PlayerPrefs.HasKey(FilteringDataKey))
+                        return GetFilteringList();
+
                     JsonData SaveData = JsonMapper.ToObject(UnityEngine.PlayerPrefs.GetString(FilteringDataKey));
 
                     for (int i = 0; i < SaveData.Count; i++)

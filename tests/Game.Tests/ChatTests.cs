@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using BackEnd;
@@ -149,6 +151,19 @@ public class ChatTests : IDisposable
 		Until(() => Lines().Length == 2 && got.Count == 2);
 		Assert.EndsWith("from b", Lines()[1]);
 		Assert.Equal(other + ":from b", got[1]);
+
+		// A start that finds the word list's version saved but no words saved downloads the words
+		// (a new process holds no words in memory).
+		PlayerPrefs.DeleteKey("FilteringData");
+		PlayerPrefs.Save();
+		Play.Restart();
+		GlobalChatFilter.Clear();
+		Main.Instance.OnStart();
+		Until(() => GameOption.Instance.isJoinChannel && Online().Contains(me));
+		Host.Run("set MyChatScript.publicMessage badword");
+		Host.Run("click MyChatScript.btn");
+		Until(() => Lines().Length == 1);
+		Assert.EndsWith(" *******", Lines()[0]);
 	}
 
 	[Fact]
@@ -258,5 +273,23 @@ public class ChatTests : IDisposable
 		Assert.True(Backend.Chat.IsUserBlocked(longer));
 		Assert.True(Backend.Chat.UnblockUser(longer));
 		Assert.False(Backend.Chat.IsUserBlocked(longer));
+	}
+
+	/// <summary>A chat server that cuts the connection during the TLS handshake: the join is reported as
+	/// failed, as a refused handshake is, and the client is left connecting no longer.</summary>
+	[Fact]
+	public void HandshakeCutOffReportsTheFailedJoin()
+	{
+		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+		server.Start();
+		new Thread(() => { Socket s = server.AcceptSocket(); s.Receive(new byte[1]); s.LingerState = new LingerOption(true, 0); s.Close(); server.Stop(); }) { IsBackground = true }.Start();
+		ChatClient c = new ChatClient();
+		others.Add(c);
+		ErrorInfo error, failed = null;
+		c.OnJoinChannel = args => failed = args.ErrInfo;
+		Assert.True(c.JoinChannel(new ChatClientJoinArgs { ServerAddress = "127.0.0.1", ServerPort = (ushort)((IPEndPoint)server.LocalEndpoint).Port, ChannelUUID = "x" }, out error));
+		Until(() => failed != null);
+		Assert.Equal(ErrorCode.OperationFailed_Category_Local, failed.Detail);
+		Assert.False(c.Connected);
 	}
 }

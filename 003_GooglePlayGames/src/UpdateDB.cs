@@ -27,7 +27,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     string scoreUrl =
       "http://game-server.example/item/updateScore.php";
     string dbUrl =
-        "http://game-server.example/item/updateDB.php";
+        "https://game-server.example/item/updateDB.php";
     string checkBlockUrl =
        "http://game-server.example/item/checkBlock.php";
     string eventTimerResetUrl =

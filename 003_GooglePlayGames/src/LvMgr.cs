@@ -26,7 +26,7 @@ public class LvMgr : Singleton<LvMgr>
     public void Load(JsonData data)
     {
         int _lv = int.Parse(data["LV"]["N"].ToString());
-        float _exp = float.Parse(data["EXP"]["N"].ToString());
+        float _exp = float.Parse(data["EXP"]["N"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
 
         PlayerPrefs.SetInt("LV", _lv);
         PlayerPrefs.SetFloat("EXP", _exp);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using BackEnd;
 using UnityEngine;
@@ -73,7 +74,8 @@ public class StartTests
 	}
 
 	/// <summary>The level, quests and items go to the server SDK when the game closes, and a new
-	/// install on the same account gets them back at start.</summary>
+	/// install on the same account gets them back at start, also on a device whose language
+	/// writes a decimal comma.</summary>
 	[Fact]
 	public void NewInstallGetsTheSavedLevelBack()
 	{
@@ -82,17 +84,28 @@ public class StartTests
 		Host.Run("wait 2");
 		Singleton<LvMgr>.Instance.AddExp(100000);
 		int lv = Singleton<LvMgr>.Instance.lv;
+		float exp = Singleton<LvMgr>.Instance.GetExpRate();
 		Assert.True(lv > 1);
 		Host.Quit();
 
 		string prefs = System.IO.Path.GetTempFileName();
 		System.IO.File.Delete(prefs);
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
-		Play.Restart();
-		Host.Run("click IntroUI.btn");
-		Host.Run("wait 2");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Play.Restart();
+			Host.Run("click IntroUI.btn");
+			Host.Run("wait 2");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Equal("main", Engine.activeScene);
 		Assert.Contains("Canvas/TopBar/lvStr: " + lv, Host.Show());
+		Assert.Equal(exp, Singleton<LvMgr>.Instance.GetExpRate(), 4);
 	}
 
 	[Fact]

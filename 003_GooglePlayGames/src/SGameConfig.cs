@@ -20,6 +20,8 @@ public class SDataGame
 	public static void SetData(SDataGame[] arrData)
 	{
 		_mapDataConfig_String.Clear();
+		_mapDataConfig_Int.Clear();
+		_mapDataConfig_Float.Clear();
 		for (int i = 0; i < arrData.Length; ++i)
 		{
 			_mapDataConfig_String.Add(arrData[i].strKey, arrData[i].strValue);
@@ -75,7 +77,7 @@ public class SDataGame
 		}
 		else if (_mapDataConfig_String.ContainsKey(strFieldName))
 		{
-			var fValue = float.Parse(_mapDataConfig_String[strFieldName]);
+			var fValue = float.Parse(_mapDataConfig_String[strFieldName], System.Globalization.CultureInfo.InvariantCulture);
 			_mapDataConfig_Float.Add(strFieldName, fValue);
 			return fValue;
 		}
@@ -170,6 +172,6 @@ public abstract class SDataBase<TKey> : IDictionaryItem<TKey>
 
 	static float ConvertStringToFloat(string strValue)
 	{
-		return float.Parse(strValue);
+		return float.Parse(strValue, System.Globalization.CultureInfo.InvariantCulture);
 	}
 }

@@ -45,14 +45,12 @@ public class UpdateCheckUI : MonoBehaviour
             if (error == 0)
             {
                 string version = json.GetString("version");
-                int serverVersion = int.Parse(version.Replace(".", string.Empty));
-                int myVersion = int.Parse(Application.version.Replace(".", string.Empty));
                 if (version.Equals("-1"))
                 {
                     IntroUI.Instance.Reset();
                     yield break;
                 }
-                if (serverVersion <= myVersion)
+                if (new Version(version) <= new Version(Application.version))
                 {
                     IntroUI.Instance.Reset();
                     yield break;

@@ -132,6 +132,29 @@ public class StartTests
 		}
 	}
 
+	/// <summary>Versions are compared part by part, whatever the number of digits in each.</summary>
+	[Fact]
+	public void VersionsAreComparedPartByPart()
+	{
+		try
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_VERSION", "1.1.0");
+			Environment.SetEnvironmentVariable("APP_VERSION", "1.0.10");
+			Play.NewGame();
+			Assert.Contains("_playStoreVersion: 최신 버전 1.1.0", Host.Show());
+
+			Environment.SetEnvironmentVariable("GAME_SERVER_VERSION", "1.0.10");
+			Environment.SetEnvironmentVariable("APP_VERSION", "1.1.0");
+			Play.NewGame();
+			Assert.DoesNotContain("_playStoreVersion", Host.Show());
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("GAME_SERVER_VERSION", null);
+			Environment.SetEnvironmentVariable("APP_VERSION", null);
+		}
+	}
+
 	[Fact]
 	public void NicknameMustBeValidAndFree()
 	{

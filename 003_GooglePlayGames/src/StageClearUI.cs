@@ -412,6 +412,7 @@ public class StageClearUI : MonoBehaviour {
 			if(SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType == StageRepeatType.NEXT)
 			{
 				CancelInvoke("Restart");
+				SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = StageRepeatType.NONE;
 			}
 		}
 	}

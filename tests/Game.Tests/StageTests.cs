@@ -201,6 +201,27 @@ public class StageTests
 	}
 
 	[Fact]
+	public void AutoRepeatNextStopsAtTheLastStage()
+	{
+		Play.Lobby();
+		PlayerPrefs.SetString("STAGE_CLEARSELECT0STAGE2", "CLEAR");
+		Strong();
+		Fight(0, 3);
+		Cleared();
+		Click("StageClearUI.repeatNext");
+		Click("StageClearUI.restart");
+		Until(() => Engine.activeScene == "ingame" && !Open<StageClearUI>());
+		Assert.Equal(4, GameOption.Instance.stage);
+		Cleared();
+		// No stage after the last one: the panel stays, and restart plays the last stage again.
+		Host.Run("wait 5");
+		Assert.True(Open<StageClearUI>());
+		Click("StageClearUI.restart");
+		Until(() => Engine.activeScene == "ingame" && !Open<StageClearUI>());
+		Assert.Equal(4, GameOption.Instance.stage);
+	}
+
+	[Fact]
 	public void TheHardestDifficultyShowsItsBonus()
 	{
 		Play.Lobby();

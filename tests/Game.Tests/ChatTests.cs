@@ -20,6 +20,13 @@ public class ChatTests : IDisposable
 {
 	readonly List<ChatClient> others = new List<ChatClient>();
 
+	/// <summary>The tests write to the SDK store before they start the game, so the run's own store
+	/// (Play's) is set first.</summary>
+	static ChatTests()
+	{
+		System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Play).TypeHandle);
+	}
+
 	public void Dispose()
 	{
 		foreach (ChatClient c in others) c.LeaveChannel();

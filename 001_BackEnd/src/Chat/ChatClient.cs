@@ -927,16 +927,7 @@ namespace BackEnd.Chat
 
                     IssueReceive();
                 }
-                catch (AuthenticationException e)
-                {
-                    ProcessDisconnecting(
-                        ErrorInfo.From(
-                            ErrorCode.OperationFailed_Generic,
-                            ErrorCode.OperationFailed_Category_Local,
-                            e.Message), false);
-                    return;
-                }
-                catch (IOException e)
+                catch (Exception e) when (e is AuthenticationException || e is IOException)
                 {
                     ProcessDisconnecting(
                         ErrorInfo.From(

@@ -32,14 +32,12 @@ public class HowToUIButtonExplain : MonoBehaviour
         {
             OnNext();
         });
-
-        // Pausing sets timeScale to 0, so anything run on scaled time stops until OnDisable
-        // restores it.
-        Time.timeScale = 0f;
     }
 
     void OnEnable()
     {
+        // Pausing sets timeScale to 0 at each opening, so anything run on scaled time stops until
+        // OnDisable restores it.
         Time.timeScale = 0f;
     }
 

@@ -174,7 +174,7 @@ namespace BackEnd.Chat
                         mDoingAsyncSendStream.Data,
                         mDoingAsyncSendStream.Position,
                         mDoingAsyncSendStream.Length,
-                        OnSent2,
+                        OnSent,
                         mDoingAsyncSendStream.Length);
                 }
                 catch (Exception)
@@ -208,7 +208,7 @@ namespace BackEnd.Chat
                         mReceiveSocketBuffer,
                         0,
                         mReceiveSocketBuffer.Length,
-                        OnReceived2,
+                        OnReceived,
                         mSslStream);
                 }
                 catch (Exception)
@@ -938,7 +938,7 @@ namespace BackEnd.Chat
                 }
             }
         }
-        private void OnSent2(IAsyncResult result)
+        private void OnSent(IAsyncResult result)
         {
             lock (mClientCS)
             {
@@ -967,7 +967,7 @@ namespace BackEnd.Chat
                 }
             }
         }
-        private void OnReceived2(IAsyncResult result)
+        private void OnReceived(IAsyncResult result)
         {
             lock (mClientCS)
             {

@@ -119,7 +119,7 @@ namespace BackEnd.Chat
                         break;
                     }
 
-                    if (msg.ReadableLength < 4)
+                    if (msg.ReadableLength < Config.PayloadLengthSize)
                     {
                         break;
                     }

@@ -374,8 +374,8 @@ namespace BackEnd.Chat
         {
             if (Interlocked.CompareExchange(
                 ref mIsProcessingUserWorkItem,
-                (int)1,
-                (int)0) == 1)
+                1,
+                0) == 1)
             {
                 if (Monitor.TryEnter(mClientCS) == false)
                 {
@@ -429,7 +429,7 @@ namespace BackEnd.Chat
             {
                 Interlocked.Exchange(
                     ref mIsProcessingUserWorkItem,
-                    (int)0);
+                    0);
             }
         }
         private int Internal_Poll()

@@ -591,9 +591,9 @@ namespace BackEnd.Game
         }
         private void CheckChannelType(ChannelType type)
         {
-            // Channel types with an integer value of 3 or more are rejected, and Private throws.
+            // Channel types from ChannelType.End on are rejected, and Private throws.
             // Only Public and Guild reach the switches.
-            if ((int)type >= 3)
+            if (type >= ChannelType.End)
                 throw new ArgumentException("Invalid channel type.", "ChannelType type");
 
             if (type == ChannelType.Private)

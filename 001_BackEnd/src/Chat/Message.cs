@@ -223,8 +223,7 @@ namespace BackEnd.Chat
 		public Int32 ReadInt32()
 		{
 			this.FillBuffer(4);
-			Int32 msg = BitConverter.ToInt32(this.mReadTempBuffer, 0);
-			return msg;
+			return BitConverter.ToInt32(this.mReadTempBuffer, 0);
 		}
 
 		/// <summary>
@@ -234,8 +233,7 @@ namespace BackEnd.Chat
 		public UInt32 ReadUInt32()
 		{
 			this.FillBuffer(4);
-			UInt32 msg = BitConverter.ToUInt32(this.mReadTempBuffer, 0);
-			return msg;
+			return BitConverter.ToUInt32(this.mReadTempBuffer, 0);
 		}
 
 		/// <summary>
@@ -254,8 +252,7 @@ namespace BackEnd.Chat
 			}
 
 			byte[] buffer = this.Read(dataSize);
-			string msg = Encoding.UTF8.GetString(buffer);
-			return msg;
+			return Encoding.UTF8.GetString(buffer);
 		}
 
 		/// <summary>

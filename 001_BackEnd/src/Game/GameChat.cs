@@ -250,10 +250,9 @@ namespace BackEnd.Game
         /// </summary>
         public BackendReturnObject GetChannelList()
         {
-            string URL = Value.URLS.GET_CHANNEL_LIST;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.GET_CHANNEL_LIST
             };
             return ServerNetWork.GetInstance().GET(requestParam);
         }
@@ -262,10 +261,9 @@ namespace BackEnd.Game
         /// </summary>
         public void GetChannelList(FinishChecker.isCompleted isfinish)
         {
-            string URL = Value.URLS.GET_CHANNEL_LIST;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.GET_CHANNEL_LIST
             };
             FinishChecker.OFO2 async = new FinishChecker.OFO2(ServerNetWork.GetInstance().GET);
             async.BeginInvoke(requestParam,
@@ -310,10 +308,9 @@ namespace BackEnd.Game
         /// </summary>
         public BackendReturnObject GetChatStatus()
         {
-            string URL = Value.URLS.GET_CHAT_STATUS;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.GET_CHAT_STATUS
             };
             return ServerNetWork.GetInstance().GET(requestParam);
         }
@@ -323,10 +320,9 @@ namespace BackEnd.Game
         /// </summary>
         public void GetChatStatus(FinishChecker.isCompleted isfinish)
         {
-            string URL = Value.URLS.GET_CHAT_STATUS;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.GET_CHAT_STATUS
             };
             FinishChecker.OFO2 async = new FinishChecker.OFO2(ServerNetWork.GetInstance().GET);
             async.BeginInvoke(requestParam,
@@ -361,10 +357,9 @@ namespace BackEnd.Game
 
         private bool GetFilteringListVer()
         {
-            string URL = Value.URLS.Get_CHAT_FilterVer;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.Get_CHAT_FilterVer
             };
             // Runs synchronously on the caller's thread. When the filter list has to be refreshed,
             // SetFilterUse blocks for one or two network round trips.
@@ -417,10 +412,9 @@ namespace BackEnd.Game
         /// </summary>
         private bool GetFilteringList()
         {
-            string URL = Value.URLS.Get_CHAT_FilterList;
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL
+                RequestUrl = Value.URLS.Get_CHAT_FilterList
             };
 
             BackendReturnObject bro = ServerNetWork.GetInstance().GET(requestParam);
@@ -524,7 +518,6 @@ namespace BackEnd.Game
         /// </summary>
         public BackendReturnObject ReportUser(string SelectedNickname, string Reason, string Details)
         {
-            string URL = Value.URLS.CHAT_REPORT_USER;
             Param param = new Param();
             param.Add("reportedUserNickname", SelectedNickname);
             param.Add("details", Details);
@@ -536,7 +529,7 @@ namespace BackEnd.Game
 
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL,
+                RequestUrl = Value.URLS.CHAT_REPORT_USER,
                 parameterList = param.GetValue()
             };
             return ServerNetWork.GetInstance().POST(requestParam);
@@ -555,7 +548,6 @@ namespace BackEnd.Game
         /// </summary>
         public void ReportUser(string SelectedNickname, string Reason, string Details, FinishChecker.isCompleted isFinish)
         {
-            string URL = Value.URLS.CHAT_REPORT_USER;
             Param param = new Param();
             param.Add("reportedUserNickname", SelectedNickname);
             param.Add("details", Details);
@@ -565,7 +557,7 @@ namespace BackEnd.Game
 
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = URL,
+                RequestUrl = Value.URLS.CHAT_REPORT_USER,
                 parameterList = param.GetValue()
             };
             // Same as the blocking overload, except the POST runs on a thread-pool thread and

@@ -88,11 +88,9 @@ namespace BackEnd.Game
         /// </summary>
         public BackendReturnObject GetProbabilityCardList()
         {
-            string url = BackEnd.Value.URLS.GET_PROBABILITY_CARD_V2;
-
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = url
+                RequestUrl = BackEnd.Value.URLS.GET_PROBABILITY_CARD_V2
             };
 
             return ServerNetWork.GetInstance().GET(requestParam);
@@ -143,11 +141,9 @@ namespace BackEnd.Game
         /// </summary>
         public void GetProbabilityCardList(FinishChecker.isCompleted isfinish)
         {
-            string url = BackEnd.Value.URLS.GET_PROBABILITY_CARD_V2;
-
             RequestArgument requestParam = new RequestArgument
             {
-                RequestUrl = url
+                RequestUrl = BackEnd.Value.URLS.GET_PROBABILITY_CARD_V2
             };
             // BeginInvoke runs the GET on a thread-pool thread, so isfinish is called from that
             // thread, not from Unity's main thread.

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using spine.examples;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -285,6 +285,3 @@ namespace Spine
 		}
 	}
 }
-
-// Imported by some of the game's scripts; nothing in it is used.
-namespace spine.examples { }

@@ -116,7 +116,7 @@ public class AwakingUpgradeUI : SingletonMonoBehaviour<AwakingUpgradeUI> {
 	private void Check() {
 		// Level 10 is the cap: the button is disabled and the max marker shown, and cost and rate
 		// are not refreshed at the cap.
-		bool b = lv >= 10;
+		bool b = lv >= Define.MAX_ITEM_LV;
 		btn.enabled = !b;
 		maxBtn.SetActive(b);
 
@@ -203,7 +203,7 @@ public class AwakingUpgradeUI : SingletonMonoBehaviour<AwakingUpgradeUI> {
 			}
 
 			//파티클 이펙트 출력
-			SingletonMonoBehaviour<EffectMgr>.Instance.Launch(13, effParent);
+			SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.UPGRADE, effParent);
 			Social.ReportProgress("ACHIEVEMENT_ID_PLACEHOLDER", 100, success => { });
 		}
 

@@ -13,7 +13,7 @@ public class AdFreeRankCount : MonoBehaviour {
         timerUI = GetComponent<LockTimerServerUI>();
         // The timer gets 20, its key name and Active as the callback it calls when a click is
         // accepted.
-        timerUI.Init(20, "RANKING_CHARGE_TERM", Active);
+        timerUI.Init(Define.RANKING_CHARGE_TERM, "RANKING_CHARGE_TERM", Active);
     }
 
     void OnCharge() {

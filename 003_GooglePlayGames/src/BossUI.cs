@@ -60,7 +60,7 @@ public class BossUI : MonoBehaviour
             TimeCheck( false );
         } );
         // Clicking runs Active through the timer, which decides whether the cooldown allows entry.
-        timerUI.Init( 90f, "BOSS_STAGE" + script.index, Active );
+        timerUI.Init( Define.STAGE_BOSS_CLEAR_TERM, "BOSS_STAGE" + script.index, Active );
         Check();
     }
 

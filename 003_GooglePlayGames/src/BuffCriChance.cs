@@ -11,7 +11,7 @@ public class BuffCriChance : Buff
 	public override void Active()
 	{
 		// This is kept so DeActive removes exactly the amount Active added.
-		this.value = (float)this.script.value * this.script.multi;
+		this.value = this.script.value * this.script.multi;
 		this.owner.AddCriChance(this.value);
 	}
 

@@ -15,7 +15,7 @@ public class BuffVomiting : Buff
         {
             value = 1;
         }
-        owner.OnHeal((int)System.Convert.ToInt32(value));
+        owner.OnHeal(System.Convert.ToInt32(value));
     }
 
     public override void DeActive()

@@ -41,7 +41,6 @@ public class AwakingInvenMgrUI : SingletonMonoBehaviour<AwakingInvenMgrUI>
             if (isEquip == false && info.id == infos[i].id)
                 continue;
 
-            var _info = infos[i];
             if (uis.Count <= idx)
             {
                 var obj = Resource.Instance.Instantiate("UI/AwakingInvenBtn");

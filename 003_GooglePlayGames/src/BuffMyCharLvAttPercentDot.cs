@@ -19,8 +19,7 @@ public class BuffMyCharLvAttPercentDot : Buff
 		// attack 200 and value 5 give 10, and the random 0.95 to 1.15 factor gives 10 to 12 after
 		// rounding.
 		float num = (float)this.caster.GetTotalAtt() * 0.01f * this.script.value;
-		float num2 = Util.Rand(0.95f, 1.15f);
-		num *= num2;
+		num *= Util.Rand(0.95f, 1.15f);
 		this.value = Convert.ToInt32(num);
 		// The first tick lands immediately, and later ticks follow once per second.
 		this.owner.OnDamagedPoison(this.value, this.script.attTextColor);

@@ -112,7 +112,6 @@ public class CESpriteContainer : CObjectBase, IDictionaryItem<string> {
         
         while(true) {
             int iRandom = UnityEngine.Random.Range(0, listDropDownData.Count);
-            SDropDownDataSprite pDropDownData = listDropDownData[iRandom];
             string strName = listDropDownData[iRandom].strName;
 
             if(CheckIsSubResource(strName)) { continue; }

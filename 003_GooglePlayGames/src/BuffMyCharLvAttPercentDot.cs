@@ -18,17 +18,17 @@ public class BuffMyCharLvAttPercentDot : Buff
 		// Damage per tick is fixed here from the caster's attack at activation. For example,
 		// attack 200 and value 5 give 10, and the random 0.95 to 1.15 factor gives 10 to 12 after
 		// rounding.
-		float num = (float)this.caster.GetTotalAtt() * 0.01f * this.script.value;
-		num *= Util.Rand(0.95f, 1.15f);
-		this.value = Convert.ToInt32(num);
+		float damage = (float)this.caster.GetTotalAtt() * 0.01f * this.script.value;
+		damage *= Util.Rand(0.95f, 1.15f);
+		this.value = Convert.ToInt32(damage);
 		// The first tick lands immediately, and later ticks follow once per second.
 		this.owner.OnDamagedPoison(this.value, this.script.attTextColor);
 	}
 
 	public override void Update()
 	{
-		float num = Time.time - this.checkTime;
-		if (num >= 1f)
+		float elapsed = Time.time - this.checkTime;
+		if (elapsed >= 1f)
 		{
 			this.checkTime = Time.time;
 			this.owner.OnDamagedPoison(this.value, this.script.attTextColor);

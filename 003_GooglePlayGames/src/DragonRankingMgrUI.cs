@@ -44,9 +44,7 @@ public partial class DragonRankingMgrUI : MonoBehaviour
                 break;
         }
 
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();    
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         RankingListInfo myInfo = list.Find(l => l.id == id);
         // A player with no dragon score yet has no row of their own.

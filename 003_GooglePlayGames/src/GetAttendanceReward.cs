@@ -15,8 +15,7 @@ public class GetAttendanceReward : SingletonMonoBehaviour<GetAttendanceReward> {
 	IEnumerator StartGetReward()
 	{
 		WWWForm form = new WWWForm ();
-		string id = string.Empty;
-		id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+		string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 		form.AddField ("id", id);
 		form.AddField ("max",Singleton<ScriptMgr>.Instance.AttendanceScript.Count);
 		WWW www = new WWW (url, form);

@@ -15,8 +15,7 @@ public class GetMasterReward : SingletonMonoBehaviour<GetMasterReward> {
 	IEnumerator StartGetReward()
 	{
 		WWWForm form = new WWWForm ();
-		string id = string.Empty;
-		id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+		string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 		form.AddField ("id", id);
 		WWW www = new WWW (url, form);
 		yield return www;

@@ -21,9 +21,7 @@ public partial class GetRankReward : SingletonMonoBehaviour<GetRankReward>
         WWWForm form = new WWWForm();
 
 
-        string id = string.Empty;
-
-            id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         form.AddField("id", id);
 

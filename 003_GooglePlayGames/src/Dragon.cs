@@ -23,9 +23,8 @@ public class Dragon : BaseCharacter {
     }
 
     public override void GameStart() {
-        object[] param1 = new object[] { 1 };
         // Starts attacking at once with parameter 1, then begins growing.
-        ChangeState(CharState.ATTACK, param1);
+        ChangeState(CharState.ATTACK, new object[] { 1 });
         CheckAddInfo();
     }
 

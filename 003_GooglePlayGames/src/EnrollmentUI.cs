@@ -28,9 +28,7 @@ public class EnrollmentUI : MonoBehaviour
 		// removed from the inventory.
 		int synthesis = originalCount - count;
 		
-		bool sy = synthesis > 0;
-		
-		if(!sy)
+		if(synthesis <= 0)
 			return;
 		
 		SingletonMonoBehaviour<InvenMgr>.Instance.Release(script.index, rating, parts, synthesis);

@@ -56,8 +56,7 @@ public class FindPlayer : BaseCharacter {
 
         int collectionCount = 0;
         for (int i = 0; i < scriptlist.Count; ++i) {
-            bool check = collectionlist[i] == 1 ? true : false;
-            if (check) {
+            if (collectionlist[i] == 1) {
                 var script = scriptlist[i];
                 Singleton<ItemUpstateMgr>.Instance.UpState(this, script.type, script.value, 1);
                 ++collectionCount;

@@ -13,7 +13,7 @@ public class DragonEnterUI : MonoBehaviour {
     /// </summary>
     int lv = 0;
     int count = 0;
-    int max = 3;
+    int max = Define.MAX_DRAGON_LV;
 
     void Awake()
     {
@@ -32,7 +32,7 @@ public class DragonEnterUI : MonoBehaviour {
 
     void ChangeLanguage()
     {
-        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("도전횟수"), count, 5);
+        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("도전횟수"), count, Define.MAX_DRAGON_ENTER);
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ public class DragonEnterUI : MonoBehaviour {
     void CheckEnter(int _count)
     {
         count = _count;
-        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("도전횟수"), count, 5);
+        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("도전횟수"), count, Define.MAX_DRAGON_ENTER);
     }
 
     void OnPrev()

@@ -82,7 +82,7 @@ public class DragonResultUI : MonoBehaviour
 
         // The cooldown ends 90 minutes from local time. The string uses the current culture's
         // format, so it must be parsed under the same culture.
-        DateTime time = DateTime.Now.AddMinutes(90);
+        DateTime time = DateTime.Now.AddMinutes(Define.STAGE_DRAGON_TERM);
         PlayerPrefs.SetString("DRAGON_TIME", time.ToString());
         PlayerPrefs.Save();
 

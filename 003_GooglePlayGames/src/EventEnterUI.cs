@@ -21,7 +21,7 @@ public class EventEnterUI : MonoBehaviour
         timerUI = GetComponentInChildren<LockTimerServerUI>();
         // A 120-second cooldown stored under "EVENT_ENTER". Active runs only when the timer allows
         // entry.
-        timerUI.Init(120.0f,"EVENT_ENTER", Active);
+        timerUI.Init(Define.EVENT_TERM,"EVENT_ENTER", Active);
     }
     
     void Active()

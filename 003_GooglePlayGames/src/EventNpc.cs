@@ -29,7 +29,7 @@ public class EventNpc : Npc {
             SingletonMonoBehaviour<GameMgr>.Instance.AddMaterial();
             var item = Singleton<ScriptMgr>.Instance.GetSprite("pocket", SpritesType.SPRITES);
             SingletonMonoBehaviour<EffectMgr>.Instance.LaunchItemGet(item, position);
-            SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial(26, 1);
+            SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial((int)MaterialType.EVENT_POCKET, 1);
         }
     }
 

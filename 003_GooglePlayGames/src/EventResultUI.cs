@@ -49,7 +49,7 @@ public class EventResultUI : MonoBehaviour
         StartCoroutine("Animation");
 
         SingletonMonoBehaviour<AudioMgr>.Instance.EffectPlay("Fanfare");
-        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(10);
+        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.ConfettiBlast);
     }
 
     IEnumerator Animation()

@@ -21,7 +21,7 @@ public class EventTimerResetUI : MonoBehaviour
 
     void OnEnable()
     {
-        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("초기화 횟수"), SingletonMonoBehaviour<GameOption>.Instance.GetCurrEventEnter(), 3);
+        enterStr.text = string.Format("{0} {1}/{2}", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("초기화 횟수"), SingletonMonoBehaviour<GameOption>.Instance.GetCurrEventEnter(), Define.MAX_EVENT_ENTER);
     }
 
     /// <summary>

@@ -18,7 +18,7 @@ public class InfinityEnterUI : MonoBehaviour {
 	private void OnEnable(){
 		count = SingletonMonoBehaviour<GameOption>.Instance.infinityEnter;
 		// The maximum is fixed at 3 and is only used for the label.
-		countStr.text = string.Format ("{0}/{1}", count, 3);
+		countStr.text = string.Format ("{0}/{1}", count, Define.MAX_INFINITY_ENTER);
 	}
 
 	private void OnClicked(){
@@ -30,7 +30,7 @@ public class InfinityEnterUI : MonoBehaviour {
 		// The stored count is lowered before the scene loads, so a try is spent even if loading
 		// fails.
 		SingletonMonoBehaviour<GameOption>.Instance.AddInfinityEnter (-1);
-		countStr.text = string.Format ("{0}/{1}", count, 3);
+		countStr.text = string.Format ("{0}/{1}", count, Define.MAX_INFINITY_ENTER);
         SingletonMonoBehaviour<AudioMgr>.Instance.OnButtonClicked();
 		SingletonMonoBehaviour<GameOption>.Instance.mode = GameModeType.INFINITY;
 		SingletonMonoBehaviour<Main>.Instance.LoadingScene ("infinity");

@@ -91,11 +91,11 @@ public class DragonResultUI : MonoBehaviour
         });
 
         // A missing key reads as 0, so the first finished run reports 1.
-        int price = PlayerPrefs.GetInt("LEADERBOARD_DRAGON");
-        price = price + 1;
-        PlayerPrefs.SetInt("LEADERBOARD_DRAGON", price);
+        int playCount = PlayerPrefs.GetInt("LEADERBOARD_DRAGON");
+        playCount = playCount + 1;
+        PlayerPrefs.SetInt("LEADERBOARD_DRAGON", playCount);
         PlayerPrefs.Save();
-        Social.ReportScore(price, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
+        Social.ReportScore(playCount, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
         {
         });
 

@@ -7,13 +7,13 @@ using System.Collections;
 /// </summary>
 public class FadeOutTextUI : MonoBehaviour
 {
-    Text image;
+    Text text;
     public float speed;
     bool isIng;
 
     void Awake()
     {
-        image = GetComponent<Text>();
+        text = GetComponent<Text>();
     }
 
     public void NotifyMsg(string str)
@@ -22,7 +22,7 @@ public class FadeOutTextUI : MonoBehaviour
         // A message sent while a fade runs is dropped, and the earlier text stays.
         if(!isIng)
         {
-            image.text = str;
+            text.text = str;
             StartCoroutine(StartFade());
         }
         isIng = true;
@@ -32,19 +32,19 @@ public class FadeOutTextUI : MonoBehaviour
     {
         // Alpha and the busy flag are reset on disable, so the next message starts fully visible.
         isIng = false;
-        Color c = image.color;
+        Color c = text.color;
         c.a = 1;
-        image.color = c;
+        text.color = c;
     }
 
     IEnumerator StartFade()
     {
-        Color alphaColor = image.color;
+        Color alphaColor = text.color;
 
         while(true)
         {
             alphaColor.a -= speed * Time.deltaTime;
-            image.color = alphaColor;
+            text.color = alphaColor;
 
             if(alphaColor.a <= 0.0f)
             {

@@ -82,7 +82,7 @@ public class DragonResultUI : MonoBehaviour
 
         // The cooldown ends 90 minutes from local time. The string uses the current culture's
         // format, so it must be parsed under the same culture.
-        DateTime time = DateTime.Now.AddMinutes(90);
+        DateTime time = DateTime.Now.AddMinutes(Define.STAGE_DRAGON_TERM);
         PlayerPrefs.SetString("DRAGON_TIME", time.ToString());
         PlayerPrefs.Save();
 
@@ -91,11 +91,11 @@ public class DragonResultUI : MonoBehaviour
         });
 
         // A missing key reads as 0, so the first finished run reports 1.
-        int price = PlayerPrefs.GetInt("LEADERBOARD_DRAGON");
-        price = price + 1;
-        PlayerPrefs.SetInt("LEADERBOARD_DRAGON", price);
+        int playCount = PlayerPrefs.GetInt("LEADERBOARD_DRAGON");
+        playCount = playCount + 1;
+        PlayerPrefs.SetInt("LEADERBOARD_DRAGON", playCount);
         PlayerPrefs.Save();
-        Social.ReportScore(price, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
+        Social.ReportScore(playCount, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
         {
         });
 

@@ -32,7 +32,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 
     public bool Save()
     {
-		string indate = "Inven";
+		string tableName = "Inven";
 		Param param = new Param();
 		param.Add("currpet", currpet);
 
@@ -143,7 +143,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		// combinations build the same key string.
 		int size = Enum.GetValues(typeof(ItemParts)).Length;
 		int max = 10;
-		Dictionary<string, string> tt = new Dictionary<string, string>();
+		Dictionary<string, string> collections = new Dictionary<string, string>();
 		for(int i = 0; i < size; ++i)
 		{
 			ItemParts parts = (ItemParts)i;
@@ -158,22 +158,22 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 					for(int m = 0; m <= max; ++m)
 					{       
 						int awankey = m;
-						string val2 = PlayerPrefs.GetString("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, "False");
-						string val3 = string.Empty;
-						val3 += string.Format("{0}|", (int)parts);
-						val3 += string.Format("{0}|", (int)rating);
-						val3 += string.Format("{0}|", item.index);
-						val3 += string.Format("{0}|", awankey);
-						val3 += string.Format("{0}|", val2);										
-						val3 += "&";
-						tt.Add("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, val3);								
+						string collected = PlayerPrefs.GetString("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, "False");
+						string record = string.Empty;
+						record += string.Format("{0}|", (int)parts);
+						record += string.Format("{0}|", (int)rating);
+						record += string.Format("{0}|", item.index);
+						record += string.Format("{0}|", awankey);
+						record += string.Format("{0}|", collected);										
+						record += "&";
+						collections.Add("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, record);								
 					}
 				}
 			}
 		}
-		param.Add("COLLECTION_AWAKENING", tt);
+		param.Add("COLLECTION_AWAKENING", collections);
 
-		return SingletonMonoBehaviour<GameDataSave>.Instance.Save(indate, param);
+		return SingletonMonoBehaviour<GameDataSave>.Instance.Save(tableName, param);
     }
 
 	public void Load(JsonData data)
@@ -183,43 +183,43 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		currpet = int.Parse(data["currpet"]["N"].ToString());
 		PlayerPrefs.SetInt("PET_INDEX", currpet);
 
-		JsonData list1 = data["materials"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		JsonData list = data["materials"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			string val =  list1[i]["S"].ToString();             
+			string val =  list[i]["S"].ToString();             
 			PlayerPrefs.SetString("MAT" + i, val);
 		}
 
-		list1 = data["makingitems"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		list = data["makingitems"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			string val =  list1[i]["S"].ToString();             
+			string val =  list[i]["S"].ToString();             
 			PlayerPrefs.SetString("MAKING_ITEMS" + i, val);
 		}
 
 		// makingRelics, relicsEquips and relicsInven are read only when present, so records that
 		// lack them still load.
-		bool isusse = data.Keys.Contains("makingRelics");
-		if(isusse)
+		bool hasKey = data.Keys.Contains("makingRelics");
+		if(hasKey)
 		{
-			list1 = data["makingRelics"]["L"];
-			for(int i = 0; i < list1.Count; ++i)
+			list = data["makingRelics"]["L"];
+			for(int i = 0; i < list.Count; ++i)
 			{
-				string val =  list1[i]["S"].ToString();             
+				string val =  list[i]["S"].ToString();             
 				PlayerPrefs.SetString("MAKING_RELICS" + i, val);
 			}
 		}
 
-		list1 = data["petlist"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		list = data["petlist"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			JsonData val = list1[i]["N"];
+			JsonData val = list[i]["N"];
 			PlayerPrefs.SetInt("PET_LV" + i, int.Parse(val.ToString()));
 		}
 
 		//relics
-		isusse = data.Keys.Contains("relicsEquips");
-		if(isusse)
+		hasKey = data.Keys.Contains("relicsEquips");
+		if(hasKey)
 		{
 			string val = data["relicsEquips"]["S"].ToString();
 			string[] vals = val.Split('&');
@@ -252,8 +252,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 		}
 
-		isusse = data.Keys.Contains("relicsInven");
-		if(isusse)
+		hasKey = data.Keys.Contains("relicsInven");
+		if(hasKey)
 		{
 			string val = data["relicsInven"]["S"].ToString();
 			string[] vals = val.Split('&');
@@ -284,12 +284,12 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 		}
 
-		string vall = data["equips"]["S"].ToString();
-		string[] vall1 = vall.Split('&');
+		string equipsVal = data["equips"]["S"].ToString();
+		string[] equipsVals = equipsVal.Split('&');
 
-		for(int j = 0; j < vall1.Length - 1; ++j)
+		for(int j = 0; j < equipsVals.Length - 1; ++j)
 		{
-			string[] vals1 = vall1[j].Split('|');
+			string[] vals1 = equipsVals[j].Split('|');
 			Queue<int> que = new Queue<int>();
 			for(int k = 0; k < vals1.Length - 1; ++k)
 			{
@@ -347,10 +347,10 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		for(int j = 0; j < invens.Length; ++j)
 		{
 			int j1 = j;
-			list1 = data["invens" + ((ItemParts)j).ToString()]["M"];
-			for(int k = 0; k < list1.Count; ++k)
+			list = data["invens" + ((ItemParts)j).ToString()]["M"];
+			for(int k = 0; k < list.Count; ++k)
 			{
-				string val1 = list1[k]["S"].ToString();
+				string val1 = list[k]["S"].ToString();
 				string[] vals = val1.Split('&');
 				for(int l = 0 ; l < vals.Length - 1; ++l )
 				{
@@ -1061,9 +1061,9 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 
 	public void Release(ItemInfo info)
 	{
-		ItemInfo info1 = invens[(int)info.parts][info.id];
-		info1.index = -1;
-		PlayerPrefs.SetInt("INVEN_INDEX" + (int)info1.parts + info1.id, info1.index);
+		ItemInfo slot = invens[(int)info.parts][info.id];
+		slot.index = -1;
+		PlayerPrefs.SetInt("INVEN_INDEX" + (int)slot.parts + slot.id, slot.index);
 		PlayerPrefs.Save();
 		Sort(info.parts);
 	}
@@ -1160,39 +1160,39 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		for(int i = 0; i < 3; ++i)
 		{
 			ItemInfo info = equips[i];
-			CheckSetInfo var = new CheckSetInfo();
-			var.index = info.index;
-			var.rating = info.rating;
+			CheckSetInfo setInfo = new CheckSetInfo();
+			setInfo.index = info.index;
+			setInfo.rating = info.rating;
 
-			bool isnew = false;
+			bool isFound = false;
 			foreach(KeyValuePair<CheckSetInfo, int> pair in setlist)
 			{
-				CheckSetInfo var1 = pair.Key;
+				CheckSetInfo other = pair.Key;
 				int v = pair.Value;
 
-				ItemRating rating = var1.rating;
-				int index = var1.index;
-				if(var.index == index && var.rating == rating)
+				ItemRating rating = other.rating;
+				int index = other.index;
+				if(setInfo.index == index && setInfo.rating == rating)
 				{
-					setlist[var1]++;					
-					isnew = true;
+					setlist[other]++;					
+					isFound = true;
 					break;
 				}			
 			}
 
-			if(!isnew)
+			if(!isFound)
 			{
-				setlist.Add(var, 0);			
+				setlist.Add(setInfo, 0);			
 			}			
 		}
 
 		foreach(KeyValuePair<CheckSetInfo, int> pair in setlist)
 		{
-			CheckSetInfo var = pair.Key;
+			CheckSetInfo setInfo = pair.Key;
 			int count = pair.Value;
 
-			ItemRating rating = var.rating;
-			int index = var.index;
+			ItemRating rating = setInfo.rating;
+			int index = setInfo.index;
 			SetAbilityScript script = Singleton<ScriptMgr>.Instance.GetItemSet(rating, index)[count];
 			float v = script.value;
 
@@ -1215,22 +1215,22 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 	/// </summary>
 	public void Sort(ItemParts parts)
 	{
-        ItemInfo[] invens = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[110];
 		int j = 0;
         for (int i = 0; i < 110; ++i)
         {
-            invens[i] = new ItemInfo();
+            sorted[i] = new ItemInfo();
 			if(this.invens[(int)parts][i].index == -1)
 				continue;
             ItemInfo item = this.invens[(int)parts][i];
-            invens[j++] = new ItemInfo(item);
+            sorted[j++] = new ItemInfo(item);
         }   
 
         for (int k = 0; k < 110; ++k)
         {
-            ItemInfo info = invens[k];
+            ItemInfo info = sorted[k];
             int index = k;
-            invens[k].id = index;
+            sorted[k].id = index;
 
 			PlayerPrefs.SetInt("INVEN_INDEX" + (int)parts + index, info.index);
 			PlayerPrefs.SetInt("INVEN_PARTS" + (int)parts + index, (int)info.parts);			
@@ -1243,33 +1243,33 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			PlayerPrefs.SetInt("INVEN_AWAKENING" + (int)parts + index, info.awakening);	
 			PlayerPrefs.SetString("INVEN_LOCK" + (int)parts + index, info.isLock.ToString());
 
-			this.invens[(int)parts][k] = new ItemInfo(invens[k]);						
+			this.invens[(int)parts][k] = new ItemInfo(sorted[k]);						
         }	
 		PlayerPrefs.Save();
 	}
 
 	public void SortRelics()
 	{
-        ItemInfo[] invens = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[110];
 		int j = 0;
         for (int i = 0; i < 110; ++i)
         {
-            invens[i] = new ItemInfo();
+            sorted[i] = new ItemInfo();
 			if(this.relicsInven[i].index == -1)
 				continue;
             ItemInfo item = this.relicsInven[i];
-            invens[j++] = new ItemInfo(item);
+            sorted[j++] = new ItemInfo(item);
         }            	
         for (int k = 0; k < 110; ++k)
         {
-            ItemInfo info = invens[k];
+            ItemInfo info = sorted[k];
             int index = k;
-            invens[k].id = index;
+            sorted[k].id = index;
 
 			PlayerPrefs.SetInt("INVEN_RELICS_INDEX" + index, info.index);			
 			PlayerPrefs.SetInt("INVEN_RELICS_LV" + index, info.lv);			
 
-			this.relicsInven[k] = new ItemInfo(invens[k]);						
+			this.relicsInven[k] = new ItemInfo(sorted[k]);						
         }	
 		PlayerPrefs.Save();
 	}

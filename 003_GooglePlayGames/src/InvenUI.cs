@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class InvenUI : MonoBehaviour
 {
     public GameObject awakingimage;
-    Image awakengimage;
+    Image awakingIcon;
     public Image image;
     public Image edge;
     public Image[] ratings;
@@ -30,7 +30,7 @@ public class InvenUI : MonoBehaviour
 
         lvStr.text = string.Empty;
         awakingimage.SetActive(false);
-        awakengimage = awakingimage.GetComponent<Image>();
+        awakingIcon = awakingimage.GetComponent<Image>();
     }
 
     void OnClicked()
@@ -132,7 +132,7 @@ public class InvenUI : MonoBehaviour
                 ratings[i].gameObject.SetActive(false);
             }
 
-            awakengimage.sprite = Util.GetAwakeningImage(awakening);
+            awakingIcon.sprite = Util.GetAwakeningImage(awakening);
             awakingimage.SetActive(0 < (int)awakening);
             Color color = Util.GetAwakeningColor(awakening);
             for (int i = 0; i < ratings.Length; i++)

@@ -180,11 +180,11 @@ public class ItemInfoBtnUI : MonoBehaviour {
                 });
                 // The leaderboard score is a local count kept in PlayerPrefs, saved before
                 // reporting so it survives a restart even if the report fails.
-                int win_cnt = PlayerPrefs.GetInt("LEADERBOARD_DECOMPOSITION");
-                win_cnt++;
-                PlayerPrefs.SetInt("LEADERBOARD_DECOMPOSITION", win_cnt);
+                int count = PlayerPrefs.GetInt("LEADERBOARD_DECOMPOSITION");
+                count++;
+                PlayerPrefs.SetInt("LEADERBOARD_DECOMPOSITION", count);
                 PlayerPrefs.Save();
-                UnityEngine.Social.ReportScore(win_cnt, "LEADERBOARD_ID_DECOMPOSITION", (bool success) => {
+                UnityEngine.Social.ReportScore(count, "LEADERBOARD_ID_DECOMPOSITION", (bool success) => {
                 });
             }
         });

@@ -47,13 +47,13 @@ public class ItemValueResetResultUI : MonoBehaviour
 
         // 비교 수치 표시
         ItemScript script = Singleton<ScriptMgr>.Instance.GetItem(info.parts, info.rating, info.index);
-        string aa = string.Format("{0} (+{1})", info.value.ToString("N0"), info.lv * script.value);
-        prevStr.text = aa;
+        string str = string.Format("{0} (+{1})", info.value.ToString("N0"), info.lv * script.value);
+        prevStr.text = str;
         // The lookup is done again with the new item, and the range below also comes from this
         // table row.
         script = Singleton<ScriptMgr>.Instance.GetItem(newinfo.parts, newinfo.rating, newinfo.index);
-        aa = string.Format("{0} (+{1})", newinfo.value.ToString("N0"), newinfo.lv * script.value);
-        currStr.text = aa;
+        str = string.Format("{0} (+{1})", newinfo.value.ToString("N0"), newinfo.lv * script.value);
+        currStr.text = str;
 
         // 수치 범위 문자열 생성
         if (info.awakening > 0)

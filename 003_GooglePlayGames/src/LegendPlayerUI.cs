@@ -80,9 +80,9 @@ public class LegendPlayerUI : MonoBehaviour {
         // Entries are '&'-separated and the last piece is skipped, so the string is expected to
         // end with '&'. Fields inside an entry are '|'-separated, the last field is also dropped,
         // and commas are removed before parsing.
-        string[] equips = _info.equips.Split('&');
-        for (int i = 0; i < equips.Length - 1; i++) {
-            var eqstrs = equips[i].Split('|');
+        string[] records = _info.equips.Split('&');
+        for (int i = 0; i < records.Length - 1; i++) {
+            var eqstrs = records[i].Split('|');
             var q = new Queue<int>();
             for (int j = 0; j < eqstrs.Length - 1; j++) {
                 eqstrs[j] = eqstrs[j].Replace(",", string.Empty);
@@ -109,8 +109,8 @@ public class LegendPlayerUI : MonoBehaviour {
         if (!string.IsNullOrEmpty(_info.relics)) {
             // Only the first relic entry is used. Empty fields are skipped, and the first two
             // numbers are index and level.
-            equips = _info.relics.Split('&');
-            var eqstrs = equips[0].Split('|');
+            records = _info.relics.Split('&');
+            var eqstrs = records[0].Split('|');
             var q = new Queue<int>();
             for (int j = 0; j < eqstrs.Length; j++) {
                 eqstrs[j] = eqstrs[j].Replace(",", string.Empty);

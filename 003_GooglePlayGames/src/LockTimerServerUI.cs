@@ -12,7 +12,7 @@ using Boomlagoon.JSON;
 /// </summary>
 public class LockTimerServerUI : MonoBehaviour
 {
-    protected Button aik;
+    protected Button button;
     public Text time;
 
     private bool timecheck;
@@ -93,9 +93,9 @@ public class LockTimerServerUI : MonoBehaviour
         timerObj.SetActive(false);
         time.text = string.Empty; 
         timecheck = false;
-        if (aik != null)
+        if (button != null)
         {
-            aik.enabled = true;
+            button.enabled = true;
         }
         if (timeend != null)
         {
@@ -174,8 +174,8 @@ public class LockTimerServerUI : MonoBehaviour
     void Check(bool timerActive)
     {
         // The button is looked up lazily and only when connectBtn is set; otherwise it is toggled
-        // only if aik was assigned elsewhere.
-        if(connectBtn && null == aik) aik = GetComponent<Button>();
+        // only if button was assigned elsewhere.
+        if(connectBtn && null == button) button = GetComponent<Button>();
         timerObj.SetActive(timerActive);
         timecheck = timerActive;
         if (timerActive)
@@ -193,10 +193,10 @@ public class LockTimerServerUI : MonoBehaviour
             }
         }
 
-        if (aik != null)
+        if (button != null)
         {
             // The button stays disabled for as long as the timer runs.
-            aik.enabled = !timerActive;
+            button.enabled = !timerActive;
         }
     }
 

@@ -104,12 +104,12 @@ public class Main : SingletonMonoBehaviour<Main>
             int count = 3;
             for (int i = 0; i < count; i++)
             {
-                ItemParts p1 = (ItemParts)i;
-                ItemRating r1 = ItemRating.RATING_1;
-                int index1 = 0;
+                ItemParts parts = (ItemParts)i;
+                ItemRating rating = ItemRating.RATING_1;
+                int index = 0;
 
-                PlayerPrefs.SetString("ITEM_COLLECT" + p1 + r1 + index1, "True");
-                PlayerPrefs.SetString("ITEM_COLLECT_REWARD" + p1 + r1 + index1, "True");
+                PlayerPrefs.SetString("ITEM_COLLECT" + parts + rating + index, "True");
+                PlayerPrefs.SetString("ITEM_COLLECT_REWARD" + parts + rating + index, "True");
             }
 
             PlayerPrefs.SetString("STAGE_CLEARSELECT" + 0 + "STAGE" + (-1), "CLEAR");

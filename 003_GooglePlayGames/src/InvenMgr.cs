@@ -39,27 +39,24 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		string[] mats = new string[materials.Count];
 		for(int i = 0; i < materials.Count; ++i)
 		{
-			int index = i;
 			// Amounts are stored as decimal strings because BigInteger can exceed every numeric
 			// type the save record holds; Init parses them back with the BigInteger string
 			// constructor.
-			mats[i] = new string(materials[index].ToString().ToCharArray()); 
+			mats[i] = new string(materials[i].ToString().ToCharArray()); 
 		}
 		param.Add("materials", mats);
 
 		mats = new string[makingitems.Count];
 		for(int i = 0; i < makingitems.Count; ++i)
 		{
-			int index = i;
-			mats[i] = new string(makingitems[index].ToString().ToCharArray()); 
+			mats[i] = new string(makingitems[i].ToString().ToCharArray()); 
 		}
 		param.Add("makingitems", mats);	
 
 		mats = new string[makingRelics.Count];
 		for(int i = 0; i < makingRelics.Count; ++i)
 		{
-			int index = i;
-			mats[i] = new string(makingRelics[index].ToString().ToCharArray()); 
+			mats[i] = new string(makingRelics[i].ToString().ToCharArray()); 
 		}
 		param.Add("makingRelics", mats);		
 
@@ -304,7 +301,6 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				}
 				que.Enqueue(int.Parse(vals1[k]));
 			}
-			int j1 = j;
 			ItemInfo info = new ItemInfo();
 			info.parts = (ItemParts)j;
 			info.rating = (ItemRating)que.Dequeue();
@@ -333,20 +329,19 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				info.add2 = que.Dequeue();
 			if(que.Count > 0)
 				info.isLock = que.Dequeue() > 0;
-			PlayerPrefs.SetInt("EQUIP_RATING" + j1, (int)info.rating);
-			PlayerPrefs.SetInt("EQUIP_INDEX" + j1, info.index);
-			PlayerPrefs.SetInt("EQUIP_LV" + j1, info.lv);			
-			PlayerPrefs.SetFloat("EQUIP_VALUE" + j1, info.value);	
-			PlayerPrefs.SetInt("EQUIP_FAILED" + j1, info.failed);
-			PlayerPrefs.SetInt("EQUIP_ADD1" + j1, info.add1);
-			PlayerPrefs.SetInt("EQUIP_ADD2" + j1, info.add2);						
-			PlayerPrefs.SetInt("EQUIP_AWAKENING" + j1, info.awakening);							
-			PlayerPrefs.SetString("EQUIP_LOCK" + j1, info.isLock.ToString());
+			PlayerPrefs.SetInt("EQUIP_RATING" + j, (int)info.rating);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + j, info.index);
+			PlayerPrefs.SetInt("EQUIP_LV" + j, info.lv);			
+			PlayerPrefs.SetFloat("EQUIP_VALUE" + j, info.value);	
+			PlayerPrefs.SetInt("EQUIP_FAILED" + j, info.failed);
+			PlayerPrefs.SetInt("EQUIP_ADD1" + j, info.add1);
+			PlayerPrefs.SetInt("EQUIP_ADD2" + j, info.add2);						
+			PlayerPrefs.SetInt("EQUIP_AWAKENING" + j, info.awakening);							
+			PlayerPrefs.SetString("EQUIP_LOCK" + j, info.isLock.ToString());
 		}      
 
 		for(int j = 0; j < invens.Length; ++j)
 		{
-			int j1 = j;
 			list = data["invens" + ((ItemParts)j).ToString()]["M"];
 			for(int k = 0; k < list.Count; ++k)
 			{
@@ -394,16 +389,16 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 					if(que.Count > 0)
 						info.isLock = que.Dequeue() > 0;
 
-					PlayerPrefs.SetInt("INVEN_INDEX" + j1 + l, info.index);
-					PlayerPrefs.SetInt("INVEN_PARTS" + j1 + l, j1);			
-					PlayerPrefs.SetInt("INVEN_RATING" + j1 + l, (int)info.rating);		
-					PlayerPrefs.SetFloat("INVEN_VALUE" + j1 + l, info.value);		
-					PlayerPrefs.SetInt("INVEN_LV" + j1 + l, info.lv);	
-					PlayerPrefs.SetInt("INVEN_FAILED" + j1 + l, info.failed);
-					PlayerPrefs.SetInt("INVEN_ADD1" + j1 + l, info.add1);
-					PlayerPrefs.SetInt("INVEN_ADD2" + j1 + l, info.add2);
-					PlayerPrefs.SetInt("INVEN_AWAKENING" + j1 + l, info.awakening);	
-					PlayerPrefs.SetString("INVEN_LOCK" + j1 + l, info.isLock.ToString());
+					PlayerPrefs.SetInt("INVEN_INDEX" + j + l, info.index);
+					PlayerPrefs.SetInt("INVEN_PARTS" + j + l, j);			
+					PlayerPrefs.SetInt("INVEN_RATING" + j + l, (int)info.rating);		
+					PlayerPrefs.SetFloat("INVEN_VALUE" + j + l, info.value);		
+					PlayerPrefs.SetInt("INVEN_LV" + j + l, info.lv);	
+					PlayerPrefs.SetInt("INVEN_FAILED" + j + l, info.failed);
+					PlayerPrefs.SetInt("INVEN_ADD1" + j + l, info.add1);
+					PlayerPrefs.SetInt("INVEN_ADD2" + j + l, info.add2);
+					PlayerPrefs.SetInt("INVEN_AWAKENING" + j + l, info.awakening);	
+					PlayerPrefs.SetString("INVEN_LOCK" + j + l, info.isLock.ToString());
 				}
 			}
 		}
@@ -453,14 +448,13 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         int maxMat = Singleton<ScriptMgr>.Instance.MaterialScript.Count;
         for (int i = 0; i < maxMat; ++i)
         {
-            int index = i;
-            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAT" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAT" + i, "0"));
             // A negative stored amount is clamped to 0 and written back, so it is corrected once
             // and stays corrected.
-            if (v < (BigInteger)0)
+            if (v < 0)
             {
-                v = (BigInteger)0;
-                PlayerPrefs.SetString("MAT" + index, "0");
+                v = 0;
+                PlayerPrefs.SetString("MAT" + i, "0");
                 PlayerPrefs.Save();
             }
 
@@ -471,8 +465,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         int maxItem = Singleton<ScriptMgr>.Instance.GetMakingItemScript().Count;
         for (int i = 0; i < maxItem; ++i)
         {
-            int index = i;
-            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_ITEMS" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_ITEMS" + i, "0"));
             makingitems.Add(v);
         }
 
@@ -480,8 +473,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		int max = Singleton<ScriptMgr>.Instance.GetRelicsScript().Count;
 		for(int i = 0; i < max; ++i)
 		{
-			int index = i;
-			BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_RELICS" + index, "0"));
+			BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_RELICS" + i, "0"));
 			makingRelics.Add(v);
 		}
 

@@ -115,8 +115,7 @@ public class ItemAwakingUI : MonoBehaviour
             int max = System.Convert.ToInt32(script.max + 1f + ((script.max + 1f) * 15f * 0.01f));
             info.value = Util.Rand(min, max);
 
-            string s2 = string.Format("{0}", info.value.ToString("N0"));
-            valueStr.text = s2;
+            valueStr.text = string.Format("{0}", info.value.ToString("N0"));
         }
 
         if (isEquip)

@@ -169,7 +169,7 @@ public class ItemInfoBtnUI : MonoBehaviour {
             // Nothing changes until the player confirms.
             if (yn) {
                 InvenMgr.Instance.Release(info);
-                InvenMgr.Instance.GetItem((ItemRating)(info.rating + 1), info.parts, 2);
+                InvenMgr.Instance.GetItem(info.rating + 1, info.parts, 2);
                 parent.SetActive(false);
                 AudioMgr.Instance.EffectPlay("itemGet");
                 EffectMgr.Instance.LaunchGetCha(Color.white);

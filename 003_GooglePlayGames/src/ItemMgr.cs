@@ -8,11 +8,9 @@ public class ItemMgr : Singleton<ItemMgr>
     {
         List<ItemRatingScript> scripts = ScriptMgr.Instance.itemMap[parts];
 
-        int ratingLength = Enum.GetValues(typeof(ItemRating)).Length;
 		ItemRatingScript itemScripts = scripts [(int)rating];
-		ItemScript box = itemScripts.list [index];
 
-		return box;
+		return itemScripts.list [index];
     }
 
  
@@ -21,16 +19,12 @@ public class ItemMgr : Singleton<ItemMgr>
     {
         List<ItemRatingScript> scripts = ScriptMgr.Instance.itemMap[parts];
 
-        int ratingLength = Enum.GetValues(typeof(ItemRating)).Length;
         ItemRatingScript itemScripts = scripts[(int)rating];
-        ratingLength = itemScripts.list.Count;
 
-        int rand = Util.Rand(0, ratingLength);
+        int rand = Util.Rand(0, itemScripts.list.Count);
 
        
-        ItemScript box = itemScripts.list[rand];
-
-        return box;
+        return itemScripts.list[rand];
     }
 
     public ItemScript CreateRand ()

@@ -155,7 +155,7 @@ public class Main : SingletonMonoBehaviour<Main>
     public void Loaded()
     {
         curr++;
-        SingletonMonoBehaviour<LoadingMgr>.Instance.MainProgress(curr / (float)loadlist.Count);
+        SingletonMonoBehaviour<LoadingMgr>.Instance.MainProgress(curr / loadlist.Count);
     }
 
     public bool IsMainLoaded()

@@ -22,7 +22,7 @@ public class InvenInfoMgrUI : SingletonMonoBehaviour<InvenInfoMgrUI>
         valueNeckStr.text = string.Empty;
         // Slot three feeds the neck line and slot four the ring line; index -1 means nothing is
         // equipped there and the line stays empty.
-        ItemInfo info = equips[3];
+        ItemInfo info = equips[(int)ItemParts.NECK];
         if (info.index != -1)
         {
             ItemScript item = Singleton<ScriptMgr>.Instance.GetItem(info.parts, info.rating, info.index);
@@ -35,7 +35,7 @@ public class InvenInfoMgrUI : SingletonMonoBehaviour<InvenInfoMgrUI>
         }
 
         valueRingStr.text = string.Empty;
-        info = equips[4];
+        info = equips[(int)ItemParts.RING];
         if (info.index != -1)
         {
             ItemScript item = Singleton<ScriptMgr>.Instance.GetItem(info.parts, info.rating, info.index);

@@ -536,8 +536,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 			// On first run, slots 3 and 4 are stored as empty (-1). The other parts fall back to
 			// index 0 with rating 5 and start at the script's min value.
-			PlayerPrefs.SetInt("EQUIP_INDEX" + 3, -1);
-			PlayerPrefs.SetInt("EQUIP_INDEX" + 4, -1);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + (int)ItemParts.NECK, -1);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + (int)ItemParts.RING, -1);
 			PlayerPrefs.Save();
 		}
         for (int j = 0; j < equips.Length; ++j)
@@ -546,7 +546,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             ItemInfo info = new ItemInfo();
             info.index = PlayerPrefs.GetInt("EQUIP_INDEX" + j, 0);
             info.parts = parts;
-            info.rating = (ItemRating)PlayerPrefs.GetInt("EQUIP_RATING" + j, 5);
+            info.rating = (ItemRating)PlayerPrefs.GetInt("EQUIP_RATING" + j, (int)ItemRating.RATING_1);
             info.value = PlayerPrefs.GetFloat("EQUIP_VALUE" + j);
             info.lv = PlayerPrefs.GetInt("EQUIP_LV" + j);
             info.failed = PlayerPrefs.GetInt("EQUIP_FAILED" + j);
@@ -567,7 +567,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             // Awakening 2 recomputes the value from the script each time Init runs. For NECK and
             // RING with max 100 it gives 115. For other parts with max 50 and value 2 it gives 70,
             // then 70 plus Convert.ToInt32(10.5), which rounds half to even to 10, for 80.
-            if (info.awakening == 2)
+            if (info.awakening == (int)ItemAwakeningType.LEGEND)
             {
 				if(info.parts == ItemParts.NECK || info.parts == ItemParts.RING)
 				{

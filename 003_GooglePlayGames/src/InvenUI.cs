@@ -107,7 +107,7 @@ public class InvenUI : MonoBehaviour
                 image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.ITEM);
 
                 // Awakening value 2 uses the legend sprite instead of the normal one.
-                if (info.awakening == 2)
+                if (info.awakening == (int)ItemAwakeningType.LEGEND)
                 {
                     LegendItemScript legend = Singleton<ScriptMgr>.Instance.GetItemLegend(info.parts, info.index);
                     image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(legend.image, SpritesType.ITEM);

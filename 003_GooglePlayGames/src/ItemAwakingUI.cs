@@ -121,12 +121,12 @@ public class ItemAwakingUI : MonoBehaviour
         if (isEquip)
         {
             // The 1 passed here marks a normal awakening; the legendary screen passes 2.
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, 1);
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, (int)ItemAwakeningType.AWAKENING);
             SingletonMonoBehaviour<EquipMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.equips[(int)info.parts]);
         }
         else
         {
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, 1);
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, (int)ItemAwakeningType.AWAKENING);
             SingletonMonoBehaviour<InvenMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.invens[(int)info.parts][info.id]);
         }
 

@@ -153,7 +153,7 @@ public class ItemLegendAwakingUI : MonoBehaviour
 
         if (isEquip)
         {
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, 2); // mode 2 = 전설 각성
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, (int)ItemAwakeningType.LEGEND); // mode 2 = 전설 각성
             SingletonMonoBehaviour<EquipMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.equips[(int)info.parts]);
             // Only equipped gear reapplies stats for the slot; a helmet also redraws the
             // character's face.
@@ -164,7 +164,7 @@ public class ItemLegendAwakingUI : MonoBehaviour
             }
         }
         else {
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, 2);
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, (int)ItemAwakeningType.LEGEND);
             SingletonMonoBehaviour<InvenMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.invens[(int)info.parts][info.id]);
         }
 

@@ -74,7 +74,7 @@ public class LegendBossResultUI : MonoBehaviour
 
         System.Array.ForEach(rewardList, r => { r.gameObject.SetActive(false); });
         rewardList[0].gameObject.SetActive(true);
-        rewardList[0].Set(RewardType.MATERIAL, gold, 28, 1);
+        rewardList[0].Set(RewardType.MATERIAL, gold, (int)MaterialType.LEGENDARY_STONE, 1);
 
         // Util.Rand(0.001f) decides whether slot 1 also grants one making item 4.
         bool istiket = Util.Rand(0.001f);

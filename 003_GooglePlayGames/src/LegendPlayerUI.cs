@@ -39,8 +39,8 @@ public class LegendPlayerUI : MonoBehaviour {
             info.parts = (ItemParts)i;
             equips[i] = info;
         }
-        equips[3].index = -1;
-        equips[4].index = -1;
+        equips[(int)ItemParts.NECK].index = -1;
+        equips[(int)ItemParts.RING].index = -1;
         for (int i = 0; i < equips.Length; i++) {
             var e = equips[i];
             if (e.index != -1) {
@@ -124,10 +124,10 @@ public class LegendPlayerUI : MonoBehaviour {
     }
 
     public void SetHelmet() {
-        var item = equips[1];
+        var item = equips[(int)ItemParts.HELMET];
         // Awakening 2 takes the helmet image from the legend item table; every other value uses
         // the normal table with the item's rating.
-        if (item.awakening == 2) {
+        if (item.awakening == (int)ItemAwakeningType.LEGEND) {
             var script = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, item.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.ITEM);
         }

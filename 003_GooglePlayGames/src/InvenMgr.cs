@@ -117,7 +117,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			val = string.Empty;
 			// Every one of the 110 slots is written, empty ones included, so slot positions
 			// survive the round trip.
-			for(int k = 0; k < 110; ++k)
+			for(int k = 0; k < Define.MAX_INVEN; ++k)
 			{
 				ItemInfo info = invens[i][k];  
 				val += string.Format("{0}|", (int)info.rating);
@@ -482,7 +482,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		relicsEquips.lv = PlayerPrefs.GetInt("EQUIP_RELICS_LV");
 
 		//inven
-		max = 110;
+		max = Define.MAX_INVEN;
 		relicsInven = new ItemInfo[max];
 		for(int i = 0; i < max; ++i)
 		{
@@ -498,8 +498,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		invens = new ItemInfo[max][];
         for (int j = 0; j < max; j++)
         {
-            invens[j] = new ItemInfo[110];
-            for (int k = 0; k < 110; ++k)
+            invens[j] = new ItemInfo[Define.MAX_INVEN];
+            for (int k = 0; k < Define.MAX_INVEN; ++k)
             {
                 ItemInfo info = new ItemInfo();
                 ItemParts parts = (ItemParts)j;
@@ -580,7 +580,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				else
 				{
 	                ItemScript script = Singleton<ScriptMgr>.Instance.GetItem(info.parts, info.rating, info.index);
-	                int v = Convert.ToInt32(script.max + 10f * script.value);
+	                int v = Convert.ToInt32(script.max + Define.MAX_ITEM_LV * script.value);
 	                v += Convert.ToInt32(v * 15 * 0.01f);
 	                info.value = v;
 	                PlayerPrefs.SetFloat("EQUIP_VALUE" + j, info.value);
@@ -1207,9 +1207,9 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 	/// </summary>
 	public void Sort(ItemParts parts)
 	{
-        ItemInfo[] sorted = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[Define.MAX_INVEN];
 		int j = 0;
-        for (int i = 0; i < 110; ++i)
+        for (int i = 0; i < Define.MAX_INVEN; ++i)
         {
             sorted[i] = new ItemInfo();
 			if(this.invens[(int)parts][i].index == -1)
@@ -1218,7 +1218,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             sorted[j++] = new ItemInfo(item);
         }   
 
-        for (int k = 0; k < 110; ++k)
+        for (int k = 0; k < Define.MAX_INVEN; ++k)
         {
             ItemInfo info = sorted[k];
             int index = k;
@@ -1242,9 +1242,9 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 
 	public void SortRelics()
 	{
-        ItemInfo[] sorted = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[Define.MAX_INVEN];
 		int j = 0;
-        for (int i = 0; i < 110; ++i)
+        for (int i = 0; i < Define.MAX_INVEN; ++i)
         {
             sorted[i] = new ItemInfo();
 			if(this.relicsInven[i].index == -1)
@@ -1252,7 +1252,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             ItemInfo item = this.relicsInven[i];
             sorted[j++] = new ItemInfo(item);
         }            	
-        for (int k = 0; k < 110; ++k)
+        for (int k = 0; k < Define.MAX_INVEN; ++k)
         {
             ItemInfo info = sorted[k];
             int index = k;

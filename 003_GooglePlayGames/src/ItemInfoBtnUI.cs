@@ -84,13 +84,13 @@ public class ItemInfoBtnUI : MonoBehaviour {
         // Legend items lose upgrade. Add option needs level 10 or any awakening.
         upgradaebtn.gameObject.SetActive( awaking < ItemAwakeningType.LEGEND );
 
-        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
+        if (addoptionbtn != null && (info.lv >= Define.MAX_ITEM_LV || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
         awakeningBtn.gameObject.SetActive(false);
         // Awakening is offered only at rating 0 or below, level 10 or more, and below LEGEND.
         if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
-            awakeningBtn.gameObject.SetActive(info.lv >= 10);
+            awakeningBtn.gameObject.SetActive(info.lv >= Define.MAX_ITEM_LV);
         }
         if (resetbtn != null) {
             resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
@@ -126,13 +126,13 @@ public class ItemInfoBtnUI : MonoBehaviour {
         ItemAwakeningType awaking = (ItemAwakeningType)info.awakening;
         upgradaebtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
 
-        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
+        if (addoptionbtn != null && (info.lv >= Define.MAX_ITEM_LV || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
 
         awakeningBtn.gameObject.SetActive(false);
         if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
-            awakeningBtn.gameObject.SetActive(info.lv >= 10);
+            awakeningBtn.gameObject.SetActive(info.lv >= Define.MAX_ITEM_LV);
         }
 
         if (resetbtn != null) {

@@ -204,7 +204,7 @@ public class ItemInfoUI : MonoBehaviour
         if( awakeType == ItemAwakeningType.LEGEND && _parts != ItemParts.NECK && _parts != ItemParts.RING) {
             // Legend gear shows max plus ten levels of value, then plus 15 percent, e.g. max 100
             // and value 10 gives 200, then 230.
-            int max = Convert.ToInt32(_script.max + (10f * _script.value));
+            int max = Convert.ToInt32(_script.max + (Define.MAX_ITEM_LV * _script.value));
             max += Convert.ToInt32(max * 15 * 0.01f);
             s2 = string.Format("{0} {1}{2}", Util.GetAbilityName(type), max, Util.GetAbilitySuffix(type));
         }

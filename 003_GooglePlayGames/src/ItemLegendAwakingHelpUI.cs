@@ -24,13 +24,13 @@ public class ItemLegendAwakingHelpUI : MonoBehaviour
             case LanguageType.JAPANESE:
                 // The {0} value 3 is the success chance shown, matching the 3% roll used on the
                 // legendary screen.
-                str = string.Format("機器を伝説に変換します\n最高能力値の10％が上方ます\n<color=#ff0000>変換成功確率 {0}%</color>", 3);
+                str = string.Format("機器を伝説に変換します\n最高能力値の10％が上方ます\n<color=#ff0000>変換成功確率 {0}%</color>", Define.LEGEND_PERCENT);
                 break;
             case LanguageType.ENGLISH:
-                str = string.Format("Converts equipment to legend\nUp 10% of your maximum stats\n<color=#ff0000>Conversion success probability {0}%</color>", 3);
+                str = string.Format("Converts equipment to legend\nUp 10% of your maximum stats\n<color=#ff0000>Conversion success probability {0}%</color>", Define.LEGEND_PERCENT);
                 break;
             case LanguageType.KOREAN:
-                str = string.Format("장비를 전설로 변환합니다\n최고 능력치의 10%가 상향됩니다\n<color=#ff0000>변환 성공 확률 {0}%</color>", 3);
+                str = string.Format("장비를 전설로 변환합니다\n최고 능력치의 10%가 상향됩니다\n<color=#ff0000>변환 성공 확률 {0}%</color>", Define.LEGEND_PERCENT);
                 break;
         }
 

@@ -93,7 +93,7 @@ public class ItemLegendAwakingUI : MonoBehaviour
         eff.gameObject.SetActive(true);
 
         // Decided right away with a 3% chance; only the visible result waits 2 seconds.
-        bool b = Util.Rand(3f);
+        bool b = Util.Rand(Define.LEGEND_PERCENT);
 
         if (b)
         {

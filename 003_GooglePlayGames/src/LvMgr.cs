@@ -97,13 +97,13 @@ public class LvMgr : Singleton<LvMgr>
     /// </summary>
     public void CalcExp(int lv)
     {
-        float base_exp = 50f;
+        float base_exp = Define.EXP_START;
         int temp = lv;
-        if (temp > 80) temp = 80;
+        if (temp > Define.EXP_MAX_LV) temp = Define.EXP_MAX_LV;
 
         for (int i = 0; i < temp; i++)
         {
-            base_exp *= 1.24f;
+            base_exp *= Define.EXP_MULTI;
         }
 
         maxExp = base_exp;
@@ -111,13 +111,13 @@ public class LvMgr : Singleton<LvMgr>
 
     public void CalcExp()
     {
-        float base_exp = 50f;
+        float base_exp = Define.EXP_START;
         int temp = lv;
-        if (temp > 80) temp = 80;
+        if (temp > Define.EXP_MAX_LV) temp = Define.EXP_MAX_LV;
 
         for (int i = 0; i < temp; i++)
         {
-            base_exp *= 1.24f;
+            base_exp *= Define.EXP_MULTI;
         }
 
         maxExp = base_exp;

@@ -62,7 +62,7 @@ public class LvMgrUI : SingletonMonoBehaviour<LvMgrUI>
         int lv = Singleton<LvMgr>.Instance.lv;
 
         // The ad box panel is offered once, the first time this runs at level 10 or higher.
-        if (lv < 10)
+        if (lv < Define.CHECK_AD_BOX_LV)
         {
             return;
         }

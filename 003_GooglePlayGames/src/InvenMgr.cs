@@ -32,34 +32,31 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 
     public bool Save()
     {
-		string indate = "Inven";
+		string tableName = "Inven";
 		Param param = new Param();
 		param.Add("currpet", currpet);
 
 		string[] mats = new string[materials.Count];
 		for(int i = 0; i < materials.Count; ++i)
 		{
-			int index = i;
 			// Amounts are stored as decimal strings because BigInteger can exceed every numeric
 			// type the save record holds; Init parses them back with the BigInteger string
 			// constructor.
-			mats[i] = new string(materials[index].ToString().ToCharArray()); 
+			mats[i] = new string(materials[i].ToString().ToCharArray()); 
 		}
 		param.Add("materials", mats);
 
 		mats = new string[makingitems.Count];
 		for(int i = 0; i < makingitems.Count; ++i)
 		{
-			int index = i;
-			mats[i] = new string(makingitems[index].ToString().ToCharArray()); 
+			mats[i] = new string(makingitems[i].ToString().ToCharArray()); 
 		}
 		param.Add("makingitems", mats);	
 
 		mats = new string[makingRelics.Count];
 		for(int i = 0; i < makingRelics.Count; ++i)
 		{
-			int index = i;
-			mats[i] = new string(makingRelics[index].ToString().ToCharArray()); 
+			mats[i] = new string(makingRelics[i].ToString().ToCharArray()); 
 		}
 		param.Add("makingRelics", mats);		
 
@@ -120,7 +117,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			val = string.Empty;
 			// Every one of the 110 slots is written, empty ones included, so slot positions
 			// survive the round trip.
-			for(int k = 0; k < 110; ++k)
+			for(int k = 0; k < Define.MAX_INVEN; ++k)
 			{
 				ItemInfo info = invens[i][k];  
 				val += string.Format("{0}|", (int)info.rating);
@@ -143,7 +140,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		// combinations build the same key string.
 		int size = Enum.GetValues(typeof(ItemParts)).Length;
 		int max = 10;
-		Dictionary<string, string> tt = new Dictionary<string, string>();
+		Dictionary<string, string> collections = new Dictionary<string, string>();
 		for(int i = 0; i < size; ++i)
 		{
 			ItemParts parts = (ItemParts)i;
@@ -158,22 +155,22 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 					for(int m = 0; m <= max; ++m)
 					{       
 						int awankey = m;
-						string val2 = PlayerPrefs.GetString("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, "False");
-						string val3 = string.Empty;
-						val3 += string.Format("{0}|", (int)parts);
-						val3 += string.Format("{0}|", (int)rating);
-						val3 += string.Format("{0}|", item.index);
-						val3 += string.Format("{0}|", awankey);
-						val3 += string.Format("{0}|", val2);										
-						val3 += "&";
-						tt.Add("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, val3);								
+						string collected = PlayerPrefs.GetString("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, "False");
+						string record = string.Empty;
+						record += string.Format("{0}|", (int)parts);
+						record += string.Format("{0}|", (int)rating);
+						record += string.Format("{0}|", item.index);
+						record += string.Format("{0}|", awankey);
+						record += string.Format("{0}|", collected);										
+						record += "&";
+						collections.Add("COLLECTION" + (int)parts + (int)rating + item.index + awankey + 1, record);								
 					}
 				}
 			}
 		}
-		param.Add("COLLECTION_AWAKENING", tt);
+		param.Add("COLLECTION_AWAKENING", collections);
 
-		return SingletonMonoBehaviour<GameDataSave>.Instance.Save(indate, param);
+		return SingletonMonoBehaviour<GameDataSave>.Instance.Save(tableName, param);
     }
 
 	public void Load(JsonData data)
@@ -183,43 +180,43 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		currpet = int.Parse(data["currpet"]["N"].ToString());
 		PlayerPrefs.SetInt("PET_INDEX", currpet);
 
-		JsonData list1 = data["materials"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		JsonData list = data["materials"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			string val =  list1[i]["S"].ToString();             
+			string val =  list[i]["S"].ToString();             
 			PlayerPrefs.SetString("MAT" + i, val);
 		}
 
-		list1 = data["makingitems"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		list = data["makingitems"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			string val =  list1[i]["S"].ToString();             
+			string val =  list[i]["S"].ToString();             
 			PlayerPrefs.SetString("MAKING_ITEMS" + i, val);
 		}
 
 		// makingRelics, relicsEquips and relicsInven are read only when present, so records that
 		// lack them still load.
-		bool isusse = data.Keys.Contains("makingRelics");
-		if(isusse)
+		bool hasKey = data.Keys.Contains("makingRelics");
+		if(hasKey)
 		{
-			list1 = data["makingRelics"]["L"];
-			for(int i = 0; i < list1.Count; ++i)
+			list = data["makingRelics"]["L"];
+			for(int i = 0; i < list.Count; ++i)
 			{
-				string val =  list1[i]["S"].ToString();             
+				string val =  list[i]["S"].ToString();             
 				PlayerPrefs.SetString("MAKING_RELICS" + i, val);
 			}
 		}
 
-		list1 = data["petlist"]["L"];
-		for(int i = 0; i < list1.Count; ++i)
+		list = data["petlist"]["L"];
+		for(int i = 0; i < list.Count; ++i)
 		{
-			JsonData val = list1[i]["N"];
+			JsonData val = list[i]["N"];
 			PlayerPrefs.SetInt("PET_LV" + i, int.Parse(val.ToString()));
 		}
 
 		//relics
-		isusse = data.Keys.Contains("relicsEquips");
-		if(isusse)
+		hasKey = data.Keys.Contains("relicsEquips");
+		if(hasKey)
 		{
 			string val = data["relicsEquips"]["S"].ToString();
 			string[] vals = val.Split('&');
@@ -252,8 +249,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 		}
 
-		isusse = data.Keys.Contains("relicsInven");
-		if(isusse)
+		hasKey = data.Keys.Contains("relicsInven");
+		if(hasKey)
 		{
 			string val = data["relicsInven"]["S"].ToString();
 			string[] vals = val.Split('&');
@@ -284,12 +281,12 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 		}
 
-		string vall = data["equips"]["S"].ToString();
-		string[] vall1 = vall.Split('&');
+		string equipsVal = data["equips"]["S"].ToString();
+		string[] equipsVals = equipsVal.Split('&');
 
-		for(int j = 0; j < vall1.Length - 1; ++j)
+		for(int j = 0; j < equipsVals.Length - 1; ++j)
 		{
-			string[] vals1 = vall1[j].Split('|');
+			string[] vals1 = equipsVals[j].Split('|');
 			Queue<int> que = new Queue<int>();
 			for(int k = 0; k < vals1.Length - 1; ++k)
 			{
@@ -304,7 +301,6 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				}
 				que.Enqueue(int.Parse(vals1[k]));
 			}
-			int j1 = j;
 			ItemInfo info = new ItemInfo();
 			info.parts = (ItemParts)j;
 			info.rating = (ItemRating)que.Dequeue();
@@ -333,24 +329,23 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				info.add2 = que.Dequeue();
 			if(que.Count > 0)
 				info.isLock = que.Dequeue() > 0;
-			PlayerPrefs.SetInt("EQUIP_RATING" + j1, (int)info.rating);
-			PlayerPrefs.SetInt("EQUIP_INDEX" + j1, info.index);
-			PlayerPrefs.SetInt("EQUIP_LV" + j1, info.lv);			
-			PlayerPrefs.SetFloat("EQUIP_VALUE" + j1, info.value);	
-			PlayerPrefs.SetInt("EQUIP_FAILED" + j1, info.failed);
-			PlayerPrefs.SetInt("EQUIP_ADD1" + j1, info.add1);
-			PlayerPrefs.SetInt("EQUIP_ADD2" + j1, info.add2);						
-			PlayerPrefs.SetInt("EQUIP_AWAKENING" + j1, info.awakening);							
-			PlayerPrefs.SetString("EQUIP_LOCK" + j1, info.isLock.ToString());
+			PlayerPrefs.SetInt("EQUIP_RATING" + j, (int)info.rating);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + j, info.index);
+			PlayerPrefs.SetInt("EQUIP_LV" + j, info.lv);			
+			PlayerPrefs.SetFloat("EQUIP_VALUE" + j, info.value);	
+			PlayerPrefs.SetInt("EQUIP_FAILED" + j, info.failed);
+			PlayerPrefs.SetInt("EQUIP_ADD1" + j, info.add1);
+			PlayerPrefs.SetInt("EQUIP_ADD2" + j, info.add2);						
+			PlayerPrefs.SetInt("EQUIP_AWAKENING" + j, info.awakening);							
+			PlayerPrefs.SetString("EQUIP_LOCK" + j, info.isLock.ToString());
 		}      
 
 		for(int j = 0; j < invens.Length; ++j)
 		{
-			int j1 = j;
-			list1 = data["invens" + ((ItemParts)j).ToString()]["M"];
-			for(int k = 0; k < list1.Count; ++k)
+			list = data["invens" + ((ItemParts)j).ToString()]["M"];
+			for(int k = 0; k < list.Count; ++k)
 			{
-				string val1 = list1[k]["S"].ToString();
+				string val1 = list[k]["S"].ToString();
 				string[] vals = val1.Split('&');
 				for(int l = 0 ; l < vals.Length - 1; ++l )
 				{
@@ -394,16 +389,16 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 					if(que.Count > 0)
 						info.isLock = que.Dequeue() > 0;
 
-					PlayerPrefs.SetInt("INVEN_INDEX" + j1 + l, info.index);
-					PlayerPrefs.SetInt("INVEN_PARTS" + j1 + l, j1);			
-					PlayerPrefs.SetInt("INVEN_RATING" + j1 + l, (int)info.rating);		
-					PlayerPrefs.SetFloat("INVEN_VALUE" + j1 + l, info.value);		
-					PlayerPrefs.SetInt("INVEN_LV" + j1 + l, info.lv);	
-					PlayerPrefs.SetInt("INVEN_FAILED" + j1 + l, info.failed);
-					PlayerPrefs.SetInt("INVEN_ADD1" + j1 + l, info.add1);
-					PlayerPrefs.SetInt("INVEN_ADD2" + j1 + l, info.add2);
-					PlayerPrefs.SetInt("INVEN_AWAKENING" + j1 + l, info.awakening);	
-					PlayerPrefs.SetString("INVEN_LOCK" + j1 + l, info.isLock.ToString());
+					PlayerPrefs.SetInt("INVEN_INDEX" + j + l, info.index);
+					PlayerPrefs.SetInt("INVEN_PARTS" + j + l, j);			
+					PlayerPrefs.SetInt("INVEN_RATING" + j + l, (int)info.rating);		
+					PlayerPrefs.SetFloat("INVEN_VALUE" + j + l, info.value);		
+					PlayerPrefs.SetInt("INVEN_LV" + j + l, info.lv);	
+					PlayerPrefs.SetInt("INVEN_FAILED" + j + l, info.failed);
+					PlayerPrefs.SetInt("INVEN_ADD1" + j + l, info.add1);
+					PlayerPrefs.SetInt("INVEN_ADD2" + j + l, info.add2);
+					PlayerPrefs.SetInt("INVEN_AWAKENING" + j + l, info.awakening);	
+					PlayerPrefs.SetString("INVEN_LOCK" + j + l, info.isLock.ToString());
 				}
 			}
 		}
@@ -453,14 +448,13 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         int maxMat = Singleton<ScriptMgr>.Instance.MaterialScript.Count;
         for (int i = 0; i < maxMat; ++i)
         {
-            int index = i;
-            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAT" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAT" + i, "0"));
             // A negative stored amount is clamped to 0 and written back, so it is corrected once
             // and stays corrected.
-            if (v < (BigInteger)0)
+            if (v < 0)
             {
-                v = (BigInteger)0;
-                PlayerPrefs.SetString("MAT" + index, "0");
+                v = 0;
+                PlayerPrefs.SetString("MAT" + i, "0");
                 PlayerPrefs.Save();
             }
 
@@ -471,8 +465,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
         int maxItem = Singleton<ScriptMgr>.Instance.GetMakingItemScript().Count;
         for (int i = 0; i < maxItem; ++i)
         {
-            int index = i;
-            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_ITEMS" + index, "0"));
+            BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_ITEMS" + i, "0"));
             makingitems.Add(v);
         }
 
@@ -480,8 +473,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		int max = Singleton<ScriptMgr>.Instance.GetRelicsScript().Count;
 		for(int i = 0; i < max; ++i)
 		{
-			int index = i;
-			BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_RELICS" + index, "0"));
+			BigInteger v = BigInteger.Parse(PlayerPrefs.GetString("MAKING_RELICS" + i, "0"));
 			makingRelics.Add(v);
 		}
 
@@ -490,7 +482,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		relicsEquips.lv = PlayerPrefs.GetInt("EQUIP_RELICS_LV");
 
 		//inven
-		max = 110;
+		max = Define.MAX_INVEN;
 		relicsInven = new ItemInfo[max];
 		for(int i = 0; i < max; ++i)
 		{
@@ -506,8 +498,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		invens = new ItemInfo[max][];
         for (int j = 0; j < max; j++)
         {
-            invens[j] = new ItemInfo[110];
-            for (int k = 0; k < 110; ++k)
+            invens[j] = new ItemInfo[Define.MAX_INVEN];
+            for (int k = 0; k < Define.MAX_INVEN; ++k)
             {
                 ItemInfo info = new ItemInfo();
                 ItemParts parts = (ItemParts)j;
@@ -544,8 +536,8 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			}
 			// On first run, slots 3 and 4 are stored as empty (-1). The other parts fall back to
 			// index 0 with rating 5 and start at the script's min value.
-			PlayerPrefs.SetInt("EQUIP_INDEX" + 3, -1);
-			PlayerPrefs.SetInt("EQUIP_INDEX" + 4, -1);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + (int)ItemParts.NECK, -1);
+			PlayerPrefs.SetInt("EQUIP_INDEX" + (int)ItemParts.RING, -1);
 			PlayerPrefs.Save();
 		}
         for (int j = 0; j < equips.Length; ++j)
@@ -554,7 +546,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             ItemInfo info = new ItemInfo();
             info.index = PlayerPrefs.GetInt("EQUIP_INDEX" + j, 0);
             info.parts = parts;
-            info.rating = (ItemRating)PlayerPrefs.GetInt("EQUIP_RATING" + j, 5);
+            info.rating = (ItemRating)PlayerPrefs.GetInt("EQUIP_RATING" + j, (int)ItemRating.RATING_1);
             info.value = PlayerPrefs.GetFloat("EQUIP_VALUE" + j);
             info.lv = PlayerPrefs.GetInt("EQUIP_LV" + j);
             info.failed = PlayerPrefs.GetInt("EQUIP_FAILED" + j);
@@ -575,7 +567,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
             // Awakening 2 recomputes the value from the script each time Init runs. For NECK and
             // RING with max 100 it gives 115. For other parts with max 50 and value 2 it gives 70,
             // then 70 plus Convert.ToInt32(10.5), which rounds half to even to 10, for 80.
-            if (info.awakening == 2)
+            if (info.awakening == (int)ItemAwakeningType.LEGEND)
             {
 				if(info.parts == ItemParts.NECK || info.parts == ItemParts.RING)
 				{
@@ -588,7 +580,7 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 				else
 				{
 	                ItemScript script = Singleton<ScriptMgr>.Instance.GetItem(info.parts, info.rating, info.index);
-	                int v = Convert.ToInt32(script.max + 10f * script.value);
+	                int v = Convert.ToInt32(script.max + Define.MAX_ITEM_LV * script.value);
 	                v += Convert.ToInt32(v * 15 * 0.01f);
 	                info.value = v;
 	                PlayerPrefs.SetFloat("EQUIP_VALUE" + j, info.value);
@@ -1061,9 +1053,9 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 
 	public void Release(ItemInfo info)
 	{
-		ItemInfo info1 = invens[(int)info.parts][info.id];
-		info1.index = -1;
-		PlayerPrefs.SetInt("INVEN_INDEX" + (int)info1.parts + info1.id, info1.index);
+		ItemInfo slot = invens[(int)info.parts][info.id];
+		slot.index = -1;
+		PlayerPrefs.SetInt("INVEN_INDEX" + (int)slot.parts + slot.id, slot.index);
 		PlayerPrefs.Save();
 		Sort(info.parts);
 	}
@@ -1160,39 +1152,39 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 		for(int i = 0; i < 3; ++i)
 		{
 			ItemInfo info = equips[i];
-			CheckSetInfo var = new CheckSetInfo();
-			var.index = info.index;
-			var.rating = info.rating;
+			CheckSetInfo setInfo = new CheckSetInfo();
+			setInfo.index = info.index;
+			setInfo.rating = info.rating;
 
-			bool isnew = false;
+			bool isFound = false;
 			foreach(KeyValuePair<CheckSetInfo, int> pair in setlist)
 			{
-				CheckSetInfo var1 = pair.Key;
+				CheckSetInfo other = pair.Key;
 				int v = pair.Value;
 
-				ItemRating rating = var1.rating;
-				int index = var1.index;
-				if(var.index == index && var.rating == rating)
+				ItemRating rating = other.rating;
+				int index = other.index;
+				if(setInfo.index == index && setInfo.rating == rating)
 				{
-					setlist[var1]++;					
-					isnew = true;
+					setlist[other]++;					
+					isFound = true;
 					break;
 				}			
 			}
 
-			if(!isnew)
+			if(!isFound)
 			{
-				setlist.Add(var, 0);			
+				setlist.Add(setInfo, 0);			
 			}			
 		}
 
 		foreach(KeyValuePair<CheckSetInfo, int> pair in setlist)
 		{
-			CheckSetInfo var = pair.Key;
+			CheckSetInfo setInfo = pair.Key;
 			int count = pair.Value;
 
-			ItemRating rating = var.rating;
-			int index = var.index;
+			ItemRating rating = setInfo.rating;
+			int index = setInfo.index;
 			SetAbilityScript script = Singleton<ScriptMgr>.Instance.GetItemSet(rating, index)[count];
 			float v = script.value;
 
@@ -1215,22 +1207,22 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 	/// </summary>
 	public void Sort(ItemParts parts)
 	{
-        ItemInfo[] invens = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[Define.MAX_INVEN];
 		int j = 0;
-        for (int i = 0; i < 110; ++i)
+        for (int i = 0; i < Define.MAX_INVEN; ++i)
         {
-            invens[i] = new ItemInfo();
+            sorted[i] = new ItemInfo();
 			if(this.invens[(int)parts][i].index == -1)
 				continue;
             ItemInfo item = this.invens[(int)parts][i];
-            invens[j++] = new ItemInfo(item);
+            sorted[j++] = new ItemInfo(item);
         }   
 
-        for (int k = 0; k < 110; ++k)
+        for (int k = 0; k < Define.MAX_INVEN; ++k)
         {
-            ItemInfo info = invens[k];
+            ItemInfo info = sorted[k];
             int index = k;
-            invens[k].id = index;
+            sorted[k].id = index;
 
 			PlayerPrefs.SetInt("INVEN_INDEX" + (int)parts + index, info.index);
 			PlayerPrefs.SetInt("INVEN_PARTS" + (int)parts + index, (int)info.parts);			
@@ -1243,33 +1235,33 @@ public class InvenMgr : SingletonMonoBehaviour<InvenMgr>
 			PlayerPrefs.SetInt("INVEN_AWAKENING" + (int)parts + index, info.awakening);	
 			PlayerPrefs.SetString("INVEN_LOCK" + (int)parts + index, info.isLock.ToString());
 
-			this.invens[(int)parts][k] = new ItemInfo(invens[k]);						
+			this.invens[(int)parts][k] = new ItemInfo(sorted[k]);						
         }	
 		PlayerPrefs.Save();
 	}
 
 	public void SortRelics()
 	{
-        ItemInfo[] invens = new ItemInfo[110];
+        ItemInfo[] sorted = new ItemInfo[Define.MAX_INVEN];
 		int j = 0;
-        for (int i = 0; i < 110; ++i)
+        for (int i = 0; i < Define.MAX_INVEN; ++i)
         {
-            invens[i] = new ItemInfo();
+            sorted[i] = new ItemInfo();
 			if(this.relicsInven[i].index == -1)
 				continue;
             ItemInfo item = this.relicsInven[i];
-            invens[j++] = new ItemInfo(item);
+            sorted[j++] = new ItemInfo(item);
         }            	
-        for (int k = 0; k < 110; ++k)
+        for (int k = 0; k < Define.MAX_INVEN; ++k)
         {
-            ItemInfo info = invens[k];
+            ItemInfo info = sorted[k];
             int index = k;
-            invens[k].id = index;
+            sorted[k].id = index;
 
 			PlayerPrefs.SetInt("INVEN_RELICS_INDEX" + index, info.index);			
 			PlayerPrefs.SetInt("INVEN_RELICS_LV" + index, info.lv);			
 
-			this.relicsInven[k] = new ItemInfo(invens[k]);						
+			this.relicsInven[k] = new ItemInfo(sorted[k]);						
         }	
 		PlayerPrefs.Save();
 	}

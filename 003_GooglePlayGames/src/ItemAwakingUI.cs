@@ -115,19 +115,18 @@ public class ItemAwakingUI : MonoBehaviour
             int max = System.Convert.ToInt32(script.max + 1f + ((script.max + 1f) * 15f * 0.01f));
             info.value = Util.Rand(min, max);
 
-            string s2 = string.Format("{0}", info.value.ToString("N0"));
-            valueStr.text = s2;
+            valueStr.text = string.Format("{0}", info.value.ToString("N0"));
         }
 
         if (isEquip)
         {
             // The 1 passed here marks a normal awakening; the legendary screen passes 2.
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, 1);
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingEquip(info, (int)ItemAwakeningType.AWAKENING);
             SingletonMonoBehaviour<EquipMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.equips[(int)info.parts]);
         }
         else
         {
-            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, 1);
+            SingletonMonoBehaviour<InvenMgr>.Instance.UpgradeAwakingInven(info, (int)ItemAwakeningType.AWAKENING);
             SingletonMonoBehaviour<InvenMgrUI>.Instance.Equip(SingletonMonoBehaviour<InvenMgr>.Instance.invens[(int)info.parts][info.id]);
         }
 

@@ -84,13 +84,13 @@ public class ItemInfoBtnUI : MonoBehaviour {
         // Legend items lose upgrade. Add option needs level 10 or any awakening.
         upgradaebtn.gameObject.SetActive( awaking < ItemAwakeningType.LEGEND );
 
-        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
+        if (addoptionbtn != null && (info.lv >= Define.MAX_ITEM_LV || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
         awakeningBtn.gameObject.SetActive(false);
         // Awakening is offered only at rating 0 or below, level 10 or more, and below LEGEND.
         if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
-            awakeningBtn.gameObject.SetActive(info.lv >= 10);
+            awakeningBtn.gameObject.SetActive(info.lv >= Define.MAX_ITEM_LV);
         }
         if (resetbtn != null) {
             resetbtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
@@ -126,13 +126,13 @@ public class ItemInfoBtnUI : MonoBehaviour {
         ItemAwakeningType awaking = (ItemAwakeningType)info.awakening;
         upgradaebtn.gameObject.SetActive(awaking < ItemAwakeningType.LEGEND);
 
-        if (addoptionbtn != null && (info.lv >= 10 || info.awakening > 0)) {
+        if (addoptionbtn != null && (info.lv >= Define.MAX_ITEM_LV || info.awakening > 0)) {
             addoptionbtn.gameObject.SetActive(true);
         }
 
         awakeningBtn.gameObject.SetActive(false);
         if (info.rating <= 0 && awaking < ItemAwakeningType.LEGEND) {
-            awakeningBtn.gameObject.SetActive(info.lv >= 10);
+            awakeningBtn.gameObject.SetActive(info.lv >= Define.MAX_ITEM_LV);
         }
 
         if (resetbtn != null) {
@@ -169,7 +169,7 @@ public class ItemInfoBtnUI : MonoBehaviour {
             // Nothing changes until the player confirms.
             if (yn) {
                 InvenMgr.Instance.Release(info);
-                InvenMgr.Instance.GetItem((ItemRating)(info.rating + 1), info.parts, 2);
+                InvenMgr.Instance.GetItem(info.rating + 1, info.parts, 2);
                 parent.SetActive(false);
                 AudioMgr.Instance.EffectPlay("itemGet");
                 EffectMgr.Instance.LaunchGetCha(Color.white);
@@ -180,11 +180,11 @@ public class ItemInfoBtnUI : MonoBehaviour {
                 });
                 // The leaderboard score is a local count kept in PlayerPrefs, saved before
                 // reporting so it survives a restart even if the report fails.
-                int win_cnt = PlayerPrefs.GetInt("LEADERBOARD_DECOMPOSITION");
-                win_cnt++;
-                PlayerPrefs.SetInt("LEADERBOARD_DECOMPOSITION", win_cnt);
+                int count = PlayerPrefs.GetInt("LEADERBOARD_DECOMPOSITION");
+                count++;
+                PlayerPrefs.SetInt("LEADERBOARD_DECOMPOSITION", count);
                 PlayerPrefs.Save();
-                UnityEngine.Social.ReportScore(win_cnt, "LEADERBOARD_ID_DECOMPOSITION", (bool success) => {
+                UnityEngine.Social.ReportScore(count, "LEADERBOARD_ID_DECOMPOSITION", (bool success) => {
                 });
             }
         });

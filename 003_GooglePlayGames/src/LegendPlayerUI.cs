@@ -39,8 +39,8 @@ public class LegendPlayerUI : MonoBehaviour {
             info.parts = (ItemParts)i;
             equips[i] = info;
         }
-        equips[3].index = -1;
-        equips[4].index = -1;
+        equips[(int)ItemParts.NECK].index = -1;
+        equips[(int)ItemParts.RING].index = -1;
         for (int i = 0; i < equips.Length; i++) {
             var e = equips[i];
             if (e.index != -1) {
@@ -80,9 +80,9 @@ public class LegendPlayerUI : MonoBehaviour {
         // Entries are '&'-separated and the last piece is skipped, so the string is expected to
         // end with '&'. Fields inside an entry are '|'-separated, the last field is also dropped,
         // and commas are removed before parsing.
-        string[] equips = _info.equips.Split('&');
-        for (int i = 0; i < equips.Length - 1; i++) {
-            var eqstrs = equips[i].Split('|');
+        string[] records = _info.equips.Split('&');
+        for (int i = 0; i < records.Length - 1; i++) {
+            var eqstrs = records[i].Split('|');
             var q = new Queue<int>();
             for (int j = 0; j < eqstrs.Length - 1; j++) {
                 eqstrs[j] = eqstrs[j].Replace(",", string.Empty);
@@ -109,8 +109,8 @@ public class LegendPlayerUI : MonoBehaviour {
         if (!string.IsNullOrEmpty(_info.relics)) {
             // Only the first relic entry is used. Empty fields are skipped, and the first two
             // numbers are index and level.
-            equips = _info.relics.Split('&');
-            var eqstrs = equips[0].Split('|');
+            records = _info.relics.Split('&');
+            var eqstrs = records[0].Split('|');
             var q = new Queue<int>();
             for (int j = 0; j < eqstrs.Length; j++) {
                 eqstrs[j] = eqstrs[j].Replace(",", string.Empty);
@@ -124,10 +124,10 @@ public class LegendPlayerUI : MonoBehaviour {
     }
 
     public void SetHelmet() {
-        var item = equips[1];
+        var item = equips[(int)ItemParts.HELMET];
         // Awakening 2 takes the helmet image from the legend item table; every other value uses
         // the normal table with the item's rating.
-        if (item.awakening == 2) {
+        if (item.awakening == (int)ItemAwakeningType.LEGEND) {
             var script = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, item.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.ITEM);
         }

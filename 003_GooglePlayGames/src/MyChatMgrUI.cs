@@ -129,15 +129,15 @@ public class MyChatMgrUI : SingletonMonoBehaviour<MyChatMgrUI>
                 // the new one is taken.
                 if (topobj != null)
                 {
-                    ObjectPool poo = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatItem();
-                    poo.ReleaseObject(topobj.gameObject);
+                    ObjectPool pool = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatItem();
+                    pool.ReleaseObject(topobj.gameObject);
                 }
 
                 {
-                    ObjectPool poo = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatItem();
-                    var get = poo.GetObject();
-                    get.transform.SetParent(topparent, false);
-                    topobj = get.GetComponent<MyChatItemUI>();
+                    ObjectPool pool = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatItem();
+                    var obj = pool.GetObject();
+                    obj.transform.SetParent(topparent, false);
+                    topobj = obj.GetComponent<MyChatItemUI>();
                     // The top bar shows the masked text, the same text as the scroll list.
                     topobj.Set(args.From.NickName, txt, true);
 

@@ -70,29 +70,29 @@ public class MyChatParticipantsScroll : MonoBehaviour
         var ui = userlist.Find(l => l.GetName() == participant.NickName);
         if (!ui)
         {
-            string nn = GameOption.Instance.nick;
-            bool ck = nn == participant.NickName;
+            string nick = GameOption.Instance.nick;
+            bool ck = nick == participant.NickName;
             if (ck)
             {
-                nn = string.Format("<color=#00ff00>{0}</color>", participant.NickName);
+                nick = string.Format("<color=#00ff00>{0}</color>", participant.NickName);
             }
             else
             {
-                nn = participant.NickName;
+                nick = participant.NickName;
             }
             // This check comes after the own-name check, so the operator name is always red, even
             // when it is your own nick.
             if (participant.NickName.Equals("운영자"))
             {
-                nn = string.Format("<color=#ff0000>{0}</color>", participant.NickName);
+                nick = string.Format("<color=#ff0000>{0}</color>", participant.NickName);
             }
 
-            ObjectPool poo = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatListUser();
-            var get = poo.GetObject();
-            get.transform.SetParent(publicContent.transform, false);
-            var ui2 = get.GetComponent<MyChatListUserUI>();
-            ui2.Set(nn,participant.NickName);
-            userlist.Add(ui2);
+            ObjectPool pool = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatListUser();
+            var obj = pool.GetObject();
+            obj.transform.SetParent(publicContent.transform, false);
+            var userUI = obj.GetComponent<MyChatListUserUI>();
+            userUI.Set(nick,participant.NickName);
+            userlist.Add(userUI);
         }
 
         // The count label holds only the localized heading; no number is formatted into it.
@@ -126,8 +126,8 @@ public class MyChatParticipantsScroll : MonoBehaviour
             var ui = userlist.Find(l => l.GetName() == participant.NickName);
             if (ui)
             {
-                ObjectPool poo = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatListUser();
-                poo.ReleaseObject(ui.gameObject);
+                ObjectPool pool = SingletonMonoBehaviour<ObjectPoolMgr>.Instance.GetChatListUser();
+                pool.ReleaseObject(ui.gameObject);
                 userlist.Remove(ui);
             }
         }        

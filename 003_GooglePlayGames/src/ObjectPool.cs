@@ -103,7 +103,7 @@ public class CharObjectPool : ObjectPool
             newObjects.transform.SetParent(parent);
 
 
-            var newGatheringBoss = newObjects.GetComponent<BaseCharacter>();
+            var character = newObjects.GetComponent<BaseCharacter>();
 
             newObjects.SetActive(false);
         }
@@ -119,7 +119,7 @@ public class CharObjectPool : ObjectPool
     protected override GameObject NewLoadObj()
     {
         var newObjects = ResourceMgr.Instance.ResourcesLoad(prefabName);
-        var newGatheringBoss = newObjects.GetComponent<BaseCharacter>();
+        var character = newObjects.GetComponent<BaseCharacter>();
 
         newObjects.transform.SetParent(parent);
         _inUse.Add(newObjects);

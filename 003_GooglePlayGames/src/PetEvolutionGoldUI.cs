@@ -8,7 +8,7 @@ public class PetEvolutionGoldUI : MonoBehaviour
     /// <summary>
     /// Evolution costs 20000 soul stones, deducted only when the player holds at least that many.
     /// </summary>
-    int gold = 20000;
+    int soulStone = 20000;
     // Use this for initialization
     void Awake()
     {
@@ -18,12 +18,12 @@ public class PetEvolutionGoldUI : MonoBehaviour
     void OnClicked()
     {
 		SingletonMonoBehaviour<AudioMgr>.Instance.OnButtonClicked();
-        if(SingletonMonoBehaviour<InvenMgr>.Instance.GetMaterial(ItemCode.SOUL_STONE) < gold)
+        if(SingletonMonoBehaviour<InvenMgr>.Instance.GetMaterial(ItemCode.SOUL_STONE) < soulStone)
             return;
         
         // The deduction comes before ResultEvolution so the stones are spent before the pet is
         // upgraded.
-        SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial(ItemCode.SOUL_STONE, -gold);
+        SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial(ItemCode.SOUL_STONE, -soulStone);
         SingletonMonoBehaviour<PetMgrUI>.Instance.ResultEvolution();
 		gameObject.SetActive(false);
     }

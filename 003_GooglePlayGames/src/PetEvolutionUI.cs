@@ -10,9 +10,9 @@ public class PetEvolutionUI : MonoBehaviour
     public GameObject textObj;
     public MainPet pet;
 
-    int skin;
+    int petIndex;
 	public Button btn;
-    int index;
+    int tick;
 	// Use this for initialization
 	void Awake ()
 	{
@@ -28,11 +28,11 @@ public class PetEvolutionUI : MonoBehaviour
 
     public void Set(int _index)
     {
-        skin = _index;
-        pet.Set(skin,0);
+        petIndex = _index;
+        pet.Set(petIndex,0);
         
         // Resets the frame counter so a repeated Set restarts the flicker from the start.
-        index = 0;
+        tick = 0;
         btn.gameObject.SetActive(false);
         textObj.SetActive(false);
         eff.SetActive(false);
@@ -53,15 +53,15 @@ public class PetEvolutionUI : MonoBehaviour
             if(time <= 0)
             {
                 time = 0.1f;
-                index++;
-                // Even ticks show form 11 and odd ticks form 0, so the final tick, index 20, lands
+                tick++;
+                // Even ticks show form 11 and odd ticks form 0, so the final tick, 20, lands
                 // on form 11.
-                if(index%2 == 0)
-                    pet.Set(skin, 11);
+                if(tick%2 == 0)
+                    pet.Set(petIndex, 11);
                 else
-                    pet.Set(skin, 0);
+                    pet.Set(petIndex, 0);
                 
-                if(index >= 20)
+                if(tick >= 20)
                     break;
             }
             yield return null;
@@ -73,7 +73,7 @@ public class PetEvolutionUI : MonoBehaviour
     {
 		btn.gameObject.SetActive(true);
 		SingletonMonoBehaviour<AudioMgr>.Instance.EffectPlay("Fanfare");
-        pet.Set(skin, 11);
+        pet.Set(petIndex, 11);
         textObj.gameObject.SetActive(true);
         eff.SetActive(true);
     }

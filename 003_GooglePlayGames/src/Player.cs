@@ -144,8 +144,8 @@ public class Player : BaseCharacter
         {
             // A collection counts only when its stored value is exactly "COMPLETE". The default
             // "False" and anything else leave it off.
-            string nullCheck = PlayerPrefs.GetString("COLLECTION_COMPLETE" + i, "False");
-            bool complete = string.Equals("COMPLETE", nullCheck);
+            string saved = PlayerPrefs.GetString("COLLECTION_COMPLETE" + i, "False");
+            bool complete = string.Equals("COMPLETE", saved);
 
             if (complete == true)
             {

@@ -25,7 +25,7 @@ public class MakeScene : MonoBehaviour {
 	/// </summary>
 	public SpineObject GetAnimation()
 	{
-		GameObject obj = (GameObject)Instantiate( m_list[0] );
+		GameObject obj = Instantiate( m_list[0] );
 	
 		return obj.AddComponent<SpineObject>();
 	}

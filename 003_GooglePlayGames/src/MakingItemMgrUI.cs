@@ -17,7 +17,7 @@ public class MakingItemMgrUI : SingletonMonoBehaviour<MakingItemMgrUI>
             MakingItemUI inven = obj.GetComponent<MakingItemUI>();
             // Each button reports its script back to this manager, which opens the shared info
             // panel.
-            inven.Init(scripts[i], new System.Action<MakingItemScript>(OnClicked));
+            inven.Init(scripts[i], OnClicked);
             uis.Add(inven);
 
         }

@@ -27,7 +27,7 @@ public class MyCollectingEffectController : MonoBehaviour
 
         image.sprite = sprite;
         Vector3 start = UImgr.Instance.goldDropDest.position;
-        animation.Initialize(start, dest, Vector3.zero, Vector3.one, _playSoundMode, (CollectingEffectController)null, checkPositionOffset, func, -1);
+        animation.Initialize(start, dest, Vector3.zero, Vector3.one, _playSoundMode, null, checkPositionOffset, func, -1);
         animation.StartAnimation();
     }
 }

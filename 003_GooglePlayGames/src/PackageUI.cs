@@ -21,7 +21,7 @@ public class PackageUI : MonoBehaviour
         } );
         // The price label is refreshed on each language change, since the currency format depends
         // on the language.
-        LanguageMgr.OnChangeLanguage += new LanguageMgr.OnChangeType( ChangeLanguage );
+        LanguageMgr.OnChangeLanguage += ChangeLanguage;
         ChangeLanguage();
        
     }

@@ -74,7 +74,7 @@ public class PetEvolutionUI : MonoBehaviour
 		btn.gameObject.SetActive(true);
 		SingletonMonoBehaviour<AudioMgr>.Instance.EffectPlay("Fanfare");
         pet.Set(petIndex, 11);
-        textObj.gameObject.SetActive(true);
+        textObj.SetActive(true);
         eff.SetActive(true);
     }
 }

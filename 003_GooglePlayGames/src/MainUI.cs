@@ -20,8 +20,7 @@ public class MainUI : SingletonMonoBehaviour<MainUI> {
 		
 		// The how-to panel shows only while no "TUTO" value is saved; any stored value hides it.
 		string tuto				= PlayerPrefs.GetString("TUTO");
-		bool b					= string.IsNullOrEmpty(tuto);
-		howto.gameObject.SetActive(b);
+		howto.gameObject.SetActive(string.IsNullOrEmpty(tuto));
 
 		// The hero must exist before reward checks and the event check run, since those may touch
 		// the player.

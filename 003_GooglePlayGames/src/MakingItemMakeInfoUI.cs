@@ -52,8 +52,7 @@ public class MakingItemMakeInfoUI : MonoBehaviour
     {
         for (int i = 0; i < matCount; i++)
         {
-            bool isValid = rewardUI[i].IsValid();
-            if (isValid == false)
+            if (!rewardUI[i].IsValid())
             {
                 SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("재료가 부족합니다"));
                 return false;

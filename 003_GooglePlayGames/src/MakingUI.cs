@@ -63,7 +63,6 @@ public class MakingUI : MonoBehaviour
     IEnumerator CheckMat()
     {
         List<MakingScript> list = Singleton<ScriptMgr>.Instance.GetMakingMaterial(parts, rating, script.index);
-        List<MaterialScript> matlist = Singleton<ScriptMgr>.Instance.MaterialScript;
         bool isValid = true;
         for (int i = 0; i < list.Count; ++i)
         {

@@ -119,9 +119,7 @@ public class MyChatItemUI : MonoBehaviour
         }
         else
         {
-            string v = GameOption.Instance.nick;
-            bool dst = (v == nick);
-            if (dst)
+            if (GameOption.Instance.nick == nick)
             {
                 nick = string.Format("<color=#00ff00>{0}> </color> ", nick);
             }

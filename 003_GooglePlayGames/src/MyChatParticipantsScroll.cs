@@ -71,8 +71,7 @@ public class MyChatParticipantsScroll : MonoBehaviour
         if (!ui)
         {
             string nick = GameOption.Instance.nick;
-            bool ck = nick == participant.NickName;
-            if (ck)
+            if (nick == participant.NickName)
             {
                 nick = string.Format("<color=#00ff00>{0}</color>", participant.NickName);
             }

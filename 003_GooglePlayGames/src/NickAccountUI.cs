@@ -99,9 +99,7 @@ public class NickAccountUI : SingletonMonoBehaviour<NickAccountUI>
     IEnumerator StartCheckGameID()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         form.AddField("id", id);
         form.AddField("nick", nickStr.text);

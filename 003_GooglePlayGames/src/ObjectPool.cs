@@ -111,9 +111,7 @@ public class CharObjectPool : ObjectPool
 
     public override GameObject GetObject()
     {
-        var getObj = base.GetObject();
-
-        return getObj;
+        return base.GetObject();
     }
 
     protected override GameObject NewLoadObj()

@@ -227,7 +227,7 @@ public class MaterialBoxOpenUI : MonoBehaviour
                 List<PetInfo> pinfo = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;
                 pinfo = pinfo.FindAll((l) =>
                 {
-                    return l.lv < 10;
+                    return l.lv < Define.MAX_PET_LV;
                 });
                 if (pinfo.Count <= 0)
                 {
@@ -312,7 +312,7 @@ public class MaterialBoxOpenUI : MonoBehaviour
                 List<PetInfo> p = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;
                 p = p.FindAll((l) =>
                 {
-                    return l.lv < 10;
+                    return l.lv < Define.MAX_PET_LV;
                 });
                 int rand2 = Util.Rand(0, p.Count);
                 int index = p[rand2].index;

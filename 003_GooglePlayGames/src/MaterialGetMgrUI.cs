@@ -106,7 +106,7 @@ public partial class MaterialGetMgrUI : MonoBehaviour
 
         ChangeLanguage();
         List<StageGetInfo> lists = new List<StageGetInfo>();
-        int relicsSelectindex = 10;
+        int relicsSelectindex = Define.STAGE_FOREST_START_INDEX;
         List<StageScript> ss = Singleton<ScriptMgr>.Instance.GetStageScript(relicsSelectindex);
         for (int i = 0; i < ss.Count; i++)
         {

@@ -26,7 +26,7 @@ public partial class MaterialGetUI : MonoBehaviour
     {
         SingletonMonoBehaviour<GameOption>.Instance.selectStage = select;
         SingletonMonoBehaviour<GameOption>.Instance.stage = stage;
-        bool isNormal = select < 10;
+        bool isNormal = select < Define.STAGE_FOREST_START_INDEX;
         SingletonMonoBehaviour<UImgr>.Instance.ShowStageEnter(isNormal);
     }
 

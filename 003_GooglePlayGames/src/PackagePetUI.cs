@@ -35,7 +35,7 @@ public class PackagePetUI : PackageUI
         timerUI.OnClicked();
             
         base.Buyed();
-        SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial( 25, 5000 );
+        SingletonMonoBehaviour<InvenMgr>.Instance.AddMaterial( ItemCode.SOUL_STONE, 5000 );
 
         // 최대레벨 아닌 펫 중 출력
         List<PetInfo> list = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;

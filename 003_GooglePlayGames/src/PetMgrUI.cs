@@ -72,7 +72,7 @@ public class PetMgrUI : SingletonMonoBehaviour<PetMgrUI>
 		if (selected != -1) {
 			PetInfo petInfo = SingletonMonoBehaviour<InvenMgr>.Instance.petlist [selected];
 			// Evolution is offered only at exactly level 10.
-			btnEvolution.gameObject.SetActive (petInfo.lv == 10);
+			btnEvolution.gameObject.SetActive (petInfo.lv == Define.MAX_PET_LV);
 		} else
 			btnEvolution.gameObject.SetActive (false);
 	}

@@ -95,7 +95,7 @@ public class PetTotalMgrUI : SingletonMonoBehaviour<PetTotalMgrUI>
         {
             List<PetInfo> temp = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;
             // Only pets below level 10 can be rolled, and isMax guarantees this list is not empty.
-            temp = temp.FindAll(l => l.lv < 10);
+            temp = temp.FindAll(l => l.lv < Define.MAX_PET_LV);
             int random = Util.Rand(0, temp.Count);
             
             getchaindex = temp[random].index;
@@ -126,7 +126,7 @@ public class PetTotalMgrUI : SingletonMonoBehaviour<PetTotalMgrUI>
     void CheckMax()
     {
         List<PetInfo> temp = SingletonMonoBehaviour<InvenMgr>.Instance.petlist;
-        isMax = temp.TrueForAll(l => l.lv >= 10);
+        isMax = temp.TrueForAll(l => l.lv >= Define.MAX_PET_LV);
     }
 
     void OnDestroy()

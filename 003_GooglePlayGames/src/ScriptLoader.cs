@@ -14,7 +14,7 @@ public class ScriptLoader
 	public void LoadLegendItemScript(Dictionary<ItemParts, List<LegendItemScript>> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		// Fields are matched to child elements by exact field name. Renaming a public field
 		// silently drops its XML value and leaves the default in place.
@@ -43,16 +43,16 @@ public class ScriptLoader
 							// An absent element round-trips the field's current value through its
 							// string form. A null reference field, such as an unset string, is
 							// turned into an empty string first.
-							object snull = fields[m].GetValue(script);
-							if (snull == null)
-								snull = string.Empty;
+							object value = fields[m].GetValue(script);
+							if (value == null)
+								value = string.Empty;
 
-							bson.SetField(snull.ToString(), fields[m], script);
+							serializer.SetField(value.ToString(), fields[m], script);
 							continue;
 						}
 
 						string str = itemIndex.InnerText;
-						bson.SetField(str, fields[m], script);
+						serializer.SetField(str, fields[m], script);
 					}
 
 					// The dictionary must already hold a list for every ItemParts value up to the
@@ -70,7 +70,7 @@ public class ScriptLoader
 	public void LoadMakingItemScript(List<MakingItemScript> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(MakingItemScript).GetFields();
 		FieldInfo[] fields2 = typeof(RewardScript).GetFields();
@@ -100,14 +100,14 @@ public class ScriptLoader
 								// Unlike the item loaders, there is no null guard here. A
 								// reference field left null by the constructor and missing from
 								// the XML throws NullReferenceException.
-								object snull = fields2[m2].GetValue(script);
+								object value = fields2[m2].GetValue(script);
 
-								bson.SetField(snull.ToString(), fields2[m2], script);
+								serializer.SetField(value.ToString(), fields2[m2], script);
 								continue;
 							}
 
 							string str = itemIndex.InnerText;
-							bson.SetField(str, fields2[m2], script);
+							serializer.SetField(str, fields2[m2], script);
 						}
 
 						mscript.list.Add(script);
@@ -118,14 +118,14 @@ public class ScriptLoader
 				var itemIndex2 = node.SelectSingleNode(fields[m].Name);
 				if (itemIndex2 == null)
 				{
-					object snull = fields[m].GetValue(mscript);
+					object value = fields[m].GetValue(mscript);
 
-					bson.SetField(snull.ToString(), fields[m], mscript);
+					serializer.SetField(value.ToString(), fields[m], mscript);
 					continue;
 				}
 				
 				string str2 = itemIndex2.InnerText;
-				bson.SetField(str2, fields[m], mscript);
+				serializer.SetField(str2, fields[m], mscript);
 			}
 
 			scripts.Add(mscript);
@@ -135,7 +135,7 @@ public class ScriptLoader
 	public void LoadTower(List<TowerScript> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(TowerScript).GetFields();
 		FieldInfo[] fields2 = typeof(SpawnScript).GetFields();
@@ -162,14 +162,14 @@ public class ScriptLoader
 							XmlNode itemIndex = inode.SelectSingleNode(fields2[m2].Name);
 							if (itemIndex == null)
 							{
-								object snull = fields2[m2].GetValue(script);
+								object value = fields2[m2].GetValue(script);
 
-								bson.SetField(snull.ToString(), fields2[m2], script);
+								serializer.SetField(value.ToString(), fields2[m2], script);
 								continue;
 							}
 
 							string str = itemIndex.InnerText;
-							bson.SetField(str, fields2[m2], script);
+							serializer.SetField(str, fields2[m2], script);
 						}
 
 						mscript.list.Add(script);
@@ -180,14 +180,14 @@ public class ScriptLoader
 				var itemIndex2 = node.SelectSingleNode(fields[m].Name);
 				if (itemIndex2 == null)
 				{
-					object snull = fields[m].GetValue(mscript);
+					object value = fields[m].GetValue(mscript);
 
-					bson.SetField(snull.ToString(), fields[m], mscript);
+					serializer.SetField(value.ToString(), fields[m], mscript);
 					continue;
 				}
 				
 				string str2 = itemIndex2.InnerText;
-				bson.SetField(str2, fields[m], mscript);
+				serializer.SetField(str2, fields[m], mscript);
 			}
 
 			scripts.Add(mscript);
@@ -201,7 +201,7 @@ public class ScriptLoader
 	public void LoadStageRewardPercent(List<StageRewardPercentSetScript> scripts, string s)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(StageRewardPercentSetScript).GetFields();
 		FieldInfo[] fields2 = typeof(StageRewardPercentScript).GetFields();
@@ -226,18 +226,18 @@ public class ScriptLoader
 							XmlNode itemIndex = inode.SelectSingleNode(fields2[m2].Name);
 							if (itemIndex == null)
 							{
-								object snull = fields2[m2].GetValue(script);
+								object value = fields2[m2].GetValue(script);
 								// Null guard here for the child entries only. The parent-level
 								// fallback below has none.
-								if (snull == null)
-									snull = string.Empty;
+								if (value == null)
+									value = string.Empty;
 
-								bson.SetField(snull.ToString(), fields2[m2], script);
+								serializer.SetField(value.ToString(), fields2[m2], script);
 								continue;
 							}
 
 							string str = itemIndex.InnerText;
-							bson.SetField(str, fields2[m2], script);
+							serializer.SetField(str, fields2[m2], script);
 						}
 
 						mscript.list.Add(script);
@@ -248,14 +248,14 @@ public class ScriptLoader
 				var itemIndex2 = node.SelectSingleNode(fields[m].Name);
 				if (itemIndex2 == null)
 				{
-					object snull = fields[m].GetValue(mscript);
+					object value = fields[m].GetValue(mscript);
 
-					bson.SetField(snull.ToString(), fields[m], mscript);
+					serializer.SetField(value.ToString(), fields[m], mscript);
 					continue;
 				}
 				
 				string str2 = itemIndex2.InnerText;
-				bson.SetField(str2, fields[m], mscript);
+				serializer.SetField(str2, fields[m], mscript);
 			}
 
 			scripts.Add(mscript);
@@ -265,7 +265,7 @@ public class ScriptLoader
 	public void LoadCollection(List<CollectionScript> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(CollectionScript).GetFields();
 		FieldInfo[] fields2 = typeof(CollectionItemScript).GetFields();
@@ -290,14 +290,14 @@ public class ScriptLoader
 							XmlNode itemIndex = inode.SelectSingleNode(fields2[m2].Name);
 							if (itemIndex == null)
 							{
-								object snull = fields2[m2].GetValue(script);
+								object value = fields2[m2].GetValue(script);
 
-								bson.SetField(snull.ToString(), fields2[m2], script);
+								serializer.SetField(value.ToString(), fields2[m2], script);
 								continue;
 							}
 
 							string str = itemIndex.InnerText;
-							bson.SetField(str, fields2[m2], script);
+							serializer.SetField(str, fields2[m2], script);
 						}
 
 						mscript.list.Add(script);
@@ -308,16 +308,16 @@ public class ScriptLoader
 				var itemIndex2 = node.SelectSingleNode(fields[m].Name);
 				if (itemIndex2 == null)
 				{
-					object snull = fields[m].GetValue(mscript);
-					if (snull == null)
-						snull = string.Empty;
+					object value = fields[m].GetValue(mscript);
+					if (value == null)
+						value = string.Empty;
 
-					bson.SetField(snull.ToString(), fields[m], mscript);
+					serializer.SetField(value.ToString(), fields[m], mscript);
 					continue;
 				}
 				
 				string str2 = itemIndex2.InnerText;
-				bson.SetField(str2, fields[m], mscript);
+				serializer.SetField(str2, fields[m], mscript);
 			}
 
 			scripts.Add(mscript);
@@ -331,7 +331,7 @@ public class ScriptLoader
 	public void LoadItemUpgrade(Dictionary<ItemRating, List<ItemUpgradeScript>> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(ItemUpgradeScript).GetFields();
 
@@ -355,14 +355,14 @@ public class ScriptLoader
 						XmlNode itemIndex = inode.SelectSingleNode(fields[m].Name);
 						if (itemIndex == null)
 						{
-							object snull = fields[m].GetValue(script);
+							object value = fields[m].GetValue(script);
 
-							bson.SetField(snull.ToString(), fields[m], script);
+							serializer.SetField(value.ToString(), fields[m], script);
 							continue;
 						}
 
 						string str = itemIndex.InnerText;
-						bson.SetField(str, fields[m], script);
+						serializer.SetField(str, fields[m], script);
 					}
 
 					scripts[(ItemRating)i].Add(script);
@@ -377,7 +377,7 @@ public class ScriptLoader
 	public void LoadStage(List<StageScript> scripts, string scriptStr)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(StageScript).GetFields();
 		FieldInfo[] fields2 = typeof(SpawnScript).GetFields();
@@ -402,14 +402,14 @@ public class ScriptLoader
 							XmlNode itemIndex = inode.SelectSingleNode(fields2[m2].Name);
 							if (itemIndex == null)
 							{
-								object snull = fields2[m2].GetValue(script);
+								object value = fields2[m2].GetValue(script);
 
-								bson.SetField(snull.ToString(), fields2[m2], script);
+								serializer.SetField(value.ToString(), fields2[m2], script);
 								continue;
 							}
 
 							string str = itemIndex.InnerText;
-							bson.SetField(str, fields2[m2], script);
+							serializer.SetField(str, fields2[m2], script);
 						}
 
 						mscript.list.Add(script);
@@ -420,14 +420,14 @@ public class ScriptLoader
 				var itemIndex2 = node.SelectSingleNode(fields[m].Name);
 				if (itemIndex2 == null)
 				{
-					object snull = fields[m].GetValue(mscript);
+					object value = fields[m].GetValue(mscript);
 
-					bson.SetField(snull.ToString(), fields[m], mscript);
+					serializer.SetField(value.ToString(), fields[m], mscript);
 					continue;
 				}
 				
 				string str2 = itemIndex2.InnerText;
-				bson.SetField(str2, fields[m], mscript);
+				serializer.SetField(str2, fields[m], mscript);
 			}
 
 			scripts.Add(mscript);
@@ -442,7 +442,7 @@ public class ScriptLoader
 	public void LoadMaking(Dictionary<ItemParts, List<MakingItemRatingScript>> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(MakingDummyScript).GetFields();
 		FieldInfo[] fields2 = typeof(MakingScript).GetFields();
@@ -477,14 +477,14 @@ public class ScriptLoader
 									XmlNode itemIndex = l.SelectSingleNode(fields2[m2].Name);
 									if (itemIndex == null)
 									{
-										object snull = fields2[m2].GetValue(mscript);
+										object value = fields2[m2].GetValue(mscript);
 
-										bson.SetField(snull.ToString(), fields2[m2], mscript);
+										serializer.SetField(value.ToString(), fields2[m2], mscript);
 										continue;
 									}
 
 									string str = itemIndex.InnerText;
-									bson.SetField(str, fields2[m2], mscript);
+									serializer.SetField(str, fields2[m2], mscript);
 								}
 
 								script.list.Add(mscript);
@@ -495,14 +495,14 @@ public class ScriptLoader
 						XmlNode itemIndex2 = inode.SelectSingleNode(fields[m].Name);
 						if (itemIndex2 == null)
 						{
-							object snull = fields[m].GetValue(script);
+							object value = fields[m].GetValue(script);
 
-							bson.SetField(snull.ToString(), fields[m], script);
+							serializer.SetField(value.ToString(), fields[m], script);
 							continue;
 						}
 						
 						string str2 = itemIndex2.InnerText;
-						bson.SetField(str2, fields[m], script);
+						serializer.SetField(str2, fields[m], script);
 					}
 
 					scripts[(ItemParts)i][j].list.Add(script);
@@ -518,7 +518,7 @@ public class ScriptLoader
 	public void LoadItem(Dictionary<ItemParts, List<ItemRatingScript>> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(ItemScript).GetFields();
 
@@ -542,16 +542,16 @@ public class ScriptLoader
 						XmlNode itemIndex = inode.SelectSingleNode(fields[m].Name);
 						if (itemIndex == null)
 						{
-							object snull = fields[m].GetValue(script);
-							if (snull == null)
-								snull = string.Empty;
+							object value = fields[m].GetValue(script);
+							if (value == null)
+								value = string.Empty;
 
-							bson.SetField(snull.ToString(), fields[m], script);
+							serializer.SetField(value.ToString(), fields[m], script);
 							continue;
 						}
 
 						string str = itemIndex.InnerText;
-						bson.SetField(str, fields[m], script);
+						serializer.SetField(str, fields[m], script);
 					}
 
 					scripts[(ItemParts)i][j].list.Add(script);
@@ -567,7 +567,7 @@ public class ScriptLoader
 	public void LoadItemSet(Dictionary<int, List<ItemSetScript>> scripts)
 	{
 		XmlDocument xmlDocument = new XmlDocument();
-		XmlSerialize bson = new XmlSerialize();
+		XmlSerialize serializer = new XmlSerialize();
 
 		FieldInfo[] fields = typeof(SetAbilityScript).GetFields();
 
@@ -591,14 +591,14 @@ public class ScriptLoader
 						XmlNode itemIndex = inode.SelectSingleNode(fields[m].Name);
 						if (itemIndex == null)
 						{
-							object snull = fields[m].GetValue(script);
+							object value = fields[m].GetValue(script);
 
-							bson.SetField(snull.ToString(), fields[m], script);
+							serializer.SetField(value.ToString(), fields[m], script);
 							continue;
 						}
 
 						string str = itemIndex.InnerText;
-						bson.SetField(str, fields[m], script);
+						serializer.SetField(str, fields[m], script);
 					}
 
 					scripts[i][j].list.Add(script);
@@ -609,7 +609,7 @@ public class ScriptLoader
 
 	private void XmlLoad<T>(List<T> scripts, string scriptName, string addfolder = "") where T : new()
 	{
-		XmlSerialize bson = new XmlSerialize();
-		bson.XmlLoad<T>(scripts, scriptName, addfolder);
+		XmlSerialize serializer = new XmlSerialize();
+		serializer.XmlLoad<T>(scripts, scriptName, addfolder);
 	}
 }

@@ -595,8 +595,8 @@ public class ScriptMgr : Singleton<ScriptMgr>
 
 	public void XmlLoad<T> (List<T> scripts, string scriptName, string addfolder = "") where T : new()
 	{
-		XmlSerialize loader = new XmlSerialize ();
-		loader.XmlLoad<T> (scripts, scriptName, addfolder);
+		XmlSerialize serializer = new XmlSerialize ();
+		serializer.XmlLoad<T> (scripts, scriptName, addfolder);
 	}
 
 }

@@ -442,9 +442,9 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		itemUpgradeMap.Clear ();
 		string[] rsts = Enum.GetNames (typeof(ItemRating));
 		for (int i = 0; i < rsts.Length; i++) {
-			ItemRating itemparts = (ItemRating)Enum.Parse (typeof(ItemRating), rsts [i]);
+			ItemRating rating = (ItemRating)Enum.Parse (typeof(ItemRating), rsts [i]);
 			List<ItemUpgradeScript> templist = new List<ItemUpgradeScript> ();
-			itemUpgradeMap.Add (itemparts, templist);
+			itemUpgradeMap.Add (rating, templist);
 		}
 		loader.LoadItemUpgrade (itemUpgradeMap);
 	}

@@ -103,8 +103,8 @@ public class PvPNpc : BaseCharacter
             its[i] = temp;
         }
 
-        ItemInfo temp1 = new ItemInfo();
-        temp1.index = -1;
+        ItemInfo relics = new ItemInfo();
+        relics.index = -1;
         if (string.IsNullOrEmpty(info.relics) == false)
         {
             // Only the first relic entry is read; index and lv are its first two numbers.
@@ -121,22 +121,22 @@ public class PvPNpc : BaseCharacter
                 }
             }
 
-            temp1.index = nums.Dequeue();
-            temp1.lv = nums.Dequeue();
+            relics.index = nums.Dequeue();
+            relics.lv = nums.Dequeue();
         }
 
         int awakening = its[0].awakening;
         awakeningType = (ItemAwakeningType)awakening;
 
         /* equip apply */
-        InvenMgr.Instance.EquipApply(this, its, temp1);
+        InvenMgr.Instance.EquipApply(this, its, relics);
 
         /* collection apply */
-        List<int> nullCheckList = new List<int>();
+        List<int> completeList = new List<int>();
         List<CollectionScript> list = ScriptMgr.Instance.collectionScript;
         for (int i = 0; i < list.Count; i++)
         {
-            nullCheckList.Add(0);
+            completeList.Add(0);
         }
 
         // One digit per collection, where '1' means complete. Missing digits count as 0; digits
@@ -145,12 +145,12 @@ public class PvPNpc : BaseCharacter
         char[] chars = collection.ToCharArray();
         for (int i = 0; i < chars.Length && i < list.Count; i++)
         {
-            nullCheckList[i] = int.Parse(chars[i].ToString());
+            completeList[i] = int.Parse(chars[i].ToString());
         }
 
         for (int i = 0; i < list.Count; i++)
         {
-            bool complete = nullCheckList[i] == 1;
+            bool complete = completeList[i] == 1;
 
             if (complete)
             {

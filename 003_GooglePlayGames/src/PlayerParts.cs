@@ -48,7 +48,7 @@ public class PlayerParts : MonoBehaviour
 		// Armour sprites are loaded from a folder per rating; legend items, awakening 2, use the
 		// LEGEND folder instead.
 		string path 			= string.Format("UI/Item/Armor/{0}/{1}", str, item.image);
-		if(info.awakening == 2)
+		if(info.awakening == (int)ItemAwakeningType.LEGEND)
 		{
 			LegendItemScript	baseitem = Singleton<ScriptMgr>.Instance.GetItemLegend(info.parts, info.index);
 			path				= string.Format("UI/Item/Armor/LEGEND/{0}", baseitem.image);
@@ -75,7 +75,7 @@ public class PlayerParts : MonoBehaviour
 		r.sprite				= Singleton<ScriptMgr>.Instance.GetSprite(item.image, SpritesType.ITEM);
 
 		// At awakening 2 the legend sprite overrides the normal one set above.
-		if(info.awakening == 2)
+		if(info.awakening == (int)ItemAwakeningType.LEGEND)
 		{
 			LegendItemScript	baseitem = Singleton<ScriptMgr>.Instance.GetItemLegend(info.parts, info.index);
 			r.sprite				= Singleton<ScriptMgr>.Instance.GetSprite(baseitem.image, SpritesType.ITEM);

@@ -13,7 +13,7 @@ public partial class RankCharInfoUI : MonoBehaviour
     {
         ItemInfo info = _equips[1];
 
-        if (info.awakening == 2)
+        if (info.awakening == (int)ItemAwakeningType.LEGEND)
         {
             LegendItemScript script = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, info.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.ITEM);

@@ -122,7 +122,7 @@ public class RankingSelectUI : MonoBehaviour
     public void SetHelmet()
     {
         ItemInfo info = equips[1];
-        if (info.awakening == 2)
+        if (info.awakening == (int)ItemAwakeningType.LEGEND)
         {
             LegendItemScript script = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, info.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.ITEM);

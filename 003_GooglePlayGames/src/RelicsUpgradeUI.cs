@@ -152,7 +152,7 @@ public class RelicsUpgradeUI : SingletonMonoBehaviour<RelicsUpgradeUI>
                 SingletonMonoBehaviour<InvenMgr>.Instance.UpgrdaeRelicsInven(info);
                 SingletonMonoBehaviour<InvenRelicsMgrUI>.Instance.Upgrade(SingletonMonoBehaviour<InvenMgr>.Instance.relicsInven[info.id]);
             }
-            SingletonMonoBehaviour<EffectMgr>.Instance.Launch(13, effParent);
+            SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.UPGRADE, effParent);
         }
         lvStr.text = string.Format("LV {0}", lv);
 

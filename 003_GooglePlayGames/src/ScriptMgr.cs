@@ -261,7 +261,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		loader.LoadItem (itemMap);
 		itemSetMap.Clear ();
 		// There are exactly six set groups, keyed 0 to 5. GetItemSet with any other index throws.
-		for (int j = 0; j < 6; j++) {
+		for (int j = 0; j < Define.MAX_ITEM_SET; j++) {
 			List<ItemSetScript> templist = new List<ItemSetScript> ();
 			for (int i = 0; i < rsts.Length; i++) {
 				templist.Add (new ItemSetScript ());

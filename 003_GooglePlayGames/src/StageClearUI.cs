@@ -149,7 +149,7 @@ public class StageClearUI : MonoBehaviour {
 		istiket = _istiket;
 		addObj.SetActive(istiket);
 
-		var isForestStage = SingletonMonoBehaviour<GameOption>.Instance.selectStage >= 10;
+		var isForestStage = SingletonMonoBehaviour<GameOption>.Instance.selectStage >= Define.STAGE_FOREST_START_INDEX;
 
 		if(!istiket && !isForestStage)
 		{
@@ -179,14 +179,14 @@ public class StageClearUI : MonoBehaviour {
 		script = Singleton<ScriptMgr>.Instance.GetStageScript(select)[stage];
 		Clear();
 
-		var isForest = select >= 10;
+		var isForest = select >= Define.STAGE_FOREST_START_INDEX;
 		if(isForest)
 		{
 			StartCoroutine("GetForestReward");
 		}else{
 			StartCoroutine("GetStageReward",count);
 		}
-		SingletonMonoBehaviour<EffectMgr>.Instance.Launch(10);
+		SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.ConfettiBlast);
 
 		float exp = script.exp * count;
 		exp += exp * SingletonMonoBehaviour<AdBuffCollTimeMgr>.Instance.Get(AdBuffType.EXP);
@@ -263,13 +263,13 @@ public class StageClearUI : MonoBehaviour {
 			break;
 		}
 
-		var isUndeadStage = select >= 5;
+		var isUndeadStage = select >= Define.STAGE_UNDEAD_START_INDEX;
 		if(isUndeadStage)
 		{
 			max = 2;
 		}
 
-		var isForest = select >= 10;
+		var isForest = select >= Define.STAGE_FOREST_START_INDEX;
 		if(isForest)
 		{
 			max = 1;

@@ -222,7 +222,7 @@ public class StageClearUI : MonoBehaviour {
 		var relicsreward = list[1];
 		var percent = relicsreward.percent;
 		var relicsadd = stage * 2;
-		var relicsbool = Util.Rand((float)(percent + relicsadd));
+		var relicsbool = Util.Rand(percent + relicsadd);
 		if(relicsbool)
 		{
 			ui = rewardList[rewardindex];

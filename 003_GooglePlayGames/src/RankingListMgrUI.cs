@@ -48,8 +48,7 @@ public class RankingListMgrUI : MonoBehaviour
             }
         }
 
-        string id = string.Empty;
-        id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+        string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 
         RankingListInfo my = list.Find(l => l.id == id);
         if (my == null) return;

@@ -77,13 +77,11 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
     private void OnDown()
     {
         List<RankingListInfo> list = SingletonMonoBehaviour<GetRankingList>.Instance.GetReadyList();
-        List<RankingListInfo> range = new List<RankingListInfo>();
-        range = list.FindAll(l => l.ranking > myrank);
+        List<RankingListInfo> range = list.FindAll(l => l.ranking > myrank);
         if (range.Count < max)
         {
             list = list.FindAll(l => l.ranking < myrank);
-            string id = string.Empty;
-            id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+            string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 
             list = list.FindAll(l => l.id != id);
 
@@ -103,13 +101,11 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
     public void OnUp()
     {
         List<RankingListInfo> list = SingletonMonoBehaviour<GetRankingList>.Instance.GetReadyList();
-        List<RankingListInfo> range = new List<RankingListInfo>();
-        range = list.FindAll(l => l.ranking < myrank);
+        List<RankingListInfo> range = list.FindAll(l => l.ranking < myrank);
         if (range.Count < max)
         {
             list = list.FindAll(l => l.ranking >= myrank);
-            string id = string.Empty;
-            id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+            string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 
             list = list.FindAll(l => l.id != id);
 
@@ -145,8 +141,7 @@ public class RankingSelectMgrUI : SingletonMonoBehaviour<RankingSelectMgrUI>
 
     IEnumerator RenewSelect(List<RankingListInfo> list)
     {
-        string id = string.Empty;
-        id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+        string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
 
         List<int> intlist = new List<int>();
         list = list.FindAll(l => l.id != id);

@@ -113,8 +113,7 @@ public class RecommendUI : MonoBehaviour
     IEnumerator StartGetRecommed()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+        string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
         form.AddField("id", id);
         WWW www = new WWW(geturl, form);
         yield return www;
@@ -145,8 +144,7 @@ public class RecommendUI : MonoBehaviour
     IEnumerator StartResetRecommed()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+        string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
         form.AddField("id", id);
         // Nothing to claim while the request runs, so a second tap meanwhile claims nothing more.
         int count = receive;

@@ -140,8 +140,7 @@ public class PlayerNpc : BaseCharacter
             relics.lv = nums.Dequeue();
         }
 
-        int awakening = its[0].awakening;
-        awakeningType = (ItemAwakeningType)awakening;
+        awakeningType = (ItemAwakeningType)its[0].awakening;
 
         /* equip apply */
         InvenMgr.Instance.EquipApply(this, its, relics);
@@ -176,8 +175,7 @@ public class PlayerNpc : BaseCharacter
         }
 
         // The level bonus comes last, so it scales the stats from equipment and collections.
-        int lv = info.lv;
-        LvApply(lv);
+        LvApply(info.lv);
 
         spriteParts.EquipApply(its);
 

@@ -125,8 +125,7 @@ public class PvPNpc : BaseCharacter
             relics.lv = nums.Dequeue();
         }
 
-        int awakening = its[0].awakening;
-        awakeningType = (ItemAwakeningType)awakening;
+        awakeningType = (ItemAwakeningType)its[0].awakening;
 
         /* equip apply */
         InvenMgr.Instance.EquipApply(this, its, relics);
@@ -161,8 +160,7 @@ public class PvPNpc : BaseCharacter
         }
 
         // The level bonus comes after equipment and collections, so it scales their result.
-        int lv = info.lv;
-        LvApply(lv);
+        LvApply(info.lv);
 
         spriteParts.EquipApply(its);
 

@@ -23,9 +23,7 @@ public partial class QuestMgrUI : SingletonMonoBehaviour<QuestMgrUI>
             uis.Add(ui);
 
 
-            QuestType type = (QuestType)i;
-
-            switch (type)
+            switch ((QuestType)i)
             {
                 case QuestType.STAGE_10:
                     ui.gameObject.SetActive(false);

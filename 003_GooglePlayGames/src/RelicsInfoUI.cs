@@ -32,8 +32,7 @@ public class RelicsInfoUI : MonoBehaviour
 		// lv is 0-based, so the value scales as (lv + 1) * value. For example, lv 2 with value 10
 		// gives 30.
 		float value = (info.lv + 1) * script.value;
-		string str = string.Format("+{0} {1}{2}", Util.GetAbilityName(script.type), value.ToString("N0"), Util.GetAbilitySuffix(script.type));
-		valueStr.text = str;
+		valueStr.text = string.Format("+{0} {1}{2}", Util.GetAbilityName(script.type), value.ToString("N0"), Util.GetAbilitySuffix(script.type));
 		// This overload hides the buttons; the two-argument overload shows them afterwards.
 		SetInfoBtnUI(false, info);
 	}

@@ -521,8 +521,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	{
 		List<StageScript> list = new List<StageScript> ();
 		if (!stageMap.TryGetValue (index, out list)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetStageScript] Find Not script index : " + s);
+			Debug.LogError ("[GetStageScript] Find Not script index : " + index);
 		}
 		return list;
 	}
@@ -531,8 +530,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	{
 		List<SkillScript> list = new List<SkillScript> ();
 		if (!skillMap.TryGetValue (index, out list)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetSkillScript] Find Not script index : " + s);
+			Debug.LogError ("[GetSkillScript] Find Not script index : " + index);
 		}
 		return list;
 	}
@@ -542,8 +540,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		// A missing index returns a new default EffectScript instead of null, so callers can read
 		// fields without checking.
 		if (!effectScript.Exists (script => script.index == index)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetEffect] Find Not script index : " + s);
+			Debug.LogError ("[GetEffect] Find Not script index : " + index);
 			return new EffectScript ();
 		}
 		return effectScript.Find (script => script.index == index);
@@ -552,31 +549,27 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	public ItemRatingScript GetItemPartsRating (ItemParts parts, ItemRating rating)
 	{
 		List<ItemRatingScript> part = itemMap [parts];
-		ItemRatingScript script = part [(int)rating];
-		return script;
+		return part [(int)rating];
 	}
 
 	public ItemScript GetItem (ItemParts parts, ItemRating rating, int index)
 	{
 		List<ItemRatingScript> part = itemMap [parts];
 		ItemRatingScript script = part [(int)rating];
-		ItemScript abi = script.list [index];
-		return abi;
+		return script.list [index];
 	}
 
 	public LegendItemScript GetItemLegend (ItemParts parts, int index)
 	{
 		List<LegendItemScript> item = legendItemMap [parts];
-		LegendItemScript script = item [index];
-		return script;
+		return item [index];
 	}
 
 	public List<SetAbilityScript> GetItemSet (ItemRating rating, int index)
 	{
 		List<ItemSetScript> sets = itemSetMap [index];
 		ItemSetScript set = sets [(int)rating];
-		List<SetAbilityScript> list = set.list;
-		return list;
+		return set.list;
 	}
 
 	public ItemUpgradeScript GetItemUpgrade (ItemRating rating, int lv)

@@ -46,8 +46,7 @@ public class ShopDragonItemUI : ShopDragonUI
         for( int i = 0; i < reward; i++ )
         {
             GetChaInfo info = new GetChaInfo();
-            ItemParts parts = GetRandParts();
-            info.parts = parts;
+            info.parts = GetRandParts();
             info.minRating = minRating;
             info.maxRating = maxRating;
 

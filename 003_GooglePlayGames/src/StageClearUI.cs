@@ -72,8 +72,7 @@ public class StageClearUI : MonoBehaviour {
 
 		SceneManager.LoadScene("loading");
 
-		var rand = Util.Rand(20f);
-		if(rand)
+		if(Util.Rand(20f))
 		{
 			SingletonMonoBehaviour<AdmobInterstitialScript>.Instance.Show();
 		}
@@ -87,8 +86,7 @@ public class StageClearUI : MonoBehaviour {
 		}else{
 			SingletonMonoBehaviour<GameOption>.Instance.stageRepeatType = StageRepeatType.NONE;
 		}
-		var rand = Util.Rand(20f);
-		if(rand)
+		if(Util.Rand(20f))
 		{
 			SingletonMonoBehaviour<AdmobInterstitialScript>.Instance.Show();
 		}
@@ -137,8 +135,7 @@ public class StageClearUI : MonoBehaviour {
 	void OnRestart()
 	{
 		Restart();
-		var rand = Util.Rand(20f);
-		if(rand)
+		if(Util.Rand(20f))
 		{
 			SingletonMonoBehaviour<AdmobInterstitialScript>.Instance.Show();
 		}
@@ -222,8 +219,7 @@ public class StageClearUI : MonoBehaviour {
 		var relicsreward = list[1];
 		var percent = relicsreward.percent;
 		var relicsadd = stage * 2;
-		var relicsbool = Util.Rand(percent + relicsadd);
-		if(relicsbool)
+		if(Util.Rand(percent + relicsadd))
 		{
 			ui = rewardList[rewardindex];
 			ui.Set(relicsreward,-1,1,false);
@@ -313,20 +309,16 @@ public class StageClearUI : MonoBehaviour {
 						info.count = gold;
 						break;
 					case RewardType.DIA:
-						var dia = Util.Rand(drop.min,drop.max +1);
-						info.count = dia;
+						info.count = Util.Rand(drop.min,drop.max +1);
 						break;
 					case RewardType.TIKET:
-						var tiket = Util.Rand(drop.min,drop.max +1);
-						info.count = tiket;
+						info.count = Util.Rand(drop.min,drop.max +1);
 						break;
 					case RewardType.REINFORCEMENT:
-						var reinforcement = Util.Rand(drop.min,drop.max +1);
-						info.count = reinforcement;
+						info.count = Util.Rand(drop.min,drop.max +1);
 						break;
 					case RewardType.MATERIAL:
-						var material = Util.Rand(drop.min,drop.max +1);
-						info.count = material;
+						info.count = Util.Rand(drop.min,drop.max +1);
 						info.index = script.material;
 						break;
 					}

@@ -55,7 +55,6 @@ public class PlayerParts : MonoBehaviour
 		}
 
 		Sprite[]		sprites = Resources.LoadAll<Sprite>(path);
-		string[]		names	= System.Enum.GetNames(typeof(ArmorParts));
 		for (int i = 0; i < armors.Count; i++)
 		{
 			PartsSpriteInfo	spriteinfo = armors[i];

@@ -48,14 +48,13 @@ public class PlayerParts : MonoBehaviour
 		// Armour sprites are loaded from a folder per rating; legend items, awakening 2, use the
 		// LEGEND folder instead.
 		string path 			= string.Format("UI/Item/Armor/{0}/{1}", str, item.image);
-		if(info.awakening == 2)
+		if(info.awakening == (int)ItemAwakeningType.LEGEND)
 		{
 			LegendItemScript	baseitem = Singleton<ScriptMgr>.Instance.GetItemLegend(info.parts, info.index);
 			path				= string.Format("UI/Item/Armor/LEGEND/{0}", baseitem.image);
 		}
 
 		Sprite[]		sprites = Resources.LoadAll<Sprite>(path);
-		string[]		names	= System.Enum.GetNames(typeof(ArmorParts));
 		for (int i = 0; i < armors.Count; i++)
 		{
 			PartsSpriteInfo	spriteinfo = armors[i];
@@ -75,7 +74,7 @@ public class PlayerParts : MonoBehaviour
 		r.sprite				= Singleton<ScriptMgr>.Instance.GetSprite(item.image, SpritesType.ITEM);
 
 		// At awakening 2 the legend sprite overrides the normal one set above.
-		if(info.awakening == 2)
+		if(info.awakening == (int)ItemAwakeningType.LEGEND)
 		{
 			LegendItemScript	baseitem = Singleton<ScriptMgr>.Instance.GetItemLegend(info.parts, info.index);
 			r.sprite				= Singleton<ScriptMgr>.Instance.GetSprite(baseitem.image, SpritesType.ITEM);

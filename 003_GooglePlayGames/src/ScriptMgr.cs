@@ -261,7 +261,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		loader.LoadItem (itemMap);
 		itemSetMap.Clear ();
 		// There are exactly six set groups, keyed 0 to 5. GetItemSet with any other index throws.
-		for (int j = 0; j < 6; j++) {
+		for (int j = 0; j < Define.MAX_ITEM_SET; j++) {
 			List<ItemSetScript> templist = new List<ItemSetScript> ();
 			for (int i = 0; i < rsts.Length; i++) {
 				templist.Add (new ItemSetScript ());
@@ -442,9 +442,9 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		itemUpgradeMap.Clear ();
 		string[] rsts = Enum.GetNames (typeof(ItemRating));
 		for (int i = 0; i < rsts.Length; i++) {
-			ItemRating itemparts = (ItemRating)Enum.Parse (typeof(ItemRating), rsts [i]);
+			ItemRating rating = (ItemRating)Enum.Parse (typeof(ItemRating), rsts [i]);
 			List<ItemUpgradeScript> templist = new List<ItemUpgradeScript> ();
-			itemUpgradeMap.Add (itemparts, templist);
+			itemUpgradeMap.Add (rating, templist);
 		}
 		loader.LoadItemUpgrade (itemUpgradeMap);
 	}
@@ -521,8 +521,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	{
 		List<StageScript> list = new List<StageScript> ();
 		if (!stageMap.TryGetValue (index, out list)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetStageScript] Find Not script index : " + s);
+			Debug.LogError ("[GetStageScript] Find Not script index : " + index);
 		}
 		return list;
 	}
@@ -531,8 +530,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	{
 		List<SkillScript> list = new List<SkillScript> ();
 		if (!skillMap.TryGetValue (index, out list)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetSkillScript] Find Not script index : " + s);
+			Debug.LogError ("[GetSkillScript] Find Not script index : " + index);
 		}
 		return list;
 	}
@@ -542,8 +540,7 @@ public class ScriptMgr : Singleton<ScriptMgr>
 		// A missing index returns a new default EffectScript instead of null, so callers can read
 		// fields without checking.
 		if (!effectScript.Exists (script => script.index == index)) {
-			string s = index.ToString ();
-			Debug.LogError ("[GetEffect] Find Not script index : " + s);
+			Debug.LogError ("[GetEffect] Find Not script index : " + index);
 			return new EffectScript ();
 		}
 		return effectScript.Find (script => script.index == index);
@@ -552,31 +549,27 @@ public class ScriptMgr : Singleton<ScriptMgr>
 	public ItemRatingScript GetItemPartsRating (ItemParts parts, ItemRating rating)
 	{
 		List<ItemRatingScript> part = itemMap [parts];
-		ItemRatingScript script = part [(int)rating];
-		return script;
+		return part [(int)rating];
 	}
 
 	public ItemScript GetItem (ItemParts parts, ItemRating rating, int index)
 	{
 		List<ItemRatingScript> part = itemMap [parts];
 		ItemRatingScript script = part [(int)rating];
-		ItemScript abi = script.list [index];
-		return abi;
+		return script.list [index];
 	}
 
 	public LegendItemScript GetItemLegend (ItemParts parts, int index)
 	{
 		List<LegendItemScript> item = legendItemMap [parts];
-		LegendItemScript script = item [index];
-		return script;
+		return item [index];
 	}
 
 	public List<SetAbilityScript> GetItemSet (ItemRating rating, int index)
 	{
 		List<ItemSetScript> sets = itemSetMap [index];
 		ItemSetScript set = sets [(int)rating];
-		List<SetAbilityScript> list = set.list;
-		return list;
+		return set.list;
 	}
 
 	public ItemUpgradeScript GetItemUpgrade (ItemRating rating, int lv)
@@ -595,8 +588,8 @@ public class ScriptMgr : Singleton<ScriptMgr>
 
 	public void XmlLoad<T> (List<T> scripts, string scriptName, string addfolder = "") where T : new()
 	{
-		XmlSerialize loader = new XmlSerialize ();
-		loader.XmlLoad<T> (scripts, scriptName, addfolder);
+		XmlSerialize serializer = new XmlSerialize ();
+		serializer.XmlLoad<T> (scripts, scriptName, addfolder);
 	}
 
 }

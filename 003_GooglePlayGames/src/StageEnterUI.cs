@@ -59,7 +59,7 @@ public class StageEnterUI : MonoBehaviour {
 
     void OnTiket() {
         // Area 5 and above never allow tickets, whether or not the stage is cleared.
-        if (select >= 5) {
+        if (select >= Define.STAGE_UNDEAD_START_INDEX) {
             SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("토벌권을\n사용할 수 없는 스테이지입니다!"));
             return;
         }

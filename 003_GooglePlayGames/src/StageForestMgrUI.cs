@@ -8,7 +8,7 @@ public class StageForestMgrUI : MonoBehaviour {
     public Transform parent;
 
     void Awake() {
-        int index = 10;
+        int index = Define.STAGE_FOREST_START_INDEX;
         var list = Singleton<ScriptMgr>.Instance.GetStageScript(index);
 
         for (int j = 0; j < list.Count; j++) {

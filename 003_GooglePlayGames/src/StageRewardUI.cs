@@ -129,7 +129,7 @@ public class StageRewardUI : MonoBehaviour
     {
         int stage = SingletonMonoBehaviour<GameOption>.Instance.stage;
         int selectStage = SingletonMonoBehaviour<GameOption>.Instance.selectStage;
-        if (selectStage >= 5)
+        if (selectStage >= Define.STAGE_UNDEAD_START_INDEX)
         {
             
         }

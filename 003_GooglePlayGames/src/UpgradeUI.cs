@@ -79,17 +79,17 @@ public class UpgradeUI : MonoBehaviour
     /// </summary>
     void Check()
     {
-        bool m = lv >= 10;
+        bool m = lv >= Define.MAX_ITEM_LV;
         btn.enabled = !m;
         // At level 9 the scroll button appears as a second way to attempt the final upgrade.
-        scrollbtn.gameObject.SetActive(lv >= 9 && !m);
+        scrollbtn.gameObject.SetActive(lv >= Define.MAX_ITEM_LV_BASIC && !m);
 
         adbtn.gameObject.SetActive(!m);
 
         // Any ad bonus is dropped whenever the panel is refreshed, including after a success.
         adpercent = 0;
 
-        if (lv >= 9)
+        if (lv >= Define.MAX_ITEM_LV_BASIC)
         {
             // Weapon scroll is the default for any part not listed below.
             MakingItemType type = MakingItemType.WEAPON_SCROLL;
@@ -215,7 +215,7 @@ public class UpgradeUI : MonoBehaviour
                 SingletonMonoBehaviour<InvenMgrUI>.Instance.Upgrade(SingletonMonoBehaviour<InvenMgr>.Instance.invens[(int)info.parts][info.id]);
             }
 
-            if (lv >= 10)
+            if (lv >= Define.MAX_ITEM_LV)
             {
                 SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("추가 옵션을 부여하세요!"), Color.white);
             }

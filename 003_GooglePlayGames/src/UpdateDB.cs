@@ -242,7 +242,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     }
     public void UpdateDataLoadTimer()
     {
-        StartCoroutine("StartUpdateTimer", 4320f);
+        StartCoroutine("StartUpdateTimer", Define.DATA_LOAD_TERM);
     }
     IEnumerator StartUpdateTimer(float addtime)
     {

@@ -114,9 +114,9 @@ public class UpdateDragonDB : SingletonMonoBehaviour<UpdateDragonDB>
                 var nowTime = json.GetString("now_time");
                 var endTime = json.GetString("end_time");
                 var subtractDateTime = DateTime.Parse(endTime) - DateTime.Parse(nowTime);
-                if (subtractDateTime.TotalMinutes <= 5)
+                if (subtractDateTime.TotalMinutes <= Define.MAX_DRAGON_TIME_TERM)
                 {
-                    var text = string.Format(LanguageMgr.Instance.GetLanguage("랭킹 계산 {0}분전에는 입장할 수 없습니다!"), 5);
+                    var text = string.Format(LanguageMgr.Instance.GetLanguage("랭킹 계산 {0}분전에는 입장할 수 없습니다!"), Define.MAX_DRAGON_TIME_TERM);
                     UImgr.Instance.ShowEx(text);
                     yield break;
                 }

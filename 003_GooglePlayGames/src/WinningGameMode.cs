@@ -42,7 +42,7 @@ public class WinningGameMode : BaseGameMode
         // mid-run still starts it. ToString uses the current culture, so reading it back must
         // parse the same way.
         DateTime now = DateTime.Now;
-        now = now.AddMinutes(150);
+        now = now.AddMinutes(Define.STAGE_WINNING_CLEAR_TERM);
         PlayerPrefs.SetString("WINNING_STAGE", now.ToString());
         PlayerPrefs.Save();
 

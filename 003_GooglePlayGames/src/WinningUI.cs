@@ -29,7 +29,7 @@ public class WinningUI : SingletonMonoBehaviour<WinningUI>
 		btn.onClick.AddListener (() => OnClicked ());
 		findAgainbtn.onClick.AddListener (OnFindAgain);
 		timerUI = btn.GetComponent<LockTimerServerUI> ();
-		timerUI.Init (150f, "WINNING_STAGE", Active);
+		timerUI.Init (Define.STAGE_WINNING_CLEAR_TERM, "WINNING_STAGE", Active);
 	}
 
 	void OnEnable ()

@@ -28,7 +28,7 @@ public class StageForestEnterUI : MonoBehaviour {
         StageRewardPercentScript cscript = pscript[1];
         float percent2 = cscript.percent;
         // Two points are added per stage index; a base of 5 at stage 3 shows 5 + 6 = 11%.
-        int round = stage * 2;
+        int round = stage * Define.ADD_RELICS_PERCENT;
         percentStr.text = string.Format("{0} : {1}%", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("유물 조각 드랍확률"), percent2 + round);
     }
     void ChangeLanguage() {

@@ -36,8 +36,8 @@ public class SynthesisToTalMgrUI : SingletonMonoBehaviour<SynthesisToTalMgrUI>
     {
         // The number needed to reach the next multiple of three. For example, count 4 gives mod 1,
         // so 2 more are needed.
-        int mod = count % 3;
-        int remain = mod > 0 ? 3 - mod : 0;
+        int mod = count % Define.MAX_SYNTHESIS_COUNT;
+        int remain = mod > 0 ? Define.MAX_SYNTHESIS_COUNT - mod : 0;
 
         enrollmentMgrUI.OnAuto(remain);
     }
@@ -48,7 +48,7 @@ public class SynthesisToTalMgrUI : SingletonMonoBehaviour<SynthesisToTalMgrUI>
             return;
 
         // Every three enrolled items make one result item, so any leftover blocks synthesis.
-        if(count % 3 != 0)
+        if(count % Define.MAX_SYNTHESIS_COUNT != 0)
         {
             SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("합성 재료가 부족합니다"));
             return;
@@ -56,7 +56,7 @@ public class SynthesisToTalMgrUI : SingletonMonoBehaviour<SynthesisToTalMgrUI>
         enrollmentMgrUI.OnSynthesis();
         gameObject.SetActive(false);
 
-        int synthesissCount = count / 3;
+        int synthesissCount = count / Define.MAX_SYNTHESIS_COUNT;
 
         // The result is given one rating step below the current one, in the enum's numbering.
         SingletonMonoBehaviour<InvenMgr>.Instance.GetItem((ItemRating)((int)rating - 1), parts, synthesissCount);

@@ -118,7 +118,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
         form.AddField("tiket", GameOption.Instance.tiket.ToString());
         form.AddField("reinforcement", GameOption.Instance.reinforcement.ToString());
         form.AddField("dragonPoint", GameOption.Instance.dragonPoint.ToString());
-        form.AddField("soul", InvenMgr.Instance.GetMaterial(25).ToString());
+        form.AddField("soul", InvenMgr.Instance.GetMaterial(ItemCode.SOUL_STONE).ToString());
         form.AddField("makingitems", makingitems);
         form.AddField("relicsEquips", relicsEquips);
         form.AddField("deviceUniqueIdentifier", SystemInfo.deviceUniqueIdentifier);

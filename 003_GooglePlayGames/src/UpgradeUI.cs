@@ -219,7 +219,7 @@ public class UpgradeUI : MonoBehaviour
             {
                 SingletonMonoBehaviour<UImgr>.Instance.ShowEx(SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("추가 옵션을 부여하세요!"), Color.white);
             }
-            SingletonMonoBehaviour<EffectMgr>.Instance.Launch(13, effParent);
+            SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.UPGRADE, effParent);
 
             Social.ReportProgress("ACHIEVEMENT_ID_ITEM_UPGRADE", 100, (bool success) =>
             {

@@ -147,10 +147,10 @@ public class WinningFindCharUI : MonoBehaviour
 
     public void SetHelmet()
     {
-        ItemInfo e = equips[1];
+        ItemInfo e = equips[(int)ItemParts.HELMET];
         // Slot 1 is the helmet. Awakening level 2 takes its sprite from the legend table instead
         // of the normal item table.
-        if (e.awakening == 2)
+        if (e.awakening == (int)ItemAwakeningType.LEGEND)
         {
             LegendItemScript l = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, e.index);
             helmet.sprite = Singleton<ScriptMgr>.Instance.GetSprite(l.image, SpritesType.ITEM);

@@ -26,10 +26,10 @@ public class StageForestEnterUI : MonoBehaviour {
         var pscript = Singleton<ScriptMgr>.Instance.StageRewardPercentSetScript[index].list;
         // Element 1 of the area's reward-percent set is used as the base drop percent.
         StageRewardPercentScript cscript = pscript[1];
-        float percent2 = cscript.percent;
+        float percent = cscript.percent;
         // Two points are added per stage index; a base of 5 at stage 3 shows 5 + 6 = 11%.
-        int round = stage * Define.ADD_RELICS_PERCENT;
-        percentStr.text = string.Format("{0} : {1}%", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("유물 조각 드랍확률"), percent2 + round);
+        int relicsAdd = stage * Define.ADD_RELICS_PERCENT;
+        percentStr.text = string.Format("{0} : {1}%", SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("유물 조각 드랍확률"), percent + relicsAdd);
     }
     void ChangeLanguage() {
         var list = Singleton<ScriptMgr>.Instance.stageMap;

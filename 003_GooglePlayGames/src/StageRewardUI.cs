@@ -39,33 +39,33 @@ public class StageRewardUI : MonoBehaviour
 
                 // Any ItemParts value can be picked, across the whole enum.
                 ItemParts part = (ItemParts)Util.Rand(0, itemcount);
-                ItemScript script2 = Singleton<ItemMgr>.Instance.CreateParts(part, r);
+                ItemScript item = Singleton<ItemMgr>.Instance.CreateParts(part, r);
                 
 
 
-                ItemScript is2 = new ItemScript(script2);
+                ItemScript newItem = new ItemScript(item);
                 // Neck and ring pass max unchanged while other parts pass max + 1, so the two
                 // groups differ by one at the top of the range.
                 if (part == ItemParts.NECK || part == ItemParts.RING)
                 {
-                    is2.value = Util.Rand(script2.min, script2.max);
+                    newItem.value = Util.Rand(item.min, item.max);
                 }
                 else
                 {
-                    is2.value = Util.Rand(script2.min, script2.max + 1);
+                    newItem.value = Util.Rand(item.min, item.max + 1);
                 }
 
-                SingletonMonoBehaviour<InvenMgr>.Instance.GetItem(is2.index,part,r,is2.value);
+                SingletonMonoBehaviour<InvenMgr>.Instance.GetItem(newItem.index,part,r,newItem.value);
 
                 if (part == ItemParts.ARMOR)
                 {
-                    image.sprite = Singleton<ScriptMgr>.Instance.GetSpriteArmor(script2.image, r); 
+                    image.sprite = Singleton<ScriptMgr>.Instance.GetSpriteArmor(item.image, r); 
                     // Armor sprites are shown at double scale.
                     image.transform.localScale = Vector3.one * 2;
                 }
                 else
                 {
-                    image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script2.image, SpritesType.ITEM);
+                    image.sprite = Singleton<ScriptMgr>.Instance.GetSprite(item.image, SpritesType.ITEM);
                 }
                 break;
         }

@@ -23,9 +23,9 @@ public class StageUI : MonoBehaviour {
         // Stage 0 reads the stage -1 key, the same key the area unlocks use, so the first stage
         // opens together with its area.
         string value = PlayerPrefs.GetString("STAGE_CLEARSELECT" + select + "STAGE" + (stage - 1), "False");
-        bool isValid2 = string.Equals("CLEAR", value);
-        lockImage.enabled = isValid2 == false;
-        btn.enabled = isValid2;
+        bool isOpen = string.Equals("CLEAR", value);
+        lockImage.enabled = isOpen == false;
+        btn.enabled = isOpen;
         stagestr.text = (stage + 1).ToString();
         // Passed to the entry popup; the forest buttons set it to false.
         isValidSelectRound = isValid;

@@ -24,22 +24,22 @@ public class TowerEquipNpc : TowerNpc
         int index = script.itemindex;
         ItemRating rating = script.rating;
         int count = System.Enum.GetValues(typeof(ItemParts)).Length;
-        ItemInfo[] its = new ItemInfo[count];
-        for (int i = 0; i < its.Length; i++)
+        ItemInfo[] items = new ItemInfo[count];
+        for (int i = 0; i < items.Length; i++)
         {
             ItemInfo temp = new ItemInfo();
             temp.index = index;
             temp.parts = (ItemParts)i;
             temp.rating = rating;
-            ItemScript iss = ScriptMgr.Instance.GetItem(temp.parts, temp.rating, temp.index);
+            ItemScript itemScript = ScriptMgr.Instance.GetItem(temp.parts, temp.rating, temp.index);
             // Every slot rolls the top of its value range.
-            temp.value = iss.max;
-            its[i] = temp;
+            temp.value = itemScript.max;
+            items[i] = temp;
         }
 
-        spriteParts.EquipApply(its);
+        spriteParts.EquipApply(items);
         // No relic is equipped; index -1 marks it empty.
-        EquipApply(its);
+        EquipApply(items);
         SetHp(0);
     }
 
@@ -62,9 +62,9 @@ public class TowerEquipNpc : TowerNpc
 
     void EquipApply(ItemInfo[] items)
     {
-        ItemInfo temp1 = new ItemInfo();
-        temp1.index = -1;
+        ItemInfo relics = new ItemInfo();
+        relics.index = -1;
 
-        InvenMgr.Instance.EquipApply(this, items, temp1);
+        InvenMgr.Instance.EquipApply(this, items, relics);
     }
 }

@@ -25,12 +25,12 @@ public class TowerMgrUI : SingletonMonoBehaviour<TowerMgrUI>
         }
 
         int index = SingletonMonoBehaviour<GameOption>.Instance.tower;
-        int i2 = Singleton<ScriptMgr>.Instance.towerScript.Count;
+        int floorCount = Singleton<ScriptMgr>.Instance.towerScript.Count;
         // When the current floor is past the last one, the last floor is shown but cannot be
         // entered.
-        if (index >= i2)
+        if (index >= floorCount)
         {
-            index = i2 - 1;
+            index = floorCount - 1;
             OnClicked(index, false);
         }
         else

@@ -79,12 +79,12 @@ public class UpgradeUI : MonoBehaviour
     /// </summary>
     void Check()
     {
-        bool m = lv >= Define.MAX_ITEM_LV;
-        btn.enabled = !m;
+        bool isMax = lv >= Define.MAX_ITEM_LV;
+        btn.enabled = !isMax;
         // At level 9 the scroll button appears as a second way to attempt the final upgrade.
-        scrollbtn.gameObject.SetActive(lv >= Define.MAX_ITEM_LV_BASIC && !m);
+        scrollbtn.gameObject.SetActive(lv >= Define.MAX_ITEM_LV_BASIC && !isMax);
 
-        adbtn.gameObject.SetActive(!m);
+        adbtn.gameObject.SetActive(!isMax);
 
         // Any ad bonus is dropped whenever the panel is refreshed, including after a success.
         adpercent = 0;
@@ -110,9 +110,9 @@ public class UpgradeUI : MonoBehaviour
             scrollimage.sprite = Singleton<ScriptMgr>.Instance.GetSprite(script.image, SpritesType.SPRITES);
         }
 
-        close.SetActive(m);
+        close.SetActive(isMax);
 
-        if (!m)
+        if (!isMax)
         {
             ItemUpgradeScript script = Singleton<ScriptMgr>.Instance.GetItemUpgrade(info.rating, lv);
 

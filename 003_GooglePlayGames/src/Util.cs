@@ -25,29 +25,29 @@ public static class Util {
     /// empty string.
     /// </summary>
     public static string GetRatingName(ItemRating rating) {
-        string langauge = string.Empty;
+        string str = string.Empty;
         switch (rating) {
             case ItemRating.RATING_6:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("6성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("6성");
                 break;
             case ItemRating.RATING_5:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("5성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("5성");
                 break;
             case ItemRating.RATING_4:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("4성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("4성");
                 break;
             case ItemRating.RATING_3:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("3성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("3성");
                 break;
             case ItemRating.RATING_2:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("2성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("2성");
                 break;
             case ItemRating.RATING_1:
-                langauge = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("1성");
+                str = SingletonMonoBehaviour<LanguageMgr>.Instance.GetLanguage("1성");
                 break;
         }
 
-        return langauge;
+        return str;
     }
 
     /// <summary>

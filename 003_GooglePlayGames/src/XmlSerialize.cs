@@ -35,11 +35,11 @@ public class XmlSerialize
 				if (fields[m].FieldType.Name == "List`1")
 					continue;
 
-				XmlNode itemIndex = node.SelectSingleNode(fields[m].Name);
-				if (itemIndex == null)
+				XmlNode element = node.SelectSingleNode(fields[m].Name);
+				if (element == null)
 					continue;
 
-				SetField(itemIndex.InnerText, fields[m], script);
+				SetField(element.InnerText, fields[m], script);
 			}
 
 			scripts.Add((T)script);

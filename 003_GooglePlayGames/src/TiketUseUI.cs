@@ -25,8 +25,7 @@ public class TiketUseUI : MonoBehaviour {
         }
         SingletonMonoBehaviour<UImgr>.Instance.ShowStageClear(count, true);
         // An interstitial ad is shown by chance after ticket use.
-        bool small = Util.Rand(5f);
-        if (small)
+        if (Util.Rand(5f))
             SingletonMonoBehaviour<AdmobInterstitialScript>.Instance.Show();
         gameObject.SetActive(false);
     }

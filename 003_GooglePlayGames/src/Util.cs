@@ -702,9 +702,7 @@ public static class Util {
     /// Unity's float Range includes both min and max.
     /// </summary>
     public static float Rand(float min, float max) {
-        float rand = UnityEngine.Random.Range(min, max);
-
-        return rand;
+        return UnityEngine.Random.Range(min, max);
     }
 
     /// <summary>
@@ -712,9 +710,7 @@ public static class Util {
     /// returns min.
     /// </summary>
     public static int Rand(int min, int max) {
-        int rand = UnityEngine.Random.Range(min, max);
-
-        return rand;
+        return UnityEngine.Random.Range(min, max);
     }
     
 	/// <summary>

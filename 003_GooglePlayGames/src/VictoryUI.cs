@@ -21,8 +21,7 @@ public class VictoryUI : MonoBehaviour {
 		SingletonMonoBehaviour<ObjectPoolMgr>.Instance.ReleaseAll();
 		SingletonMonoBehaviour<GameOption>.Instance.SetLoad("main");
 		SceneManager.LoadScene("loading");
-		var rand = Util.Rand(70f);
-		if(rand)
+		if(Util.Rand(70f))
 		{
 			SingletonMonoBehaviour<AdmobInterstitialScript>.Instance.Show();
 		}

@@ -32,9 +32,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
     {
         WWW www = new WWW(url);
         yield return www;
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         if (www.error == null)
         {
@@ -122,9 +120,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
         List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(dragonUrl);
         yield return www;
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         if (www.error == null)
         {
@@ -182,9 +178,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
         List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(lvUrl);
         yield return www;
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         if (www.error == null)
         {
@@ -248,9 +242,7 @@ public class GetRankingList : SingletonMonoBehaviour<GetRankingList>
         List<RankingListInfo> list = new List<RankingListInfo>();
         WWW www = new WWW(url);
         yield return www;
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         if (www.error == null)
         {

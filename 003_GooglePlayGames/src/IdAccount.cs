@@ -32,9 +32,7 @@ public class IdAccount : SingletonMonoBehaviour<IdAccount>
     IEnumerator StartAccountDB()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         if (string.IsNullOrEmpty(id))
         {
             IntroUI.Instance.Reset();

@@ -62,8 +62,7 @@ public class LegendBossEnterUI : SingletonMonoBehaviour<LegendBossEnterUI> {
     /// one card every 0.1 seconds.
     /// </summary>
     IEnumerator RenewSelect(List<RankingListInfo> list) {
-        string id = string.Empty;
-        id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
+        string id = SingletonMonoBehaviour<GSGSLoginMgr>.Instance.GetNameGPGS();
         var intlist = new List<int>();
         // Removes the player's own record so they never get themselves as an opponent.
         list = list.FindAll(l => l.id != id);

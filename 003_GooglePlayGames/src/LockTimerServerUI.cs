@@ -120,9 +120,7 @@ public class LockTimerServerUI : MonoBehaviour
     IEnumerator StartCheckTimer(bool isClicked)
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-     
-         id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         // Without an id the request is abandoned and timer state is left untouched.
         if (string.IsNullOrEmpty(id))
         {
@@ -211,9 +209,7 @@ public class LockTimerServerUI : MonoBehaviour
     IEnumerator StartUpdateTimer()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        
-            id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         if (string.IsNullOrEmpty(id))
         {
             IntroUI.Instance.Reset();

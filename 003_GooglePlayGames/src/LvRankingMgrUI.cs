@@ -21,8 +21,7 @@ public partial class LvRankingMgrUI : MonoBehaviour
             return;
         }
       
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         int count = 0;
         for (int i = 0; i < list.Count; i ++)
         {

@@ -104,9 +104,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
 
         WWWForm form = new WWWForm();
 
-        string id = string.Empty;
-        id =
-            GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         form.AddField("id", id);
         form.AddField("lv", Singleton<LvMgr>.Instance.lv);
         form.AddField("currpet", InvenMgr.Instance.currpet);
@@ -154,8 +152,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     {
         WWWForm form = new WWWForm();
 
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         form.AddField("id", id);
         form.AddField("score", s);
 
@@ -183,8 +180,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     IEnumerator StartCheckFixLv()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         form.AddField("id", id);
 
         var www = new WWW(fixlvUrl, form);
@@ -221,8 +217,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     IEnumerator StartCheckBlock()
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         if (string.IsNullOrEmpty(id))
             yield break;
         form.AddField("id", id);
@@ -248,8 +243,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     {
         WWWForm form = new WWWForm();
 
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         if (string.IsNullOrEmpty(id))
         {
             IntroUI.Instance.Reset();
@@ -285,9 +279,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     {
         WWWForm form = new WWWForm();
 
-        string id = string.Empty;
-        id
-          = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         form.AddField("id", id);
 
         var www = new WWW(blockUrl, form);
@@ -316,8 +308,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     {
         WWWForm form = new WWWForm();
 
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
         form.AddField("id", id);
         form.AddField("shop", s);
         var www = new WWW(shopUrl, form);
@@ -344,8 +335,7 @@ public class UpdateDB : SingletonMonoBehaviour<UpdateDB>
     IEnumerator StartEventTimerReset(System.Action func)
     {
         WWWForm form = new WWWForm();
-        string id = string.Empty;
-        id = GSGSLoginMgr.Instance.GetNameGPGS();
+        string id = GSGSLoginMgr.Instance.GetNameGPGS();
 
         form.AddField("id", id);
 

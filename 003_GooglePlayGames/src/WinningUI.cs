@@ -94,8 +94,7 @@ public class WinningUI : SingletonMonoBehaviour<WinningUI>
 			GetRankingList.Instance.GetRanking (null);
 			yield break;
 		}
-		string id = string.Empty;
-		id = GSGSLoginMgr.Instance.GetNameGPGS ();
+		string id = GSGSLoginMgr.Instance.GetNameGPGS ();
 		// Removes the local player so they cannot be drawn as their own target.
 		list = list.FindAll ((RankingListInfo l) => l.id != id);
 		// With fewer than five distinct ids among the first maxfind, the draw below could never end.

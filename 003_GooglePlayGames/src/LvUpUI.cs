@@ -41,7 +41,7 @@ public class LvUpUI : MonoBehaviour
         // Re-enabling the popup resets the ad offer for the new level-up.
         adpercent = 0;
         adbtn.gameObject.SetActive(true);
-        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(10);
+        SingletonMonoBehaviour<EffectMgr>.Instance.Launch(EffDefine.ConfettiBlast);
     }
 
     public void Set(int _uplv)

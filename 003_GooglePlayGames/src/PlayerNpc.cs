@@ -64,8 +64,8 @@ public class PlayerNpc : BaseCharacter
         }
 
         // ring, necklace
-        its[3].index = -1;
-        its[4].index = -1;
+        its[(int)ItemParts.NECK].index = -1;
+        its[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < its.Length; i++)
         {

@@ -83,8 +83,8 @@ public class PvPDefeatUI : MonoBehaviour {
 			items[i] = item;
 		}
 
-		items[3].index = -1;
-		items[4].index = -1;
+		items[(int)ItemParts.NECK].index = -1;
+		items[(int)ItemParts.RING].index = -1;
 
 		for(int i = 0; i < items.Length; i++)
 		{

@@ -50,8 +50,8 @@ public class PvPNpc : BaseCharacter
         }
 
         // ring, necklace
-        its[3].index = -1;
-        its[4].index = -1;
+        its[(int)ItemParts.NECK].index = -1;
+        its[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < its.Length; i++)
         {

@@ -11,7 +11,7 @@ public partial class RankCharInfoUI : MonoBehaviour
 
     public void Set(string _name, int _ranking, ItemInfo[] _equips, ItemInfo relics)
     {
-        ItemInfo info = _equips[1];
+        ItemInfo info = _equips[(int)ItemParts.HELMET];
 
         if (info.awakening == (int)ItemAwakeningType.LEGEND)
         {

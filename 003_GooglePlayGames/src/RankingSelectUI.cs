@@ -42,8 +42,8 @@ public class RankingSelectUI : MonoBehaviour
             info.parts = (ItemParts)i;
             equips[i] = info;
         }
-        equips[3].index = -1;
-        equips[4].index = -1;
+        equips[(int)ItemParts.NECK].index = -1;
+        equips[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < equips.Length; i++)
         {
@@ -121,7 +121,7 @@ public class RankingSelectUI : MonoBehaviour
 
     public void SetHelmet()
     {
-        ItemInfo info = equips[1];
+        ItemInfo info = equips[(int)ItemParts.HELMET];
         if (info.awakening == (int)ItemAwakeningType.LEGEND)
         {
             LegendItemScript script = Singleton<ScriptMgr>.Instance.GetItemLegend(ItemParts.HELMET, info.index);

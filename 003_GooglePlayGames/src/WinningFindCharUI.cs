@@ -52,8 +52,8 @@ public class WinningFindCharUI : MonoBehaviour
 
 
         // 반지 2개.
-        equips[3].index = -1;
-        equips[4].index = -1;
+        equips[(int)ItemParts.NECK].index = -1;
+        equips[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < equips.Length; i++)
         {

@@ -44,8 +44,8 @@ public class WinningResultUI : MonoBehaviour
 
         // Parts 3 and 4 default to empty (-1) and skip the script lookup, unless equips supplies
         // them.
-        items[3].index = -1;
-        items[4].index = -1;
+        items[(int)ItemParts.NECK].index = -1;
+        items[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < items.Length; i++)
         {

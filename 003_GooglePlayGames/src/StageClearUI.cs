@@ -218,7 +218,7 @@ public class StageClearUI : MonoBehaviour {
 
 		var relicsreward = list[1];
 		var percent = relicsreward.percent;
-		var relicsadd = stage * 2;
+		var relicsadd = stage * Define.ADD_RELICS_PERCENT;
 		if(Util.Rand(percent + relicsadd))
 		{
 			ui = rewardList[rewardindex];

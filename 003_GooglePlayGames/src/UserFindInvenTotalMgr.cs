@@ -75,7 +75,7 @@ public class UserFindInvenTotalMgr : SingletonMonoBehaviour<UserFindInvenTotalMg
 
         // 반지 2개.
         items[(int)ItemParts.NECK].index = -1;
-        // Slots 3 and 4 are the two ring slots; they start empty (-1) and are skipped when drawn.
+        // Slots 3 and 4 (neck and ring) start empty (-1) and are skipped when drawn.
         items[(int)ItemParts.RING].index = -1;
 
         for (int i = 0; i < items.Length; i++)
